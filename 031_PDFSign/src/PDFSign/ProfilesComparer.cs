@@ -1,0 +1,21 @@
+using System;
+
+namespace PDFSign
+{
+    internal class ProfilesComparer : System.Collections.Generic.IComparer<string>
+    {
+        /// <summary>
+        /// -1, если x==default
+        /// при остальных случаях - как и было
+        /// </summary>
+        /// <param name="x"></param>
+        /// <param name="y"></param>
+        /// <returns></returns>
+        public int Compare(string x, string y)
+        {
+            if (x.ToLower() == "default")
+                return -1;
+            else return x.CompareTo(y);
+        }
+    }
+}

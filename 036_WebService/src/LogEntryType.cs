@@ -1,0 +1,6 @@
+public enum LogEntryType
+{
+	Information,
+	Warning, 
+	Error
+}

@@ -1,0 +1,7 @@
+namespace WebService.Core
+{
+	partial class WSTApp
+	{
+
+	}
+}
