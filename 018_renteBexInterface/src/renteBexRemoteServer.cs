@@ -561,9 +561,8 @@ namespace renteBex.Interface
             catch { }
         }
         /// <summary>
-        /// The connection only confirms that the application is reachable. The plugin is configured
-        /// by reflection inside this process, and the relative "renteBex.dll" is resolved against
-        /// the current directory. Any failure is swallowed, so callers get no signal.
+        /// Asks the running application to configure its stationery plug-in. Any failure is
+        /// swallowed, so callers get no signal.
         /// </summary>
         public void ConfigureStationeryPlugin()
         {
@@ -571,19 +570,7 @@ namespace renteBex.Interface
             {
                 using (var nt = GetInterface())
                 {
-
-                    var type = System.Reflection.Assembly.LoadFrom("renteBex.dll").GetType("renteBex.Core.Application");
-
-                    var currentObj = type.InvokeMember("Current",
-                      System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.Public,
-                      null, null, null);
-                    currentObj = currentObj.GetType().InvokeMember("SelectedStationery",
-                      System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.Public,
-                      null, currentObj, null);
-                    currentObj.GetType().InvokeMember("PluginConfigure",
-                      System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Public,
-                      null, currentObj, null);
-
+                    nt.ConfigureStationeryPlugin();
                 }
             }
             catch { }
