@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 
-namespace WebService.Core {
+namespace NETCommon.Shell {
 	public static class Folders {
 		public static string GetEntryAssemblyPath() {
 			// CodeBase is a file URI, so LocalPath turns it back into a local path with unescaped
@@ -16,12 +16,16 @@ namespace WebService.Core {
 			return Path.GetDirectoryName(GetEntryAssemblyPath());
 		}
 		public static string GetCurrentProcessFolder() {
-			return Path.GetDirectoryName(GetCurrentProcessPath());
+			// Under Mono the process module is the mono binary; the program's folder is the
+			// application base.
+			return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
 		}
 
 		public static string GetCurrentProcessPath() {
 			// Unlike GetEntryAssemblyPath, this gives the host executable, which can differ when
-			// the code is loaded by another process.
+			// the code is loaded by another process. Under Mono that host is the mono binary, so
+			// the entry assembly stands for the program there.
+			if (Type.GetType("Mono.Runtime") != null && Assembly.GetEntryAssembly() != null) return GetEntryAssemblyPath();
 			return Process.GetCurrentProcess().MainModule.FileName;
 		}
 
@@ -58,14 +62,17 @@ namespace WebService.Core {
 			if (8 == IntPtr.Size ||
 				!String.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432")))
 			{
-				return Environment.GetEnvironmentVariable("CommonProgramFiles(x86)");
+				return Environment.GetEnvironmentVariable("CommonProgramFiles(x86)") ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
 			}
 
-			return Environment.GetEnvironmentVariable("CommonProgramFiles");
+			return Environment.GetEnvironmentVariable("CommonProgramFiles") ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
 		}
 		public static string GetGalviVelFolderX86() {
 			string p = Path.Combine(CommonFilesx86Folder(), "GalviVel");
 			return p;
+		}
+		public static string GetMAYComputerFolderX86() {
+			return GetGalviVelFolderX86();
 		}
 
 		public static string GetTempFolder() {

@@ -1,9 +1,6 @@
-using System.Data.SqlServerCe;
-using WebService.Core;
-using System.Data.OleDb;
 using System.Xml;
 
-namespace WebService.Core
+namespace NETCommon.DataAccessLayer
 {
     /// <summary>
     /// Types that persist themselves to and from XML.

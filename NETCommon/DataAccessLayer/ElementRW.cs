@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 
-namespace WebService.Core {
+namespace NETCommon.DataAccessLayer {
 	/// <summary>
 	/// This class wraps either an XmlElement for reading and in-place updates, or an XmlWriter for
 	/// streaming output. Only the methods that match the mode used in the constructor will work.
@@ -99,6 +99,17 @@ namespace WebService.Core {
 			return defaultValue;
 		}
 
+		public DateTime GetDateTime(string colName, DateTime defaultValue) {
+			DateTime val;
+			// Date and time of day, as WriteDateTime writes them (round-trip format).
+			if (!DateTime.TryParse(GetString(colName), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out val)) val = defaultValue;
+			return val;
+		}
+
+		public DateTime GetDateTime(string colName) {
+			return GetDateTime(colName, DateTime.MinValue);
+		}
+
 		public System.Drawing.Point GetPoint(string colName, System.Drawing.Point defVal) {
 			string val = GetString(colName);
 			if (string.IsNullOrEmpty(val)) return defVal;
@@ -188,9 +199,11 @@ namespace WebService.Core {
 		}
 
 		public void WriteDate(string colName, DateTime dt) {
-			// The slash in the format is the culture's date separator, so output can differ from
-			// the invariant "yyyy/MM/dd" that GetDate expects.
-			writer.WriteElementString(colName, dt.ToString("yyyy/MM/dd"));
+			writer.WriteElementString(colName, dt.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		public void WriteDateTime(string colName, DateTime dt) {
+			writer.WriteElementString(colName, dt.ToString("o", System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		public void WritePoint(string colName, System.Drawing.PointF p) {

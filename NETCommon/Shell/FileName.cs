@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 
-namespace WebService.Core
+namespace NETCommon.Shell
 {
 	/// <summary>
 	/// Represents remote file info
@@ -355,6 +355,30 @@ namespace WebService.Core
 				{
 					return true;
 				}
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Shows the file in its folder (selected, where the shell can do that)
+		/// </summary>
+		/// <param name="filePath">File path to show</param>
+		/// <returns>bool</returns>
+		public static bool SafeOpenFileLocation(string filePath)
+		{
+			try
+			{
+				if (!SafeFileExists(filePath))
+					return false;
+
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+					using (Process.Start("explorer.exe", "/select,\"" + filePath + "\"")) { }
+				else
+					using (Process.Start(Path.GetDirectoryName(Path.GetFullPath(filePath)))) { }
+				return true;
 			}
 			catch
 			{

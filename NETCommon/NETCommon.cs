@@ -6,7 +6,11 @@ namespace NETCommon
     {
         OpenFile,
         SaveFile,
-        BrowseFolder
+        BrowseFolder,
+        File = OpenFile,
+        Folder = BrowseFolder,
+        Directory = BrowseFolder,
+        FolderModern
     }
     public enum Unit
     {

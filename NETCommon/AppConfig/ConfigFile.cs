@@ -4,8 +4,9 @@ using System.Xml;
 using System.Collections;
 
 using System.IO;
+using NETCommon.Shell;
 
-namespace WebService.Core
+namespace AppConfig
 {
     /// <summary>
     /// Objects of this class are configuration files or parts of configuration files

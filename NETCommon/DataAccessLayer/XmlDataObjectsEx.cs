@@ -1,0 +1,48 @@
+using System.Xml;
+
+namespace NETCommon.DataAccessLayer
+{
+	/// <summary>
+	/// A collection stored as a CollectionName element that holds one ElementName element per
+	/// item; View describes its grid columns.
+	/// </summary>
+	public abstract class XmlDataObjectsEx<T> : XmlDataObjectCollection<T>, IXmlDataObjectViewSource where T : IXmlDataObject
+	{
+		protected abstract string ElementName { get; }
+		protected abstract string CollectionName { get; }
+		public abstract T CreateElement();
+
+		public virtual XmlDataObjectView View
+		{
+			get { return new XmlDataObjectView(); }
+		}
+
+		/// <summary>
+		/// Replaces the items by those of the element; the overridable Remove/Clear are not
+		/// called, so a subclass's clean-up does not run for a reload.
+		/// </summary>
+		public override void ReadFromXml(XmlElement el)
+		{
+			items.Clear();
+			if (el != null)
+				foreach (XmlNode node in el.ChildNodes)
+				{
+					if (node.NodeType != XmlNodeType.Element || node.Name != ElementName) continue;
+					T item = CreateElement();
+					item.ReadFromXml((XmlElement)node);
+					items.Add(item);
+				}
+			OnChanged();
+		}
+
+		public override void WriteToXml(XmlWriter writer, bool writeElement)
+		{
+			using (ElementRW rw = new ElementRW(writer, writeElement ? CollectionName : ""))
+			{
+				foreach (T item in items)
+					using (new ElementRW(writer, ElementName))
+						item.WriteToXml(writer, false);
+			}
+		}
+	}
+}
