@@ -86,6 +86,13 @@ namespace HTMLEditor.WinHTMLEditor.WinForm
             if (_editorMode == value)
                 return;
 
+            // Design and preview write through the browser's MSHTML document. Where the browser
+            // gives none (Mono's WebBrowser has no engine), the waits below would never end, so
+            // the editor stays in the mode it has, with its content.
+            var targetBrowser = value == EditorModes.WYSIWYG_Design ? webBrowserEditor : webBrowserForPreview;
+            if (value != EditorModes.HTML_Edit && !(targetBrowser.Document != null && targetBrowser.Document.DomDocument is mshtml.IHTMLDocument2))
+                return;
+
             var oldMode = _editorMode;
             // The new mode is stored before any content moves. The early returns below therefore
             // leave the mode changed while the toolbar, content and EditorModeChanged steps after
