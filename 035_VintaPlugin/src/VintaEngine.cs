@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Diagnostics;
 using System.Drawing.Drawing2D;
 using Vintasoft.Imaging;
 using Vintasoft.Imaging.Pdf;
@@ -54,10 +55,10 @@ namespace VintaPlugin
             if (8 == IntPtr.Size
                 || (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432"))))
             {
-                return Environment.GetEnvironmentVariable("CommonProgramFiles(x86)");
+                return Environment.GetEnvironmentVariable("CommonProgramFiles(x86)") ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
             }
 
-            return Environment.GetEnvironmentVariable("CommonProgramFiles");
+            return Environment.GetEnvironmentVariable("CommonProgramFiles") ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
         }
 
         public static string GetGalviVelFolderX86()
@@ -241,8 +242,10 @@ namespace VintaPlugin
                     }
                 }
             }
-            // The document reads from this stream, so it stays alive until Close.
-            myStream = new MemoryStream(buffer);
+            // The document reads from this stream, so it stays alive until Close. It can grow, since
+            // SaveChanges writes the changed document back into it.
+            myStream = new MemoryStream();
+            myStream.Write(buffer, 0, buffer.Length);
             for (int i = 0; i < retries; i++)
             {
                 try
@@ -269,8 +272,8 @@ namespace VintaPlugin
         }
 
         /// <summary>
-        /// Writes the bytes of the memory stream behind the document. A document without pages
-        /// writes nothing and still reports success.
+        /// Writes the document's changes into the memory stream behind it, then that stream's
+        /// bytes. A document without pages writes nothing and still reports success.
         /// </summary>
         public bool Save(string filePath, int timeout, int retries)
         {
@@ -278,6 +281,7 @@ namespace VintaPlugin
             Log("Begin save " + filePath, dt);
             if (this.pdf.Pages.Count > 0)
             {
+                this.pdf.SaveChanges();
                 byte[] data = myStream.ToArray();
                 using (MyFileStream fs = new MyFileStream(filePath, FileMode.Create, FileAccess.Write))
                 {
@@ -931,7 +935,7 @@ namespace VintaPlugin
                     if (languages.Length == 0)
                     {
                         settings.Language = System.Threading.Thread.CurrentThread.CurrentCulture.Name
-                            .Substring(0, 2) == "de" ? OcrLanguage.German : OcrLanguage.English;
+                            .StartsWith("de") ? OcrLanguage.German : OcrLanguage.English;
                     }
                     else if (languages.Length == 1)
                     {
@@ -1009,7 +1013,7 @@ namespace VintaPlugin
                     if (languages.Length == 0)
                     {
                         settings.Language = System.Threading.Thread.CurrentThread.CurrentCulture.Name
-                            .Substring(0, 2) == "de" ? OcrLanguage.German : OcrLanguage.English;
+                            .StartsWith("de") ? OcrLanguage.German : OcrLanguage.English;
                     }
                     else if (languages.Length == 1)
                     {
@@ -1749,6 +1753,15 @@ namespace VintaPlugin
                 if (italic)
                     fontName += " Italic";
                 fontName += " (TrueType)";
+                // Mono has no registry font list: fontconfig names the file that serves the family.
+                if (fontsKey == null)
+                {
+                    ProcessStartInfo psi = new ProcessStartInfo("fc-match", "-f %{file} \"" + familyName + (bold ? ":bold" : "") + (italic ? ":italic" : "") + "\"");
+                    psi.UseShellExecute = false;
+                    psi.RedirectStandardOutput = true;
+                    using (Process p = Process.Start(psi))
+                        return p.StandardOutput.ReadToEnd().Trim();
+                }
                 string fileName = fontsKey.GetValue(fontName, "").ToString();
                 if (fileName.Length == 0)
                     fileName = fontsKey.GetValue(familyName + " (TrueType)", "").ToString();
