@@ -82,7 +82,7 @@ namespace renteBex.Actions.Variables
 
         public string Name
         {
-            get { return "Variables"; }
+            get { return "ExtractVars"; }
         }
 
         public string Description

@@ -153,10 +153,10 @@ namespace renteBex.UI
         {
             switch (e.Type)
             {
-                case renteBex.Core.BatchProcessorEventType.ProcessingFile:
+                case renteBex.Core.BatchProcessorEventType.BeginFileProcess:
                     labelCurrentFile.Text = string.Format(global::renteBex.UI.Properties.Resources.strFmtCurrentFile, e.FilePath);
                     break;
-                case renteBex.Core.BatchProcessorEventType.Delaying:
+                case renteBex.Core.BatchProcessorEventType.EndFileProcess:
                     labelCurrentFile.Text = "";
                     break;
             }

@@ -5,6 +5,7 @@ using NETCommon.DataAccessLayer;
 using System.Xml;
 using renteBex.Actions;
 using NETCommon;
+using Shell = NETCommon.Shell;
 using System.IO;
 using renteBex.Core.Properties;
 
@@ -548,6 +549,10 @@ namespace renteBex.Core
                             lastAction = action;
                             break;
                         }
+                    }
+                    if (lastAction != null)
+                    {
+                        break;
                     }
                 }
 

@@ -320,4 +320,12 @@ namespace renteBex.Core
             Type = BatchProcessorEventType.BatchProcessorStarted;
         }
     }
+
+    public enum BatchProcessorEventType
+    {
+        BatchProcessorStarted,
+        BatchProcessorFinished,
+        BeginFileProcess,
+        EndFileProcess
+    }
 }

@@ -12,8 +12,6 @@ using renteBex.Core.Properties;
 using NETCommon;
 using renteBex.Actions;
 using eDocPdfa;
-using Log;
-using Log.Common;
 
 namespace renteBex.Core
 {
@@ -35,6 +33,7 @@ namespace renteBex.Core
             EnableArchive = e.GetBool("enablearchive", false);
             EnableGeneralOutput = e.GetBool("enable-general-output-folder", false);
             ErrorAction = (AfterFileProcessed)e.GetInt32("aftererror", 1);
+            NrCopiesPrefix = e.GetString("nrcopies-prefix", "nrcopies_");
             ProcessSubfolders = e.GetBool("processsubfolders", false);
             DeleteBatchPages = e.GetBool("deletebatchpages", true);
             ProcessXmlFiles = e.GetBool("xmlfiles", false);
@@ -104,6 +103,7 @@ namespace renteBex.Core
                 e.WriteString("name", Name);
                 e.WriteBool("enablearchive", EnableArchive);
                 e.WriteInt32("aftererror", (int)ErrorAction);
+                e.WriteString("nrcopies-prefix", NrCopiesPrefix);
                 e.WriteBool("processsubfolders", ProcessSubfolders);
                 e.WriteBool("deletebatchpages", DeleteBatchPages);
                 e.WriteBool("xmlfiles", ProcessXmlFiles);
@@ -967,5 +967,14 @@ namespace renteBex.Core
             }
         }
 
+    }
+
+    /// <summary>
+    /// What a hot folder does with a file whose processing failed (XML "aftererror").
+    /// </summary>
+    public enum AfterFileProcessed
+    {
+        Delete,
+        MoveToFolder
     }
 }

@@ -439,7 +439,7 @@ namespace renteBex.Core
                 try
                 {
                     action.ReadSettings();
-                    action.wait = true;
+                    action.wait = wait;
                     action.WriteSettings();
 
                 }

@@ -572,4 +572,18 @@ namespace TaskScheduler
 
         #endregion
    }
+
+    /// <summary>
+    /// How often a task repeats.
+    /// </summary>
+    public enum RepeatTask
+    {
+        None,
+        Minutely,
+        Hourly,
+        Daily,
+        Weekly,
+        Monthly,
+        Yearly
+    }
 }

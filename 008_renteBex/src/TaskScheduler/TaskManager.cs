@@ -166,7 +166,7 @@ namespace TaskScheduler
                     }
                 }
                 else
-                    new Exception("The task does not exists");
+                    throw new Exception("The task does not exists");
             }
             catch (Exception ex)
             {

@@ -6,6 +6,7 @@ using System.IO;
 using System.Diagnostics;
 
 using NETCommon;
+using Shell = NETCommon.Shell;
 using NETCommon.UI.Forms;
 using NETCommon.UI.Utils;
 
@@ -523,7 +524,7 @@ namespace renteBex.UI
         // Any failure in the licence lookup is swallowed and leaves the PDF/A controls as they
         // were.
         string ss = (string)AppDomain.CurrentDomain.GetData("renteBex_APPID");
-        if (!SysInfo.CheckInfoEx(ss, SysInfo.ProductType.PLUGINS, SysInfo.FeatureProductType.PDFA))
+        if (!SysInfo.CheckInfoEx(ss, 1, 4))
         {
           chkPDFA.Checked = false;
           chkPDFA.Enabled = false;

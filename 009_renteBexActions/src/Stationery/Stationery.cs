@@ -30,17 +30,6 @@ public enum VAlign
     Bottom
 }
 
-public class StationerySubtype
-{
-    public string DisplayName { get; set; }
-    public StationerySubtype() { }
-    public StationerySubtype(string displayName) { DisplayName = displayName; }
-    public override string ToString()
-    {
-        return DisplayName;
-    }
-}
-
 public class Stationery : XmlDataObject
 {
     private string _filePath = "";

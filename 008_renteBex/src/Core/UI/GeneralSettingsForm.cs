@@ -6,7 +6,6 @@ using NETCommon.Shell;
 using ProcessingFramework.Services;
 using renteBex.Core.Properties;
 using NETCommon.App;
-using Logger = Log.Log;
 
 namespace renteBex.Core.UI
 {
