@@ -1,9 +1,11 @@
 using PdfNET;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text;
 
 namespace renteBex.SplitByText
 {
@@ -92,10 +94,34 @@ namespace renteBex.SplitByText
         }
 
         /// <summary>
-        /// Processing entry point; performs no work in this class.
+        /// Splits the input document into sections: a new section starts at every page after the
+        /// first whose text matches SearchOptions (only the lines inside its area, when one is set).
         /// </summary>
         public void Process()
         {
+            List<int> startPages = new List<int> { 1 };
+            using (var doc = PdfDocument.Open(FilePath, true))
+            using (var reader = new PdfLL.PdfReader(FilePath))
+            {
+                RectangleF area = new RectangleF(SearchOptions.LeftIn, SearchOptions.TopIn, SearchOptions.WidthIn, SearchOptions.HeightIn);
+                int page = 0;
+                foreach (PdfLL.PdfPage p in reader.GetPages())
+                {
+                    page++;
+                    // Lines are placed by their centre, in inches from the top left of the page.
+                    float pageHeightIn = doc.GetPageSizeMM(page).Height / (float)25.4;
+                    StringBuilder text = new StringBuilder();
+                    foreach (PdfLL.TextChunk chunk in p.Contents.ExtractText(PdfLL.DecodeOptions.Default).TextChunks)
+                    {
+                        PointF centre = new PointF((chunk.Bounds.X + chunk.Bounds.Width / 2) / 72, pageHeightIn - (chunk.Bounds.Y + chunk.Bounds.Height / 2) / 72);
+                        if (!SearchOptions.IsArea || area.Contains(centre))
+                            text.Append(chunk.Text);
+                    }
+                    if (page > 1 && SearchOptions.IsMatch(text.ToString()))
+                        startPages.Add(page);
+                }
+            }
+            SplitDocument(startPages);
         }
 
         /// <summary>

@@ -256,7 +256,7 @@ namespace renteBex.Actions.Attachments
                 // is turned into the folder mode and the folder prompt is suppressed. This
                 // overwrites the stored settings on this instance, so a later WriteToXml persists
                 // the changed values.
-                if (full.IsServerInstallation)
+                if (Full.IsServerInstallation)
                 {
                     PdfA3AttachmentsFolderSilent = true;
                     if (PdfA3AttachmentsSelectType == 0)
@@ -633,9 +633,7 @@ namespace renteBex.Actions.Attachments
 
         public void ClearAttFields()
         {
-            // This uses the backing field directly. It is null until Full or FullUI has been
-            // accessed, and AddAttachments reads that same field.
-            full.ClearAttFields();
+            Full.ClearAttFields();
         }
     }
 }

@@ -348,7 +348,7 @@ namespace renteBex.Actions.AutoPrint2
 
 				PrintServer.Core.PrintEngine pe = (PrintServer.Core.PrintEngine)PrintEngine;
 				if (!PdfPrint.PrintDocument(filePath, printerName, pe, (PaperOrientation)this.Orientation,
-						this.Scale, (PrintServer.Core.PrintMode)this.PrintMode, pp, nrOfCopies, psk, psn, ref msg))
+						this.Scale, (PrintServer.Core.PrintMode)this.PrintMode, pp, nrOfCopies, psk, psn, out msg))
 				{
 					throw new ActionException(msg);
 				}

@@ -86,6 +86,7 @@ namespace renteBex.Actions.AutoPrint2 {
             this.cmbPrinters.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbPrinters.FormattingEnabled = true;
             this.cmbPrinters.Name = "cmbPrinters";
+            this.cmbPrinters.SelectedIndexChanged += new System.EventHandler(this.cmbPrinters_SelectedIndexChanged);
             // 
             // label2
             // 

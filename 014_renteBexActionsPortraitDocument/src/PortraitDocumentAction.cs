@@ -3,7 +3,6 @@ using System;
 using System.Xml;
 using NETCommon.DataAccessLayer;
 using System.Runtime.CompilerServices;
-using Log;
 using NETCommon;
 using System.Reflection.Emit;
 using NETCommon.Variables;

@@ -7,11 +7,9 @@ namespace renteBex.Actions.Variables
     using NETCommon;
     using NETCommon.DataAccessLayer;
     using NETCommon.Shell;
-    using NETCommon.Threading;
     using renteBex.Actions;
     using System.IO;
     using System.Text;
-    using NETCommon.Settings;
     using NETCommon.UI.Utils;
 
     /// <summary>

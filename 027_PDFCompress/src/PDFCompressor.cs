@@ -334,7 +334,7 @@ namespace PDFCompress
                     if ((set.OptimizeResolutionImageTypes == ImageResourceType.all) ||
                         (set.OptimizeResolutionImageTypes == ImageResourceType.colorImage))
                     {
-                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.colorImage, set.ColorImageSettings.OptimizeResolutionCompression,
+                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.colorImage, (PdfCompression)set.ColorImageSettings.OptimizeResolutionCompression,
                             ConvertCompression(set.CompressionSettings, true),
                             set.ColorImageSettings.OptimizeResolutionResolution.IsEmpty ? Resolution.Empty : new Resolution(set.ColorImageSettings.OptimizeResolutionResolution.Width, set.ColorImageSettings.OptimizeResolutionResolution.Height),
                             new Resolution(set.ColorImageSettings.OptimizeResolutionResolution.Width * (1.0f + set.ColorImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f), set.ColorImageSettings.OptimizeResolutionResolution.Height * (1.0f + set.ColorImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f)),
@@ -344,7 +344,7 @@ namespace PDFCompress
                     if ((set.OptimizeResolutionImageTypes == ImageResourceType.all) ||
                         (set.OptimizeResolutionImageTypes == ImageResourceType.indexed8Image))
                     {
-                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.indexed8Image, set.ColorImageSettings.OptimizeResolutionCompression,
+                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.indexed8Image, (PdfCompression)set.ColorImageSettings.OptimizeResolutionCompression,
                             ConvertCompression(set.CompressionSettings, true),
                             set.ColorImageSettings.OptimizeResolutionResolution.IsEmpty ? Resolution.Empty : new Resolution(set.ColorImageSettings.OptimizeResolutionResolution.Width, set.ColorImageSettings.OptimizeResolutionResolution.Height),
                             new Resolution(set.ColorImageSettings.OptimizeResolutionResolution.Width * (1.0f + set.ColorImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f), set.ColorImageSettings.OptimizeResolutionResolution.Height * (1.0f + set.ColorImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f)),
@@ -354,7 +354,7 @@ namespace PDFCompress
                     if ((set.OptimizeResolutionImageTypes == ImageResourceType.all) ||
                         (set.OptimizeResolutionImageTypes == ImageResourceType.grayImage))
                     {
-                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.grayImage, set.GrayImageSettings.OptimizeResolutionCompression,
+                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.grayImage, (PdfCompression)set.GrayImageSettings.OptimizeResolutionCompression,
                             ConvertCompression(set.CompressionSettings, false),
                             set.GrayImageSettings.OptimizeResolutionResolution.IsEmpty ? Resolution.Empty : new Resolution(set.GrayImageSettings.OptimizeResolutionResolution.Width, set.GrayImageSettings.OptimizeResolutionResolution.Height),
                             new Resolution(set.GrayImageSettings.OptimizeResolutionResolution.Width * (1.0f + set.GrayImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f), set.GrayImageSettings.OptimizeResolutionResolution.Height * (1.0f + set.GrayImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f)),
@@ -364,7 +364,7 @@ namespace PDFCompress
                     if ((set.OptimizeResolutionImageTypes == ImageResourceType.all) ||
                         (set.OptimizeResolutionImageTypes == ImageResourceType.bwImage))
                     {
-                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.bwImage, set.BWImageSettings.OptimizeResolutionCompression,
+                        set.InternalOptimizeImagesResolution(analyzer, ImageResourceType.bwImage, (PdfCompression)set.BWImageSettings.OptimizeResolutionCompression,
                             ConvertCompression(set.CompressionSettings, false),
                             set.BWImageSettings.OptimizeResolutionResolution.IsEmpty ? Resolution.Empty : new Resolution(set.BWImageSettings.OptimizeResolutionResolution.Width, set.BWImageSettings.OptimizeResolutionResolution.Height),
                             new Resolution(set.BWImageSettings.OptimizeResolutionResolution.Width * (1.0f + set.BWImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f), set.BWImageSettings.OptimizeResolutionResolution.Height * (1.0f + set.BWImageSettings.OptimizeResolutionMinResolutionPerc / 100.0f)),
@@ -537,7 +537,7 @@ namespace PDFCompress
                             document.Dispose();
 
                             // task finished
-                            ad.ProcessingStatus = optimizedSize > 0 ? AsyncData.Status.finished : AsyncData.Status.noSaving;
+                            ad.ProcessingStatus = optimizedSize > 0 ? AsyncData.Status.succeeded : AsyncData.Status.error;
 
                             ad.Compression = GetPercent(docStream.Length, optimizedSize);
 
@@ -603,7 +603,7 @@ namespace PDFCompress
                             document.Dispose();
 
                             // task finished
-                            ad.ProcessingStatus = optimizedSize > 0 ? AsyncData.Status.finished : AsyncData.Status.noSaving;
+                            ad.ProcessingStatus = optimizedSize > 0 ? AsyncData.Status.succeeded : AsyncData.Status.error;
 
                             // alerting anyone who listening
                             ad.RiseFinished();
@@ -714,7 +714,7 @@ namespace PDFCompress
         public void Import(String filePath, String[] profiles)
         {
             String newpath = this.ProfilesFolder;
-            newpath.TrimEnd(new char[] { '\\' });
+            newpath = newpath.TrimEnd(new char[] { '\\' });
             Directory.CreateDirectory(newpath);
             using (ZipStorer zips = ZipStorer.Open(filePath, FileAccess.Read))
             {
@@ -757,7 +757,7 @@ namespace PDFCompress
         public void Export(String[] profiles, String filePath)
         {
             String path = this.ProfilesFolder;
-            path.TrimEnd(new char[] { '\\' });
+            path = path.TrimEnd(new char[] { '\\' });
 
             Directory.CreateDirectory(path);
             using (ZipStorer zips = ZipStorer.Create(filePath, "PDFCompressor profiles"))
@@ -777,7 +777,7 @@ namespace PDFCompress
         {
             List<String> profiles = new List<string>();
             String path = ProfilesFolder;
-            path.TrimEnd(new char[] { '\\' });
+            path = path.TrimEnd(new char[] { '\\' });
             Directory.CreateDirectory(path);
             String [] list = Directory.GetFiles(path, "*" + ProfilesExtension);
             foreach (String str in list)

@@ -232,7 +232,7 @@ namespace PDFCompress
             List<string> result = new List<string>();
 
             string folder = ProfilesFolder;
-            folder.TrimEnd(new char[] { '\\' });
+            folder = folder.TrimEnd(new char[] { '\\' });
 
             // Creates the folder when it is missing so GetFiles does not throw; an empty folder
             // gives an empty array.
@@ -430,7 +430,7 @@ namespace PDFCompress
             // present, both keep their previous state.
             if (compressor.CompressionData.ResourcesCompression == (PDFOptimizerSettings.PDFCompressionTypes.lzw |
                         PDFOptimizerSettings.PDFCompressionTypes.none |
-                        PDFOptimizerSettings.PDFCompressionTypes.deflate))
+                        PDFOptimizerSettings.PDFCompressionTypes.zip))
             {
                 checkBoxResourcesCompressionAll.Checked = true;
             }
@@ -508,7 +508,7 @@ namespace PDFCompress
                 // none alone. Deflate is only reachable through "All".
                 compressor.CompressionData.ResourcesCompression =
                     PDFOptimizerSettings.PDFCompressionTypes.lzw |
-                    PDFOptimizerSettings.PDFCompressionTypes.deflate |
+                    PDFOptimizerSettings.PDFCompressionTypes.zip |
                     PDFOptimizerSettings.PDFCompressionTypes.none;
             }
             else

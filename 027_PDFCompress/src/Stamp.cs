@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Diagnostics;
 using System.Drawing;
 using Vintasoft.Imaging;
 using Vintasoft.Imaging.Pdf;
@@ -76,6 +77,15 @@ namespace PDFCompress
                     uiFont += " Italic";
                 }
                 uiFont += " (TrueType)";
+                // Mono has no registry font list: fontconfig names the file that serves the family.
+                if (FontClass == null)
+                {
+                    ProcessStartInfo psi = new ProcessStartInfo("fc-match", "-f %{file} \"" + familyName + (bold ? ":bold" : "") + (italic ? ":italic" : "") + "\"");
+                    psi.UseShellExecute = false;
+                    psi.RedirectStandardOutput = true;
+                    using (Process p = Process.Start(psi))
+                        return p.StandardOutput.ReadToEnd().Trim();
+                }
                 // The "" default keeps the value non-null, so ToString and the Length checks never
                 // see null.
                 string fontfile = FontClass.GetValue(uiFont, "").ToString();

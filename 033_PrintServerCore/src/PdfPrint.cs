@@ -12,8 +12,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Threading;
 
-using NETCommon.Net;
-using NETCommon.XML;
 using NETCommon.Shell;
 
 namespace PrintServer.Core
@@ -398,13 +396,10 @@ namespace PrintServer.Core
                                         // directly.
                                         System.Drawing.Size maxRes = maxResolutionDPI;
 
-                                        // These margins are read from pd before its
-                                        // PrinterSettings are replaced, so they come from the
-                                        // printer pd started with, not from printerName.
+                                        pd.PrinterSettings = ps;
                                         int hx = (int)pd.DefaultPageSettings.HardMarginX;
                                         int hy = (int)pd.DefaultPageSettings.HardMarginY;
 
-                                        pd.PrinterSettings = ps;
                                         pd.DefaultPageSettings.Margins = new System.Drawing.Printing.Margins(hx, hx, hy, hy);
                                         pd.OriginAtMargins = false;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Xml;
 
 namespace NETCommon.DataAccessLayer
@@ -32,6 +34,18 @@ namespace NETCommon.DataAccessLayer
 					item.ReadFromXml((XmlElement)node);
 					items.Add(item);
 				}
+			OnChanged();
+		}
+
+		/// <summary>
+		/// Orders the items by the value of one of their properties.
+		/// </summary>
+		public void ApplySort(PropertyDescriptor property, ListSortDirection direction)
+		{
+			List<T> sorted = new List<T>(items);
+			sorted.Sort((a, b) => Comparer<object>.Default.Compare(property.GetValue(a), property.GetValue(b)) * (direction == ListSortDirection.Ascending ? 1 : -1));
+			items.Clear();
+			items.AddRange(sorted);
 			OnChanged();
 		}
 

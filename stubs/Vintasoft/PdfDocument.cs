@@ -21,6 +21,7 @@ namespace Vintasoft.Imaging.Pdf
         Stream sourceStream;
         string sourcePath;
         string password;
+        EncryptionSystem encryption;
         byte[] bytes;
         bool dirty = true;
         Sharp.PdfDocument importCopy;
@@ -29,6 +30,7 @@ namespace Vintasoft.Imaging.Pdf
         PdfPageCollection pages;
         PdfFontManager fontManager;
         PdfRenderingSettings renderingSettings = new PdfRenderingSettings();
+        readonly Dictionary<Sharp.PdfDictionary, PdfResource.Handle> handles = new Dictionary<Sharp.PdfDictionary, PdfResource.Handle>();
 
         static PdfDocument()
         {
@@ -109,6 +111,14 @@ namespace Vintasoft.Imaging.Pdf
             return AuthorizationResult;
         }
 
+        internal PdfResource.Handle HandleOf(Sharp.PdfDictionary dictionary)
+        {
+            PdfResource.Handle h;
+            if (!handles.TryGetValue(dictionary, out h))
+                handles[dictionary] = h = new PdfResource.Handle { Dictionary = dictionary };
+            return h;
+        }
+
         /// <summary>Marks the document changed, so the next read of its bytes writes it anew.</summary>
         internal void Changed()
         {
@@ -121,11 +131,24 @@ namespace Vintasoft.Imaging.Pdf
             if (dirty || bytes == null)
             {
                 MemoryStream ms = new MemoryStream();
+                // A reopened document lost its encryption: it is set again, as the SDK keeps it.
+                if (encryption != null)
+                    encryption.Apply(Doc);
                 Doc.Save(ms, false);
                 bytes = ms.ToArray();
+                HashSet<Sharp.PdfObject> written = new HashSet<Sharp.PdfObject>(Doc.Internals.AllObjects);
                 Doc = password == null
                     ? PdfReader.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Modify)
                     : PdfReader.Open(new MemoryStream(bytes), password, PdfDocumentOpenMode.Modify);
+                // Saving numbered the written objects as in the copy, so handed-out resources move to theirs.
+                List<PdfResource.Handle> moved = new List<PdfResource.Handle>(handles.Values);
+                handles.Clear();
+                foreach (PdfResource.Handle h in moved)
+                {
+                    Sharp.PdfDictionary d = written.Contains(h.Dictionary) ? Doc.Internals.GetObject(h.Dictionary.Reference.ObjectID) as Sharp.PdfDictionary : null;
+                    if (d != null)
+                        handles[h.Dictionary = d] = h;
+                }
                 dirty = false;
                 pages.Rebind();
                 if (importCopy != null)
@@ -364,6 +387,7 @@ namespace Vintasoft.Imaging.Pdf
             if (encryption == null)
                 return;
             encryption.Apply(Doc);
+            this.encryption = encryption;
             password = string.IsNullOrEmpty(encryption.OwnerPassword) ? encryption.UserPassword : encryption.OwnerPassword;
         }
 

@@ -335,12 +335,23 @@ namespace Vintasoft.Imaging.Pdf.Tree
     /// <summary>A stream or dictionary object of the document.</summary>
     public class PdfResource
     {
-        internal readonly Sharp.PdfDictionary Dictionary;
+        /// <summary>The object behind a resource; the document moves it to its copy when it writes itself anew.</summary>
+        internal sealed class Handle
+        {
+            internal Sharp.PdfDictionary Dictionary;
+        }
+
+        readonly Handle handle;
+
+        internal Sharp.PdfDictionary Dictionary
+        {
+            get { return handle.Dictionary; }
+        }
 
         internal PdfResource(PdfDocument document, Sharp.PdfDictionary dictionary)
         {
             Document = document;
-            Dictionary = dictionary;
+            handle = document.HandleOf(dictionary);
         }
 
         public PdfDocument Document { get; private set; }
@@ -425,12 +436,12 @@ namespace Vintasoft.Imaging.Pdf.Tree
 
         public override bool Equals(object obj)
         {
-            return obj is PdfResource && ((PdfResource)obj).Dictionary == Dictionary;
+            return obj is PdfResource && ((PdfResource)obj).handle == handle;
         }
 
         public override int GetHashCode()
         {
-            return Dictionary.GetHashCode();
+            return handle.GetHashCode();
         }
     }
 

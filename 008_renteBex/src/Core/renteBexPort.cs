@@ -342,7 +342,7 @@ namespace renteBex.Core
             finally
             {
                 if (action != null)
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(action);
+                    ReleasePage(action);
             }
         }
 
@@ -372,7 +372,7 @@ namespace renteBex.Core
             finally
             {
                 if (action != null)
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(action);
+                    ReleasePage(action);
             }
 
             Log.Information("Configure port(destination) {0}", printerName);
@@ -409,7 +409,7 @@ namespace renteBex.Core
             finally
             {
                 if (destination != null)
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(destination);
+                    ReleasePage(destination);
             }
 
             Log.Information("Configure port(setdesttype) {0}", printerName);
@@ -445,7 +445,7 @@ namespace renteBex.Core
                 }
                 finally
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(action);
+                    ReleasePage(action);
                 }
             }
             catch
@@ -471,7 +471,7 @@ namespace renteBex.Core
                 }
                 finally
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(action);
+                    ReleasePage(action);
                 }
             }
             catch
@@ -522,7 +522,7 @@ namespace renteBex.Core
                         }
                         finally
                         {
-                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pdf);
+                            ReleasePage(pdf);
                         }
                     }
                 }
@@ -539,7 +539,7 @@ namespace renteBex.Core
                         }
                         finally
                         {
-                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pdf);
+                            ReleasePage(pdf);
                         }
                     }
 
@@ -571,7 +571,7 @@ namespace renteBex.Core
             finally
             {
 				if (layout != null)
-					System.Runtime.InteropServices.Marshal.FinalReleaseComObject(layout);
+					ReleasePage(layout);
             }
         }
 
@@ -650,7 +650,9 @@ namespace renteBex.Core
             }
             catch(Exception x)
             {
-                AppMessageBox.DisplayError("AddPrinter", x);
+                // Logged like the other failures of Init: without a print spooler (winspool.drv)
+                // the start goes on without the printer.
+                Log.Error("AddPrinter: {0}", x.Message);
             }
         }
 
@@ -690,6 +692,16 @@ namespace renteBex.Core
 
         private void port_OnEndDocPort()
         {
+        }
+
+        /// <summary>
+        /// The port's pages are COM objects of the driver; a page that is none (the driver's
+        /// stand-in here) holds nothing to release.
+        /// </summary>
+        private static void ReleasePage(object page)
+        {
+            if (System.Runtime.InteropServices.Marshal.IsComObject(page))
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(page);
         }
     }
 
