@@ -137,7 +137,7 @@ namespace renteBex.UI
         // A batch setting wins only when its Defined flag is set; otherwise the application config
         // applies.
         bool addremoveAllowed = (batch!=null&&batch.Settings!=null && batch.Settings.IsAllowAddRemoveDefined) ? batch.Settings.AllowAddRemove : Core.Application.Current.Config.AllowAddRemove;
-        bool changeOrderAllowed = (batch!=null&&batch.Settings!=null) ? batch.Settings.AllowChangeOrder && batch.Settings.IsAllowChangeOrderDefined : Core.Application.Current.Config.AllowChangeOrder;
+        bool changeOrderAllowed = (batch!=null&&batch.Settings!=null && batch.Settings.IsAllowChangeOrderDefined) ? batch.Settings.AllowChangeOrder : Core.Application.Current.Config.AllowChangeOrder;
         bool allowImport = (batch!=null&&batch.Settings!=null && batch.Settings.IsAllowImportDefined) ? batch.Settings.AllowImport : Core.Application.Current.Config.AllowImport;
         ActionListEditorFrm frmAdvanced = new ActionListEditorFrm(actions, addremoveAllowed, changeOrderAllowed, allowImport);
         frmAdvanced.ShowDialog();
@@ -232,8 +232,8 @@ namespace renteBex.UI
           {
             if (ei != item)
             {
-              ei.Action.Enabled = true;
-              ei.Checked = true;
+              ei.Action.Enabled = false;
+              ei.Checked = false;
             }
             else
             {

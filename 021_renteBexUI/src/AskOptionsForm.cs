@@ -698,7 +698,7 @@ namespace renteBex.UI
 			else
 			{
 				int nPages = 0; 
-				System.Drawing.SizeF size = stat.GetPageSize(subtype, ref nPages);
+				System.Drawing.SizeF size = stat.GetPageSize(subtype, out nPages);
 				if (size.IsEmpty)
 					this.txtSize.Text = "";
 				else

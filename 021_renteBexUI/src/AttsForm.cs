@@ -74,11 +74,6 @@ namespace renteBex.UI
                 }
             }
 
-            if (c.PdfA3Zip && string.IsNullOrEmpty(c.PdfA3ZipFileName))
-            {
-                c.PdfA3Zip = false;
-            }
-
             // The list is saved as alternating name and description fields, each followed by "|".
             // For example, a.pdf described as A plus b.xml described as B gives
             // "a.pdf|A|b.xml|B|".
@@ -92,6 +87,11 @@ namespace renteBex.UI
             c.PdfA3Zip = chkZipAttachments.Checked;
             c.PdfA3ZipNoUseFolder = chkDoNotUseFolderZip.Checked;
             c.PdfA3ZipFileName = txtZipName.Text.Trim();
+
+            if (c.PdfA3Zip && string.IsNullOrEmpty(c.PdfA3ZipFileName))
+            {
+                c.PdfA3Zip = false;
+            }
 
             this.DialogResult = DialogResult.OK;
         }

@@ -795,7 +795,7 @@ namespace renteBex.UI
         if (!fromProcessQueue & searchActions)
         {
           Log.Information("Not from process queue, search for XML is checked, before extract batch from PDF");
-          batchXML = Core.Application.ExtractBatchFromPdf(filePath, ref firstPage, ref firstPageOffSet);
+          batchXML = Core.Application.ExtractBatchFromPdf(filePath, out firstPage, out firstPageOffSet);
           Log.Information("After extract batch from PDF");
 
           Log.Information("BatchXML: \r\n{0}\r\n", batchXML);
@@ -820,7 +820,7 @@ namespace renteBex.UI
           {
             Log.Information("BatchXML is empty, extracting variables...");
 
-            Dictionary<string, string> extVars = Core.Application.ExtractVariablesFromPdf(filePath, ref firstPage, ref firstPageOffSet);
+            Dictionary<string, string> extVars = Core.Application.ExtractVariablesFromPdf(filePath, out firstPage, out firstPageOffSet);
             if (extVars != null)
             {
               extractedVars = new VariableCollection();
@@ -1837,7 +1837,7 @@ namespace renteBex.UI
         string filter = "ipccx";
         string errorReason = "";
         string outputFilePath = "";
-        if (!Core.Application.Current.SaveServerConfig(ref outputFilePath, filter, ref errorReason))
+        if (!Core.Application.Current.SaveServerConfig(out outputFilePath, filter, out errorReason))
         {
           AppMessageBox.DisplayError(Properties.Resources.strErrorSaveSettings + "\r\n" + errorReason);
           return;

@@ -363,8 +363,10 @@ namespace renteBex.UI
                     };
                 }
 
-                // The level test repeats the one above and changes nothing: the flag is false only
-                // when the level is positive.
+                batch.Run(filePath, context);
+
+                // After the batch: converts the file when no modifying action ran the conversion
+                // through the AfterLastModifyEvent.
                 if (!pdfaConversionDone && context.PdfANeededLevel > 0)
                 {
                     List<string> errors = new List<string>();
@@ -380,7 +382,6 @@ namespace renteBex.UI
                     }
                 }
 
-                batch.Run(filePath, context);
 
                 this.Text = Properties.Resources.strProcessingFinished;
                 progress.Value = progress.Maximum;

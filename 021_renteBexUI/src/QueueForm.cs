@@ -333,7 +333,7 @@ namespace renteBex.UI
             try
             {
                 string errMsg = "";
-                string fnProcessed = this.Q.MergeQueue("", true, ref errMsg);
+                string fnProcessed = this.Q.MergeQueue("", true, out errMsg);
 
                 // The form closes only after the merged file has been handed to the main window.
                 // If the merge or the hand-off fails, an error is shown and the queue stays open.

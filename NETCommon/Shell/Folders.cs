@@ -8,8 +8,8 @@ namespace NETCommon.Shell {
 	public static class Folders {
 		public static string GetEntryAssemblyPath() {
 			// CodeBase is a file URI, so LocalPath turns it back into a local path with unescaped
-			// characters.
-			return new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).LocalPath;
+			// characters. A host without an entry assembly (a test runner) counts this library's.
+			return new Uri((Assembly.GetEntryAssembly() ?? typeof(Folders).Assembly).GetName().CodeBase).LocalPath;
 		}
 
 		public static string GetEntryAssemblyFolder() {

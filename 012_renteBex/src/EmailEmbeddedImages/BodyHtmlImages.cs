@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.IO;
+using RalveLia;
 
 namespace EmailEmbeddedImages
 {
@@ -101,10 +102,10 @@ namespace EmailEmbeddedImages
                 }
 
                 // Any other value is read as a file path or file URI, and is kept only if that
-                // file exists.
-                if (isLocal)
+                // file exists; a relative value is skipped.
+                Uri uri;
+                if (isLocal && Uri.TryCreate(v, UriKind.Absolute, out uri))
                 {
-                    Uri uri = new Uri(v);
                     string path = Uri.UnescapeDataString(uri.LocalPath);
                     img = new BodyHtmlImages(ImageSrcType.local, path);
                     if (File.Exists(path))

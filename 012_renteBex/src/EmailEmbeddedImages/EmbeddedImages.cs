@@ -8,6 +8,7 @@ using System.Text;
 using System;
 using System.Drawing;
 using System.Collections.Generic;
+using RalveLia;
 
 namespace EmailEmbeddedImages
 {

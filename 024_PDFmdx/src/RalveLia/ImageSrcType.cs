@@ -3,7 +3,7 @@ namespace RalveLia
     /// <summary>
     /// Values are explicit so stored numbers keep their meaning.
     /// </summary>
-    internal enum ImageSrcType
+    public enum ImageSrcType
     {
         none = 0,
         local = 1,

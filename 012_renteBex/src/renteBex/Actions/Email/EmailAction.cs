@@ -135,9 +135,9 @@ namespace renteBex.Actions.Email
 					//**************BATCH EXECUTE!
 					PrepareVariables(filePath, context);
 
-					// Batch runs accept only the Outlook engine setting. The check comes after
+					// Batch runs accept only the SMTP engine setting. The check comes after
 					// recipients and variables have been prepared.
-					if (EngineType != EmailEngineType.Outlook)
+					if (EngineType != EmailEngineType.Smtp)
 						throw new Exception(Properties.Resources.strEmailEngineNotSupportedInBatch);
 
 					Log.Information("Before SendMail");
@@ -154,7 +154,7 @@ namespace renteBex.Actions.Email
 					int notesSendingOption = NotesSettings.SendingOption;
 					AttachmentCollection origAtts;
 
-					if (EngineType == EmailEngineType.Outlook || EngineType == EmailEngineType.Notes)
+					if (EngineType == EmailEngineType.Smtp || EngineType == EmailEngineType.Notes)
 					{
 						// The compose dialog is shown unless the action is silent and already has
 						// a destination. Cancelling aborts the run with an exception.
@@ -214,19 +214,19 @@ namespace renteBex.Actions.Email
 								Attachments[0].DisplayName = Path.GetFileName(Attachments[0].FilePath);
 						}
 
-						if (EngineType == EmailEngineType.Outlook)
+						if (EngineType == EmailEngineType.Smtp)
 						{
 							Log.Information("Before SendMail");
 							SendEmail(filePath, context);
 							Log.Information(new renteBexLogEntry { FilePath = filePath, Format = "After SendMail" });
 						}
 						else
-						//not outlook, so we can send somewhat with different attach name/tmp file
+						//not smtp, so we can send somewhat with different attach name/tmp file
 						{
 							if (!DoNotSendAttachment)
 							{
 								string tmpFile = filePath;
-								if (EngineType != EmailEngineType.Outlook)
+								if (EngineType != EmailEngineType.Smtp)
 								{
 									//copy attachment to new name by storing it to temp folder
 									tmpFile = CopyToSubfolder(tmpFile, Attachments[0].DisplayName);
@@ -492,9 +492,8 @@ namespace renteBex.Actions.Email
 							sig = File.ReadAllText(sig);
 				}
 				catch { }
-				// On this path a CRLF separator is added before the signature even when the body
-				// is HTML.
-				message.Body += "\r\n" + sig;
+				// The separator follows the body format.
+				message.Body += (Body.IsHtml ? "<br />" : "\r\n") + sig;
 			}
 		}
 

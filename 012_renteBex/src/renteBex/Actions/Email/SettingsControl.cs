@@ -256,8 +256,8 @@ namespace renteBex.Actions.Email
             // enum order.
             bool smtp = (cmbEmail.SelectedIndex == (int)EmailEngineType.Smtp);
             bool notes = (cmbEmail.SelectedIndex == (int)EmailEngineType.Notes);
-            bool redemption = (cmbEmail.SelectedIndex == (int)EmailEngineType.Redemption);
-            bool client = (cmbEmail.SelectedIndex == (int)EmailEngineType.Client);
+            bool redemption = (cmbEmail.SelectedIndex == (int)EmailEngineType.Mapi);
+            bool client = (cmbEmail.SelectedIndex == (int)EmailEngineType.Outlook);
             Control[] controls = new Control[] { labelSMTPServer, txtServer, labelSMTPUserName, txtUserName, labelSMTPPassword, txtPassword, labelSMTPPort, txtPort, 
                 labelSMTPSender, txtSenderAddres, labelTestTo, groupTest, txtTestTo, btnTest};
 
@@ -419,7 +419,7 @@ namespace renteBex.Actions.Email
         }
 
         /// <summary>
-        /// Only ';' separates addresses here, although saving also splits on ','. Entries starting
+        /// Addresses are split and trimmed as saving does, on ',' and ';'. Entries starting
         /// with '%' are accepted as variables without checking the address. Empty input is valid
         /// and returns an empty firstInvalid.
         /// </summary>
@@ -428,11 +428,11 @@ namespace renteBex.Actions.Email
             firstInvalid = "";
             addresses = addresses.Trim();
             if (string.IsNullOrEmpty(addresses)) { return true; }
-            string[] ads = addresses.Split(new char[]{';'}, StringSplitOptions.RemoveEmptyEntries);
-            foreach(string a in ads)
+            string[] ads = addresses.Split(new char[]{',', ';'}, StringSplitOptions.RemoveEmptyEntries);
+            foreach(string ad in ads)
             {
-                // Entries are not trimmed, so a space after ';' is passed to ValidateEmail as part
-                // of the address.
+                string a = ad.Trim();
+                if (a.Length == 0) { continue; }
                 if (!(a.StartsWith("%") || Utils.ValidateEmail(a))) {firstInvalid = a; return false;}
             }
             return true;
