@@ -124,7 +124,6 @@ namespace renteBex.Interface
             binding.Security.Mode = SecurityMode.None;
             binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
             binding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.None;
-            binding.Security.Transport.SslProtocols = SslProtocols.None;
             // Each phase can take up to 30 seconds, so a call to an application that hangs can
             // block the caller that long.
             binding.OpenTimeout = TimeSpan.FromSeconds(30);

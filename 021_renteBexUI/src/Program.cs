@@ -58,9 +58,9 @@ namespace renteBex.UI
                 DebugLog.Name = "renteBexClient";
 
                 NETCommon.App.CommandLine cmd = new NETCommon.App.CommandLine(args);
-                // The process always starts as a client, so the server branches below run only if
-                // this is changed.
-                IsClient = true;
+                // Started with /server, the program runs as the server with its hot folders;
+                // otherwise as the client.
+                IsClient = !cmd.IsOptionExists("server");
 
                 // /FROMSETUP only starts this program again with /fromsetup2 through the shell,
                 // then exits; launch failures are ignored.

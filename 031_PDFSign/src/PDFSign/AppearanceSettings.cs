@@ -86,6 +86,26 @@ namespace PDFSign
 
         #region [.signature pages.]
         public string PagesToSign { get; set; } = "1";
+
+        /// <summary>
+        /// The page that Pages = pages.CurrentPage signs.
+        /// </summary>
+        public int Page { get; set; } = 1;
+
+        /// <summary>
+        /// The page choice of older profiles. It sets PagesToSign the way LoadFromRegistry maps the
+        /// older "pages" value.
+        /// </summary>
+        public pages Pages
+        {
+            get { return pagesChoice; }
+            set
+            {
+                pagesChoice = value;
+                PagesToSign = value == pages.First ? "1" : Page.ToString();
+            }
+        }
+        private pages pagesChoice = pages.First;
         #endregion
 
         #region [.position, shape & offset.]
@@ -712,6 +732,24 @@ namespace PDFSign
         }
 
         /// <summary>
+        /// Position names of older profiles
+        /// </summary>
+        public static class position
+        {
+            public const PagePosition BottomLeft = PagePosition.bottomLeft;
+            public const PagePosition BottomRight = PagePosition.bottomRight;
+        }
+
+        /// <summary>
+        /// The page choice of older profiles, with the numbers of the older "pages" value
+        /// </summary>
+        public enum pages
+        {
+            First = 0,
+            CurrentPage = 2
+        }
+
+        /// <summary>
         /// Specifies text align options for the text
         /// </summary>
         public enum SignatureTextAlign
@@ -719,7 +757,9 @@ namespace PDFSign
             left = 0,
             center = 1,
             right = 2,
-            justify = 3
+            justify = 3,
+            Left = left,
+            Right = right
         }
 
         /// <summary>
@@ -730,6 +770,8 @@ namespace PDFSign
             imageAndText = 0,	   // text and image are visible
             imageAsBackground = 1,  // text in front, image stretched as background
             imageOnly = 2,		   // only the image is visible
+            ImageLeft = imageAndText,
+            TextBelowLogo = imageAndText
         }
 
         /// <summary>
@@ -752,6 +794,17 @@ namespace PDFSign
             subject = 16,
 
             custom = 32,
+
+            Signer = signer,
+            SignedBy = signer,
+            Location = location,
+            Reason = reason,
+            Date = date,
+
+            /// <summary>
+            /// Set by older profiles; it adds nothing to the signature text.
+            /// </summary>
+            LoadImage = 64,
         }
         #endregion
     }

@@ -22,13 +22,32 @@ namespace PDFSign
         {
             currentUser = 0,
             localMachine,
-            root
+            root,
+            CurrentUser = currentUser,
+            LocalMachine = localMachine
         }
 
         public enum CertificateLocation
         {
             windowsStore = 0,
-            pfxFile
+            pfxFile,
+            File = pfxFile
+        }
+
+        /// <summary>
+        /// Location names of older profiles
+        /// </summary>
+        public static class certificateLocation
+        {
+            public const CertificateLocation Certificate = CertificateLocation.windowsStore;
+        }
+
+        /// <summary>
+        /// Store names of older profiles
+        /// </summary>
+        public static class certificateStore
+        {
+            public const CertificateStore FromFile = CertificateStore.currentUser;
         }
 
         public CertificateSettings()
@@ -115,7 +134,7 @@ namespace PDFSign
                     }
                     else
                     {
-                        cert = Core.GetCert(Store, IssuerOrPath, SN);
+                        cert = PDFSign.GetCert(Store, IssuerOrPath, SN);
                     }
                     if (cert != null)
                     {

@@ -244,7 +244,7 @@ namespace PDFSign
                 }
 
                 // The store recorded here follows the same root flag passed to SaveInStore.
-                certificateInfo = new CertificateSettings((root) ? CertificateSettings.CertificateStore.root : CertificateSettings.CertificateStore.my, 
+                certificateInfo = new CertificateSettings((root) ? CertificateSettings.CertificateStore.root : CertificateSettings.CertificateStore.currentUser, 
                     cert.CN, "", "", dateTimePickerFrom.Value, dateTimePickerTo.Value);
                 if (root)
                     certificateInfo.Store = CertificateSettings.CertificateStore.root;

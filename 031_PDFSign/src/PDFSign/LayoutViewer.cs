@@ -481,9 +481,14 @@ namespace PDFSign
                     blancPdf.Pages.Add(blanc);
                     blancPdf.Save(blancStream);
                 }
-                // Signing reads the blank document from the start of the stream.
+                // Signing reads the blank document from the start of the stream and writes the
+                // signed one into a new stream.
                 blancStream.Seek(0, SeekOrigin.Begin);
-                bool tic = PdfSign.Sign(blancStream, blancStream, "", this.ParentForm);
+                MemoryStream signedStream = new MemoryStream();
+                bool tic = PdfSign.Sign(blancStream, signedStream, "", this.ParentForm);
+                blancStream.Dispose();
+                blancStream = signedStream;
+                blancStream.Seek(0, SeekOrigin.Begin);
                 blancPdf.Dispose();
                 // Reopened from the signed stream, so the template annotation includes what
                 // signing added.

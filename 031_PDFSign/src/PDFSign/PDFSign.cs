@@ -227,17 +227,25 @@ namespace PDFSign
         /// <summary>
         /// Which hash algorithm will be used to calculate digest from pdf to be signed
         /// </summary>
-        public enum Hash { SHA1, SHA256, SHA384, SHA512 };
+        public enum Hash { SHA1, SHA256, SHA384, SHA512, Sha512 = SHA512 };
 
         /// <summary>
         /// Set the document certification: what could be changed after signature application
         /// </summary>
-        public enum CertifyRights { none, noChanges, annotationsAndFormFill, formFill };
+        public enum CertifyRights { none, noChanges, annotationsAndFormFill, formFill, None = none, NoChanges = noChanges };
+
+        /// <summary>
+        /// Certification names of older profiles
+        /// </summary>
+        public static class Certify
+        {
+            public const CertifyRights NotCertified = CertifyRights.none;
+        }
 
         /// <summary>
         /// What action should be performed form the signed file
         /// </summary>
-        public enum Action { overwrite, suffix, outputFolder };
+        public enum Action { overwrite, suffix, outputFolder, None, Open, CertifyForbidChange };
 
         /// <summary>
         /// Get profile names
@@ -248,7 +256,7 @@ namespace PDFSign
             List<string> list = new List<string>();
 
             string folder = PDFSign.ProfilesFolder;
-            folder.TrimEnd(new[] { '\\' });
+            folder = folder.TrimEnd(new[] { '\\' });
 
             Directory.CreateDirectory(folder);
 
@@ -306,7 +314,7 @@ namespace PDFSign
             List<string> list = new List<string>();
 
             string folder = PDFSign.ProfilesFolder;
-            folder.TrimEnd(new[] { '\\' });
+            folder = folder.TrimEnd(new[] { '\\' });
 
             Directory.CreateDirectory(folder);
 
@@ -378,7 +386,7 @@ namespace PDFSign
         public static void ImportProfiles(string filePath, string[] profiles)
         {
             string folder = PDFSign.ProfilesFolder;
-            folder.TrimEnd(new[] { '\\' });
+            folder = folder.TrimEnd(new[] { '\\' });
 
             Directory.CreateDirectory(folder);
 
@@ -550,7 +558,7 @@ namespace PDFSign
         public static void ExportProfiles(string[] profiles, string filePath)
         {
             string folder = PDFSign.ProfilesFolder;
-            folder.TrimEnd(new[] { '\\' });
+            folder = folder.TrimEnd(new[] { '\\' });
 
             Directory.CreateDirectory(folder);
 
@@ -632,7 +640,7 @@ namespace PDFSign
         public static void ExportSecurityProfiles(string[] securityProfiles, string filePath)
         {
             string folder = PDFSign.ProfilesFolder;
-            folder.TrimEnd(new[] { '\\' });
+            folder = folder.TrimEnd(new[] { '\\' });
 
             Directory.CreateDirectory(folder);
 
@@ -1119,19 +1127,19 @@ namespace PDFSign
             switch (appearance.TextAlign)
             {
                 case AppearanceSettings.SignatureTextAlign.left:
-                    sig.SignatureTextAlign = SignatureTextAlign.left;
+                    sig.SignatureTextAlign = 1;
                     break;
                 case AppearanceSettings.SignatureTextAlign.center:
-                    sig.SignatureTextAlign = SignatureTextAlign.center;
+                    sig.SignatureTextAlign = 3;
                     break;
                 case AppearanceSettings.SignatureTextAlign.right:
-                    sig.SignatureTextAlign = SignatureTextAlign.right;
+                    sig.SignatureTextAlign = 2;
                     break;
                 case AppearanceSettings.SignatureTextAlign.justify:
-                    sig.SignatureTextAlign = SignatureTextAlign.justify;
+                    sig.SignatureTextAlign = 4;
                     break;
                 default:
-                    sig.SignatureTextAlign = SignatureTextAlign.left;
+                    sig.SignatureTextAlign = 1;
                     break;
             }
 
@@ -1359,7 +1367,7 @@ namespace PDFSign
             }
 
             sig.FontSize = (int)appearance.FontSize;
-            sig.FontColor = new iTextSharp.text.Color(appearance.FontColor);
+            sig.FontColor = new BaseColor(appearance.FontColor);
 
             sig.SaveAsPdfA = Pdfa;
 
@@ -1914,7 +1922,7 @@ namespace PDFSign
         /// <param name="password">If the input document is encrypted, open password</param>
         /// <param name="parentForm">Parent window to display possible certificate selection dialog</param>
         /// <returns></returns>
-        internal bool Sign(Stream input, Stream output, string password = "", Form parentForm = null)
+        public bool Sign(Stream input, Stream output, string password = "", Form parentForm = null)
         {
             SearchData searchData = null;
 

@@ -11,7 +11,6 @@ using Vintasoft.Imaging.Pdf.Tree.InteractiveForms;
 using Vintasoft.Imaging.Pdf.UI.InteractiveForms;
 using Vintasoft.Imaging.Pdf.Tree.Content.Text;
 using Vintasoft.Imaging.Pdf.Tree.Content;
-using Log.Common;
 
 
 namespace PDFSign

@@ -71,6 +71,11 @@ namespace PDFSign
     /// Gets / sets the allowed changes
     /// </summary>
     public ChangePermissions Change { get; set; }
+
+    /// <summary>
+    /// Gets / sets whether the document is encrypted
+    /// </summary>
+    public bool Encrypt { get; set; }
     #endregion
 
     #region [.save/load.]
@@ -236,6 +241,8 @@ namespace PDFSign
 			RC4_128 = 1,  // 128bit RC4 encryption algorithm
 			AES_128 = 2,  // 128bit AES encryption algorithm
       AES_256 = 3,  // 256bit AES encryption algorithm 
+      AES128 = AES_128,
+      AES256 = AES_256,
     }
 
     /// <summary>
@@ -245,7 +252,9 @@ namespace PDFSign
     {
       none = 0,		  // no print at all
       low = 1,		  // low resolution
-      high = 2		  // high resolution
+      high = 2,		  // high resolution
+      None = none,
+      AllowPrinting = high
     }
 
     /// <summary>
@@ -257,7 +266,9 @@ namespace PDFSign
       pages = 1,	  // allow page assembly
       forms = 2,	  // allow form editing
       comment = 3,	// allow annotations & form editing
-      any = 4			  // allow all changes
+      any = 4,			  // allow all changes
+      None = none,
+      AllowChangePages = pages
     }
     #endregion
   }

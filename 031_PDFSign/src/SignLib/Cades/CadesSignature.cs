@@ -18,9 +18,10 @@ using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Tsp;
 using Org.BouncyCastle.X509;
-using Org.BouncyCastle.X509.Store;
+using Org.BouncyCastle.Utilities.Collections;
 using SignLib.Certificates;
 using SignLib.Timestamping;
+using AttributeTable = Org.BouncyCastle.Asn1.Cms.AttributeTable;
 using Oid = System.Security.Cryptography.Oid;
 using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 
@@ -148,11 +149,10 @@ namespace SignLib.Cades {
             if (!string.IsNullOrEmpty(policyUrl)) qualifierPolicyUri = new SigPolicyQualifierInfo(PkcsObjectIdentifiers.IdSpqEtsUri, new DerIA5String(policyUrl));
             // A leading "urn:oid:" prefix is removed, so both identifier forms in the summary
             // produce the same OID.
-            var signaturePolicyId = new SignaturePolicyIdentifier(new SignaturePolicyId(DerObjectIdentifier.GetInstance(new DerObjectIdentifier(policyIdentifier.Replace("urn:oid:", ""))), new OtherHashAlgAndValue(new AlgorithmIdentifier(policyDigestAlgorithm), new DerOctetString(policyHash)), new SigPolicyQualifierInfo[] { qualifierPolicyUri }));
-            // The policy is stored in a static field of CmsSignedDataGenerator.SignerInf, not on
-            // this instance. It therefore affects every later signature made through that
-            // generator, not only this object's signatures.
-            CmsSignedDataGenerator.SignerInf.spi = signaturePolicyId;
+            var signaturePolicyId = new SignaturePolicyIdentifier(new SignaturePolicyId(DerObjectIdentifier.GetInstance(new DerObjectIdentifier(policyIdentifier.Replace("urn:oid:", ""))), new OtherHashAlgAndValue(new AlgorithmIdentifier(new DerObjectIdentifier(policyDigestAlgorithm)), new DerOctetString(policyHash)), new SigPolicyQualifierInfo[] { qualifierPolicyUri }));
+            // The policy is stored process-wide, not on this instance. It therefore affects every
+            // later signature, not only this object's signatures.
+            SignerAttributes.Policy = signaturePolicyId;
         }
 
         private void DownloadChainRevocationInfo(X509Certificate2 signerCert) {
@@ -224,8 +224,8 @@ namespace SignLib.Cades {
                     if (oid.Equals(X509Extensions.CrlDistributionPoints)) {
                         CrlDistPoint distPoint = CrlDistPoint.GetInstance(extObj);
                         foreach (DistributionPoint dp in distPoint.GetDistributionPoints()) {
-                            DistributionPointName dpn = dp.distributionPoint;
-                            if (dpn != null && dpn.type == DistributionPointName.FullName) {
+                            DistributionPointName dpn = dp.DistributionPointName;
+                            if (dpn != null && dpn.Type == DistributionPointName.FullName) {
                                 GeneralName[] genNames = GeneralNames.GetInstance(dpn.Name).GetNames();
                                 for (int j = 0; j < genNames.Length; j++) {
                                     if (genNames[j].TagNo == GeneralName.UniformResourceIdentifier) {
@@ -389,14 +389,14 @@ namespace SignLib.Cades {
                 X509Certificate[] chain = new X509Certificate[] { certparser.ReadCertificate(signerCert.RawData) };
                 X509Chain xChain = GetCertificateChain(signerCert);
                 chain = new X509Certificate[xChain.ChainElements.Count];
-                IList xChainCollection = new ArrayList();
+                List<X509Certificate> xChainCollection = new List<X509Certificate>();
                 if (xChain != null) {
                     foreach (X509ChainElement element in xChain.ChainElements) xChainCollection.Add(certparser.ReadCertificate(element.Certificate.RawData));
                 }
                 else {
                     xChainCollection.Add(certparser.ReadCertificate(signerCert.RawData));
                 }
-                IX509Store xChainStored = X509StoreFactory.Create("Certificate/Collection", new X509CollectionStoreParameters(xChainCollection));
+                IStore<X509Certificate> xChainStored = CollectionUtilities.CreateStore(xChainCollection);
                 CmsSignedDataGenerator cmsGenerator = new CmsSignedDataGenerator();
                 cmsGenerator.AddCertificates(xChainStored);
                 Oid digestOid = new Oid(_SHA1_);
@@ -410,40 +410,39 @@ namespace SignLib.Cades {
                     // copied into the new generator and its content is signed again. The result is
                     // a co-signed message rather than a nested one.
                     signedData = new CmsSignedData(msg);
-                    cmsGenerator.AddSigner(signerCert, certparser.ReadCertificate(signerCert.RawData), digestOid.Value, null, null);
-                    IX509Store certs = X509StoreFactory.Create("Certificate/Collection", new X509CollectionStoreParameters(new ArrayList()));
-                    certs = signedData.GetCertificates("Collection");
+                    cmsGenerator.AddSigner(DotNetUtilities.GetKeyPair(signerCert.PrivateKey).Private, certparser.ReadCertificate(signerCert.RawData), digestOid.Value, SignerAttributes.Create(signerCert, SignatureStandard != CadesSignatureStandard.Cms, null, null), null);
+                    IStore<X509Certificate> certs = signedData.GetCertificates();
                     SignerInformationStore signers = signedData.GetSignerInfos();
                     cmsGenerator.AddCertificates(certs);
                     cmsGenerator.AddSigners(signers);
                     CmsProcessable content = signedData.SignedContent;
-                    // The second Generate argument is true for every standard except Cms. It
-                    // decides whether the CAdES-BES signed attributes are produced.
+                    // The signer is added with the CAdES-BES signed attributes for every standard
+                    // except Cms.
                     if (SignatureStandard == CadesSignatureStandard.Cms) {
-                        return cmsGenerator.Generate(signerCert, false, false, _PKCS7_DATA_, content, !IsDetachedSignature, null, null).GetEncoded();
+                        return cmsGenerator.Generate(content, !IsDetachedSignature).GetEncoded();
                     }
                     if (SignatureStandard == CadesSignatureStandard.CadesBes) {
-                        return cmsGenerator.Generate(signerCert, true, false, _PKCS7_DATA_, content, !IsDetachedSignature, null, null).GetEncoded();
+                        return cmsGenerator.Generate(content, !IsDetachedSignature).GetEncoded();
                     }
                     // When a TSA is configured, the ETS attributes are left for SignMsgTSA, which
                     // adds them after the timestamp so they follow it.
                     if (TimeStamping.ServerUrl != null) {
-                        return cmsGenerator.Generate(signerCert, true, false, _PKCS7_DATA_, content, !IsDetachedSignature, null, null).GetEncoded();
+                        return cmsGenerator.Generate(content, !IsDetachedSignature).GetEncoded();
                     }
-                    return AddIdAaEtsAttributes(cmsGenerator.Generate(signerCert, true, false, _PKCS7_DATA_, content, !IsDetachedSignature, null, null).GetEncoded(), signerCert);
+                    return AddIdAaEtsAttributes(cmsGenerator.Generate(content, !IsDetachedSignature).GetEncoded(), signerCert);
                 }
                 catch {
-                    cmsGenerator.AddSigner(signerCert, certparser.ReadCertificate(signerCert.RawData), digestOid.Value, null, null);
+                    cmsGenerator.AddSigner(DotNetUtilities.GetKeyPair(signerCert.PrivateKey).Private, certparser.ReadCertificate(signerCert.RawData), digestOid.Value, SignerAttributes.Create(signerCert, SignatureStandard != CadesSignatureStandard.Cms, null, null), null);
                     if (SignatureStandard == CadesSignatureStandard.Cms) {
-                        return cmsGenerator.Generate(signerCert, false, false, _PKCS7_DATA_, new CmsProcessableByteArray(msg), !IsDetachedSignature, null, null).GetEncoded();
+                        return cmsGenerator.Generate(new CmsProcessableByteArray(msg), !IsDetachedSignature).GetEncoded();
                     }
                     if (SignatureStandard == CadesSignatureStandard.CadesBes) {
-                        return cmsGenerator.Generate(signerCert, true, false, _PKCS7_DATA_, new CmsProcessableByteArray(msg), !IsDetachedSignature, null, null).GetEncoded();
+                        return cmsGenerator.Generate(new CmsProcessableByteArray(msg), !IsDetachedSignature).GetEncoded();
                     }
                     if (TimeStamping.ServerUrl != null) {
-                        return cmsGenerator.Generate(signerCert, true, false, _PKCS7_DATA_, new CmsProcessableByteArray(msg), !IsDetachedSignature, null, null).GetEncoded();
+                        return cmsGenerator.Generate(new CmsProcessableByteArray(msg), !IsDetachedSignature).GetEncoded();
                     }
-                    return AddIdAaEtsAttributes(cmsGenerator.Generate(signerCert, true, false, _PKCS7_DATA_, new CmsProcessableByteArray(msg), !IsDetachedSignature, null, null).GetEncoded(), signerCert);
+                    return AddIdAaEtsAttributes(cmsGenerator.Generate(new CmsProcessableByteArray(msg), !IsDetachedSignature).GetEncoded(), signerCert);
                 }
             }
             catch (Exception ex) {
@@ -498,7 +497,7 @@ namespace SignLib.Cades {
                 SignerInformation signerInfo = null;
                 X509CertificateParser certparser = new X509CertificateParser();
                 X509Certificate xSignerCert = certparser.ReadCertificate(signerCert.RawData);
-                IList signersIList = new ArrayList();
+                List<SignerInformation> signersIList = new List<SignerInformation>();
                 foreach (SignerInformation signer in signers) {
                     // Signers are matched by serial number only. Every other SignerInformation is
                     // kept unchanged in signersIList, so co-signatures already in the message
@@ -523,7 +522,7 @@ namespace SignLib.Cades {
                 // The TSA token is parsed as one ASN.1 sequence and wrapped in a DerSet. That is
                 // the value shape an unsigned CMS attribute needs.
                 var object2 = (Asn1Sequence)asn1inputStream.ReadObject();
-                timeStampVector.Add(new DerSet(object2));
+                timeStampVector.Add(new DerSet((Asn1Encodable)object2));
                 itemVector.Add(new DerSequence(timeStampVector));
                 // For CAdES-C and CAdES-XL, a second unsigned attribute is built from the same
                 // token bytes. tsValue is read again through a new stream because the first
@@ -533,7 +532,7 @@ namespace SignLib.Cades {
                     var RefsVector = new Asn1EncodableVector();
                     RefsVector.Add(new DerObjectIdentifier("1.2.840.113549.1.9.16.2.25"));
                     var extendValuesobj = (Asn1Sequence)inputfix.ReadObject();
-                    RefsVector.Add(new DerSet(extendValuesobj));
+                    RefsVector.Add(new DerSet((Asn1Encodable)extendValuesobj));
                     itemVector.Add(new DerSequence(RefsVector));
                 }
                 // Unsigned attributes are not covered by the signature, so they can be replaced
@@ -558,19 +557,19 @@ namespace SignLib.Cades {
                 SignerInformation signerInfo = null;
                 X509CertificateParser certparser = new X509CertificateParser();
                 X509Certificate xSignerCert = certparser.ReadCertificate(signerCert.RawData);
-                IList signersIList = new ArrayList();
+                List<SignerInformation> signersIList = new List<SignerInformation>();
                 foreach (SignerInformation signer in signerStore.GetSigners()) {
                     if (signer.SignerID.SerialNumber.ToString() == xSignerCert.SerialNumber.ToString())
                         signerInfo = signer;
                     else
                         signersIList.Add(signer);
                 }
-                Hashtable hashtable = null;
+                IDictionary<DerObjectIdentifier, object> hashtable = null;
                 // Existing unsigned attributes, such as a timestamp added just before, are kept.
-                // Hashtable.Add throws on a duplicate attribute type, and each block's empty catch
+                // Dictionary.Add throws on a duplicate attribute type, and each block's empty catch
                 // swallows that, so an attribute that is already present is not replaced.
-                if (signerInfo.UnsignedAttributes != null) hashtable = signerInfo.UnsignedAttributes.ToHashtable();
-                else hashtable = new Hashtable();
+                if (signerInfo.UnsignedAttributes != null) hashtable = signerInfo.UnsignedAttributes.ToDictionary();
+                else hashtable = new Dictionary<DerObjectIdentifier, object>();
                 X509Chain chain = GetCertificateChain(signerCert);
                 if ((this.SignatureStandard == CadesSignatureStandard.CadesC) || (this.SignatureStandard == CadesSignatureStandard.CadesXL)) {
                     //CompleteCertificateRefs
@@ -633,7 +632,7 @@ namespace SignLib.Cades {
                     try {
                         List<X509CertificateStructure> CertificateValuesList = new List<X509CertificateStructure>();
                         if (chain == null) {
-                            CertificateValuesList.Add(xSignerCert.c); //only encompase the original signerCert
+                            CertificateValuesList.Add(xSignerCert.CertificateStructure); //only encompase the original signerCert
                         }
                         else {
                             List<X509Certificate2> chainList = new List<X509Certificate2>();
@@ -641,7 +640,7 @@ namespace SignLib.Cades {
                             chainList.Remove(signerCert);
                             foreach (X509Certificate2 cert in chainList) {
                                 X509Certificate xCert = certparser.ReadCertificate(cert.RawData);
-                                CertificateValuesList.Add(xCert.c);
+                                CertificateValuesList.Add(xCert.CertificateStructure);
                             }
                         }
                         Org.BouncyCastle.Asn1.Cms.Attribute certificateValuesAttr = new Org.BouncyCastle.Asn1.Cms.Attribute(new DerObjectIdentifier("1.2.840.113549.1.9.16.2.23"), new DerSet(new CertificateValues(CertificateValuesList.ToArray()).ToAsn1Object()));
@@ -657,7 +656,7 @@ namespace SignLib.Cades {
                         foreach (byte[] b in CRLRevocationInfo) {
                             try {
                                 X509Crl xcrl = new X509Crl(CertificateList.GetInstance(Asn1Object.FromByteArray(b)));
-                                crlValuesList.Add(xcrl.c);
+                                crlValuesList.Add(xcrl.CertificateList);
                             }
                             catch { }
                         }

@@ -3,6 +3,7 @@ using Org.BouncyCastle.Asn1.Cms;
 using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities.Collections;
 using Org.BouncyCastle.X509;
 using System;
 using System.Collections;
@@ -86,7 +87,7 @@ namespace SignLib.Cades
             {
                 CmsProcessable signedContent = new CmsProcessableByteArray(signedArray);
             }
-            try { UnsignedDocument = (byte[])cmsSignedData.SignedContent.GetContent(); } catch { }
+            try { MemoryStream content = new MemoryStream(); cmsSignedData.SignedContent.Write(content); UnsignedDocument = content.ToArray(); } catch { }
             signatureInfos = new List<CadesSignatureInfo>();
             signers = cmsSignedData.GetSignerInfos();
             foreach (SignerInformation signer in signers.GetSigners())
@@ -162,16 +163,13 @@ namespace SignLib.Cades
                 }
                 try
                 {
-                    Org.BouncyCastle.X509.Store.IX509Store x509Certs1 = Org.BouncyCastle.X509.Store.X509StoreFactory.Create(
-                    "Certificate/Collection",
-                     new Org.BouncyCastle.X509.Store.X509CollectionStoreParameters(new ArrayList()));
-                    Org.BouncyCastle.X509.Store.IX509Store x509Certs = cmsSignedData.GetCertificates("Collection");
+                    IStore<X509Certificate> x509Certs = cmsSignedData.GetCertificates();
 
-                    ICollection signerCertificates = x509Certs.GetMatches(signer.SignerID);
+                    IEnumerable<X509Certificate> signerCertificates = x509Certs.EnumerateMatches(signer.SignerID);
 
-                    IEnumerator certEnum = signerCertificates.GetEnumerator();
+                    IEnumerator<X509Certificate> certEnum = signerCertificates.GetEnumerator();
                     certEnum.MoveNext();
-                    X509Certificate cert = (X509Certificate)certEnum.Current;
+                    X509Certificate cert = certEnum.Current;
                     cadesSignatureInfo.SignatureCertificate = new X509Certificate2(cert.GetEncoded());
                     try
                     {

@@ -19,11 +19,12 @@ using Org.BouncyCastle.X509;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Collections;
-using Org.BouncyCastle.Collections;
-using Org.BouncyCastle.X509.Store;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.DirectoryServices;
+using System.util;
+using AttributeTable = Org.BouncyCastle.Asn1.Cms.AttributeTable;
 
 namespace SignLib.Pdf
 {    
@@ -243,6 +244,7 @@ namespace SignLib.Pdf
         /// 1 - Align Left
         /// 2 - Align Rigth
         /// 3 - Align Center
+        /// 4 - Justify
         /// </remarks>
         public int SignatureTextAlign { get; set; }
 
@@ -259,7 +261,7 @@ namespace SignLib.Pdf
         /// <summary>
         /// Gets or sets the color used for the message text..
         /// </summary>
-        public iTextSharp.text.Color FontColor { get; set; }
+        public BaseColor FontColor { get; set; }
         
         /// <summary>
         /// Name of the Front of the text
@@ -469,7 +471,7 @@ namespace SignLib.Pdf
         /// <summary>
         /// The pdf encryption settings.
         /// </summary>
-        public PdfEncryptionSettings Encryption { get; set; }
+        public PdfEncrypt Encryption { get; set; }
 
         /// <summary>
         /// The timestamping settings.
@@ -591,14 +593,14 @@ namespace SignLib.Pdf
 
             // A "urn:oid:" prefix is accepted and stripped before the OID is parsed.
             DerObjectIdentifier policyOid = new DerObjectIdentifier(policyIdentifier.Replace("urn:oid:", ""));
-            OtherHashAlgAndValue hashAndValue = new OtherHashAlgAndValue(new AlgorithmIdentifier(policyDigestAlgorithm), new DerOctetString(policyHash));
+            OtherHashAlgAndValue hashAndValue = new OtherHashAlgAndValue(new AlgorithmIdentifier(new DerObjectIdentifier(policyDigestAlgorithm)), new DerOctetString(policyHash));
 
             SignaturePolicyIdentifier policy = new SignaturePolicyIdentifier(
                 new SignaturePolicyId(policyOid, hashAndValue, new SigPolicyQualifierInfo[] { qualifier }));
 
-            // The policy is stored in a static field of the generator, so it applies to every
-            // later signature made in the process, not just this instance.
-            CmsSignedDataGenerator.SignerInf.spi = policy;
+            // The policy is stored process-wide, so it applies to every later signature made in the
+            // process, not just this instance.
+            SignerAttributes.Policy = policy;
         }
 
         /// <summary>
@@ -611,7 +613,7 @@ namespace SignLib.Pdf
             // CRL downloads can reach servers that only accept newer protocols.
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
 
-            Encryption = new PdfEncryptionSettings();
+            Encryption = new PdfEncrypt();
             TimeStamping = new SignLib.Timestamping.TimestampSettings();
             DocumentProperties = new PdfDocumentProperties();
             Debugging = false;
@@ -756,7 +758,7 @@ namespace SignLib.Pdf
             // This overrides the Left value set a few lines above, so center alignment is the one
             // that applies.
             demoMsg.Align = TextAlign.Center;
-            demoMsg.TextColor = new iTextSharp.text.Color(255, 0, 0);
+            demoMsg.TextColor = new BaseColor(255, 0, 0);
             demoMsg.Rotation = 45;
             demoMsg.Text = "PDFSign unlicensed version";
 
@@ -814,38 +816,38 @@ namespace SignLib.Pdf
         {
             // If rgb==true, apply an RGB PDF/A-1a OuputIntent for web viewing.
             // Else apply a CMYK PDF/A-1b OuputIntent for print viewing.
-            PdfDictionary outi = new PdfDictionary(PdfName.OUTPUTINTENT);
+            PdfDictionary outi = new PdfDictionary(PdfName.Outputintent);
             if (rgb)
             {
-                outi.Put(PdfName.OUTPUTCONDITIONIDENTIFIER, new PdfString("sRGB IEC61966-2.1"));
-                outi.Put(PdfName.INFO, new PdfString("sRGB IEC61966-2.1"));
+                outi.Put(PdfName.Outputconditionidentifier, new PdfString("sRGB IEC61966-2.1"));
+                outi.Put(PdfName.Info, new PdfString("sRGB IEC61966-2.1"));
             }
             else
             {
-                outi.Put(PdfName.OUTPUTCONDITIONIDENTIFIER, new PdfString("Europe ISO Coated FOGRA27"));
-                outi.Put(PdfName.INFO, new PdfString("Europe ISO Coated FOGRA27"));
+                outi.Put(PdfName.Outputconditionidentifier, new PdfString("Europe ISO Coated FOGRA27"));
+                outi.Put(PdfName.Info, new PdfString("Europe ISO Coated FOGRA27"));
             }
             // The GTS_PDFA1 subtype is what marks the output intent as PDF/A-1.
-            outi.Put(PdfName.S, PdfName.GTS_PDFA1);
-            ICC_Profile icc = null;
-            PdfICCBased stream = null;
+            outi.Put(PdfName.S, PdfName.GtsPdfa1);
+            IccProfile icc = null;
+            PdfIccBased stream = null;
             if (rgb)
             {
-                icc = ICC_Profile.GetInstance(PDFSign.Properties.Resources.sRGB_Color_Space_Profile);
-                stream = new PdfICCBased(icc);
+                icc = IccProfile.GetInstance(PDFSign.Properties.Resources.sRGB_Color_Space_Profile);
+                stream = new PdfIccBased(icc);
             }
             else
             {
-                icc = ICC_Profile.GetInstance(PDFSign.Properties.Resources.EuropeISOCoatedFOGRA27);
-                stream = new PdfICCBased(icc);
+                icc = IccProfile.GetInstance(PDFSign.Properties.Resources.EuropeISOCoatedFOGRA27);
+                stream = new PdfIccBased(icc);
             }
-            PdfArray outis = stamper.Reader.Catalog.GetAsArray(PdfName.OUTPUTINTENTS);
+            PdfArray outis = stamper.Reader.Catalog.GetAsArray(PdfName.Outputintents);
             // An existing output intent is left untouched. The ICC profile is added only when the
             // catalog has none.
             if (outis == null || outis.Length == 0)
             {
-                outi.Put(PdfName.DESTOUTPUTPROFILE, stamper.Writer.AddToBody(stream).IndirectReference);
-                stamper.Reader.Catalog.Put(PdfName.OUTPUTINTENTS, new PdfArray(outi));
+                outi.Put(PdfName.Destoutputprofile, stamper.Writer.AddToBody(stream).IndirectReference);
+                stamper.Reader.Catalog.Put(PdfName.Outputintents, new PdfArray(outi));
             }
         }
         
@@ -1025,21 +1027,19 @@ namespace SignLib.Pdf
             MemoryStream msEmb = new MemoryStream();
 
             PdfStamper stpEmb = new PdfStamper(reader, msEmb);
-            // The new field is added to page 1 through AddAnnotation, while sig.Page is set from
-            // the page argument.
             PdfFormField sig = PdfFormField.CreateSignature(stpEmb.Writer);
 
             sig.SetWidget(new iTextSharp.text.Rectangle(position.X, position.Y, position.X + position.Width, position.Y + position.Height), null);
             sig.SetFieldFlags(iTextSharp.text.pdf.PdfAnnotation.FLAGS_PRINT);
 
             // A zero font size in the default appearance means auto-size.
-            sig.Put(PdfName.DA, new PdfString("/Helv 0 Tf 0 g"));
+            sig.Put(PdfName.Da, new PdfString("/Helv 0 Tf 0 g"));
             sig.FieldName = fieldName;
             sig.Page = page;
 
             // Closing the stamper writes the whole document into msEmb, so ToArray is read only
             // after Close.
-            stpEmb.AddAnnotation(sig, 1);
+            stpEmb.AddAnnotation(sig, page);
 
             stpEmb.Close();
 
@@ -1059,20 +1059,20 @@ namespace SignLib.Pdf
             if (SignatureByteBlockSize != _SIGBLOCKSIZE_)
                 contentSize = SignatureByteBlockSize;
 
-            sap.writer.AddDeveloperExtension(new PdfDeveloperExtension(new PdfName("ESIC"), new PdfName("1.7"), 5));
+            sap.Stamper.Writer.AddDeveloperExtension(new PdfDeveloperExtension(new PdfName("ESIC"), new PdfName("1.7"), 5));
             // A zero-sized rectangle on page 1 makes the document timestamp an invisible
             // signature.
             sap.SetVisibleSignature(new iTextSharp.text.Rectangle(0, 0, 0, 0), 1, null);
 
-            iTextSharp.text.pdf.PdfSignature dic = new iTextSharp.text.pdf.PdfSignature(PdfName.ADOBE_PPKLITE, new PdfName("ETSI.RFC3161"));
+            iTextSharp.text.pdf.PdfSignature dic = new iTextSharp.text.pdf.PdfSignature(PdfName.AdobePpklite, new PdfName("ETSI.RFC3161"));
             dic.Put(PdfName.TYPE, new PdfName("DocTimeStamp"));
             sap.CryptoDictionary = dic;
 
-            Hashtable exclusions = new Hashtable();
+            NullValueDictionary<PdfName, int> exclusions = new NullValueDictionary<PdfName, int>();
             // The hex-encoded Contents take two characters per byte plus the two angle brackets.
             // For 6096 bytes that is 12194.
-            exclusions[PdfName.CONTENTS] = contentSize * 2 + 2;
-            sap.PreClose(exclusions, reader.NumberOfPages, Producer, Application, Encryption.EncryptionMethod != PdfEncryptionMethod.NoEncryption, SaveAsPdfA, false);
+            exclusions[PdfName.Contents] = contentSize * 2 + 2;
+            sap.PreClose(exclusions);
 
             // The range stream is every byte of the file except the Contents placeholder. Its hash
             // is what gets timestamped.
@@ -1090,7 +1090,7 @@ namespace SignLib.Pdf
             Array.Copy(token, 0, paddedToken, 0, token.Length);
 
             PdfDictionary update = new PdfDictionary();
-            update.Put(PdfName.CONTENTS, new PdfString(paddedToken).SetHexWriting(true));
+            update.Put(PdfName.Contents, new PdfString(paddedToken).SetHexWriting(true));
             sap.Close(update);
         }
         
@@ -1225,7 +1225,7 @@ namespace SignLib.Pdf
                 // element is embedded, signer first.
                 X509Chain chain = GetChain(signerCert);
 
-                IList signerCerts = new System.Collections.ArrayList();
+                List<Org.BouncyCastle.X509.X509Certificate> signerCerts = new List<Org.BouncyCastle.X509.X509Certificate>();
 
                 if (chain != null)
                 {
@@ -1239,31 +1239,19 @@ namespace SignLib.Pdf
                     signerCerts.Add(helper.ReadCertificate(signerCert.RawData));
                 }
 
-                X509CollectionStoreParameters param = new X509CollectionStoreParameters(signerCerts);
-                IX509Store certStore = X509StoreFactory.Create("Certificate/Collection", param);
+                IStore<Org.BouncyCastle.X509.X509Certificate> certStore = CollectionUtilities.CreateStore(signerCerts);
 
                 CmsSignedDataGenerator signeddatagenerator = new CmsSignedDataGenerator();
                 signeddatagenerator.AddCertificates(certStore);
+                // A PAdES (CAdES) signature also names the signer's certificate in a signed
+                // attribute; the revocation data goes into the Adobe revocation archive.
                 signeddatagenerator.AddSigner(
-                    signerCert, helper.ReadCertificate(signerCert.RawData),
-                    new Oid(this.HashAlgorithm.ToString()).Value
-                    , null, null);
+                    DotNetUtilities.GetKeyPair(signerCert.PrivateKey).Private, helper.ReadCertificate(signerCert.RawData),
+                    new Oid(this.HashAlgorithm.ToString()).Value,
+                    SignerAttributes.Create(signerCert, SignatureStandard == PdfSignatureStandard.Cades, CRLRevocationInfo, OCSPRevocationInfo), null);
 
-                bool adbePades = false;
-
-                if (SignatureStandard == PdfSignatureStandard.Cades)
-                {
-                    adbePades = true;
-                    // This sets a static flag that is never reset here. It affects every later
-                    // signature in the process.
-                    DefaultSignedAttributeTableGenerator.isPadesSignature = true;
-                }
-
-                // The boolean parameter defines whether to include certificate chain inside the signature.
-                // If true, the whole chain is stored.
-                CmsSignedData signeddata = signeddatagenerator.Generate(signerCert, adbePades,
-                    true, _PKCS7_DATA_, new CmsProcessableByteArray(msg), false,
-                    CRLRevocationInfo, OCSPRevocationInfo);
+                // The content is detached: the signature covers the byte range without holding it.
+                CmsSignedData signeddata = signeddatagenerator.Generate(new CmsProcessableByteArray(msg), false);
 
                 return signeddata.GetEncoded();
             }
@@ -1298,11 +1286,11 @@ namespace SignLib.Pdf
                         CrlDistPoint distp = CrlDistPoint.GetInstance(aux);
                         foreach (DistributionPoint dp in distp.GetDistributionPoints())
                         {
-                            DistributionPointName dpn = dp.distributionPoint;
+                            DistributionPointName dpn = dp.DistributionPointName;
                             // Look for URIs in fullName
                             if (dpn != null)
                             {
-                                if (dpn.type == DistributionPointName.FullName)
+                                if (dpn.Type == DistributionPointName.FullName)
                                 {
                                     GeneralName[] genNames = GeneralNames.GetInstance(dpn.Name).GetNames();
                                     // Look for an URI
@@ -1454,13 +1442,13 @@ namespace SignLib.Pdf
                 // token. This is the shape of the CMS unsigned attribute.
                 v2.Add(new DerObjectIdentifier(_ID_TIME_STAMP_TOKEN_));
                 Asn1Sequence tempAsn1Seq = (Asn1Sequence)ais.ReadObject();
-                v2.Add(new DerSet(tempAsn1Seq));
+                v2.Add(new DerSet((Asn1Encodable)tempAsn1Seq));
                 v.Add(new DerSequence(v2));
 
                 AttributeTable att = new AttributeTable(v);
                 signer2 = SignerInformation.ReplaceUnsignedAttributes(signer2, att);
 
-                IList signers2 = new System.Collections.ArrayList();
+                List<SignerInformation> signers2 = new List<SignerInformation>();
                 signers2.Add(signer2);
                 // CMS structures are immutable. Both the signer and the signed data have to be
                 // rebuilt to carry the new attribute.

@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Xml;
+using renteBex.Core;
+using renteBex.Tests.PdfLibs;
+using Xunit;
+
+namespace renteBex.Tests.Core
+{
+    /// <summary>
+    /// The core as the client starts it: Application.Current with its data under a temp home.
+    /// </summary>
+    public class CoreTests
+    {
+        static readonly string home = TestPdf.Folder();
+
+        internal static Application App
+        {
+            get
+            {
+                lock (home)
+                {
+                    if (Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") == null)
+                        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
+                    Application.IsClient = true;
+                    return Application.Current;
+                }
+            }
+        }
+
+        [Fact]
+        public void ApplicationStartsWithItsFoldersAndTheDefaultActions()
+        {
+            Application app = App;
+            Assert.True(Directory.Exists(app.Config.GetSolvedStationeryFolder()));
+            Assert.True(File.Exists(Path.Combine(app.Config.ActionProfileFolder, "default.xml")));
+            foreach (string name in new[] { "metadata", "sign2", "security", "saveas", "email", "autoprint", "run" })
+                Assert.NotNull(app.ClientActions[name]);
+            Assert.True(app.ClientActions["saveas"].Enabled);
+            Assert.False(app.ClientActions["run"].Enabled);
+        }
+
+        [Fact]
+        public void ConfigSavedAndLoadedBackKeepsItsValues()
+        {
+            Application app = App;
+            string path = Path.Combine(TestPdf.Folder(), "config.xml");
+            bool askOptions = app.Config.AskOptions;
+            app.Config.AskOptions = !askOptions;
+            app.Config.ActionXmlFolder = "/tmp/batches";
+            app.Config.Save(path);
+            app.Config.AskOptions = askOptions;
+            app.Config.ActionXmlFolder = "";
+
+            app.Config.Load(path);
+            Assert.Equal(!askOptions, app.Config.AskOptions);
+            Assert.Equal("/tmp/batches", app.Config.ActionXmlFolder);
+            app.Config.AskOptions = askOptions;
+        }
+
+        [Fact]
+        public void BatchWrittenAsTextInAPdfIsExtracted()
+        {
+            string folder = TestPdf.Folder();
+            string pdf = TestPdf.Make(folder, "doc.pdf", 595, 842, "Invoice 1", "<batch><group><action><type>saveas</type></action></group></batch>");
+            int startPage, endPage;
+            string xml = Application.ExtractBatchFromPdf(pdf, out startPage, out endPage);
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            Assert.Equal("saveas", doc.SelectSingleNode("/batch/group/action/type").InnerText);
+            Assert.Equal(2, startPage);
+        }
+
+        [Fact]
+        public void TwoQueuedFilesMergeIntoOnePdfWithBookmarks()
+        {
+            Application app = App;
+            string folder = TestPdf.Folder();
+            app.Q.Clear();
+            app.Q.Import(TestPdf.Make(folder, "first.pdf", 595, 842, "One"), false);
+            app.Q.Import(TestPdf.Make(folder, "second.pdf", 595, 842, "Two", "Three"), false);
+            string firstFileName;
+            string merged = app.Q.MergeQueue("", true, out firstFileName);
+
+            Assert.Equal(3, PdfNET.PdfDocument.GetPageCount(merged));
+            var bookmarks = PdfNET.PdfDocument.GetSimpleBookmarks(merged);
+            Assert.Equal(2, bookmarks.Count);
+            Assert.Empty(app.Q);
+        }
+
+        [Fact]
+        public void HotFolderReadsItsActionListFromXml()
+        {
+            Application app = App;
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<folder><name>in</name><folderpath>/tmp/in</folderpath><aftererror>0</aftererror><nrcopies-prefix>n_</nrcopies-prefix>" +
+                "<actions><action><type>metadata</type><enabled>true</enabled><Title>T</Title></action>" +
+                "<action><type>saveas</type><enabled>false</enabled></action></actions></folder>");
+            renteBexFolder folder = app.Folders.CreateElement();
+            folder.ReadFromXml(doc.DocumentElement);
+
+            Assert.Equal(AfterFileProcessed.Delete, folder.ErrorAction);
+            Assert.Equal(3, folder.ExtractNrCopies("/tmp/in/doc_n_3.pdf"));
+            Assert.Equal(2, folder.Actions.Count);
+            Assert.Equal("Metadata", folder.Actions[0].Name);
+            Assert.False(folder.Actions[1].Enabled);
+        }
+    }
+}
