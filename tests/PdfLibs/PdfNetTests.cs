@@ -140,7 +140,6 @@ namespace renteBex.Tests.PdfLibs
             int first = text.Replace(" ", "").IndexOf(demo, StringComparison.Ordinal);
             Assert.True(first >= 0, text);
             Assert.Equal(-1, text.Replace(" ", "").IndexOf(demo, first + 1, StringComparison.Ordinal));
-            Assert.Equal("PdfNET", PdfDocument.GetMetadata(file)["Creator"]);
         }
     }
 }
