@@ -9,15 +9,14 @@ using System.Globalization;
 
 using Microsoft.Win32;
 
-using nc;
 
-using PDFSecureSign;
 using System.Security.Cryptography.X509Certificates;
 using System.Runtime.CompilerServices;
+using NETCommon.Shell;
 
 namespace WebService.Core
 {
-	public class App
+	public partial class App
 	{
 		//----------------------------------
 		#region Constructor

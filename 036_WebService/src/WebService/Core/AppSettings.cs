@@ -8,6 +8,7 @@ using System.ServiceModel.Description;
 using System.ServiceModel.Channels;
 using System.IO;
 using System.Runtime.Serialization.Json;
+using AppConfig;
 
 namespace WebService.Core
 {

@@ -6,7 +6,7 @@ using NETCommon;
 using NETCommon.UI.Utils;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using NETCommon.Backup;
+using NETCommon.Shell;
 
 namespace WebService.Core
 {

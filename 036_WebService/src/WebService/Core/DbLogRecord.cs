@@ -6,7 +6,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Security;
 
-using mcl;
 
 namespace WebService.Core
 {

@@ -7,6 +7,8 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Globalization;
+using NETCommon.DataAccessLayer;
+using NETCommon.Shell;
 
 namespace WebService.Core
 {

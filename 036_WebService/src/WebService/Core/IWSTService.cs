@@ -2,7 +2,6 @@ using System;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.IO;
-using mWPdfConn; 
 
 namespace WebService.Core
 {

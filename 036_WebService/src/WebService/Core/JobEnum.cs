@@ -9,9 +9,13 @@ namespace WebService.Core
 	[DataContract]
 	public class JobEnum
 	{
+		[DataMember]
 		public int PageSize { get; set; }
+		[DataMember]
 		public int PagesCount { get; set; }
+		[DataMember]
 		public int TotalJobs { get; set; }
+		[DataMember]
 		public int JobEnumID { get; set; }
 		internal int CurrentPage { get; set; }
 
@@ -100,7 +104,7 @@ namespace WebService.Core
 					{
 						continue;
 					}
-					sc.Add(new SortInfo() { ColumnName = fnm, Type = col.EndsWith("ASC") ? SortInfoType.ASC : SortInfoType.DESC });
+					sc.Add(new SortInfo() { ColumnName = fnm, Type = col.EndsWith("ASC") ? SortInfoType.Asc : SortInfoType.Desc });
 				}
 			}
 

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Security.Cryptography;
+using NETCommon.DataAccessLayer;
 
 namespace WebService.Core
 {

@@ -310,7 +310,7 @@ namespace WebService.Core
             get
             {
 				ServiceJob job = ServiceJob.GetJob(data.JobID);
-				return job.StatusCode >= JobStatusCode.Completed;
+				return job.StatusCode >= ServiceJobStatus.Processed;
             }
         }
     }

@@ -10,6 +10,8 @@ using System.IO;
 using Microsoft.Win32;
 using System.Net;
 using System.Globalization;
+using NETCommon;
+using NETCommon.Shell;
 
 
 
@@ -496,8 +498,10 @@ namespace WebService.Core
                 {
                     SetStatus(ServiceJobStatus.Error, "There are more pages in the document than specified in the maxPages parameter.");
                 }
+                // A job the caller processes at once (UploadJobEx4/Ex7) stays Processing, so the
+                // background loop does not take it too.
                 else
-                    SetStatus(ServiceJobStatus.Uploaded, "");
+                    SetStatus(StatusCode == ServiceJobStatus.Processing ? ServiceJobStatus.Processing : ServiceJobStatus.Uploaded, "");
 
                 //save profiling parameters
                 if (profileParams != null)
@@ -1247,7 +1251,7 @@ namespace WebService.Core
                                     jjobLabel = jjobLabel.Substring(0, 256);
                                     job.JobLabel = jjobLabel;
                                 }
-                                conn.AddParameter(cmd, "@DateCreated", job.DateCreated);
+                                conn.AddParameter(cmd, "@dateCreated", job.DateCreated);
                                 conn.AddParameter(cmd, "@DateProcessed", job.DateProcessed);
                                 conn.AddParameter(cmd, "@SrcFilePath", job.SrcFilePath);
                                 conn.AddParameter(cmd, "@StatusCode", (int)job.StatusCode);

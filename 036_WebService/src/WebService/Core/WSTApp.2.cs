@@ -5,11 +5,10 @@ using System.Threading;
 using System.IO;
 using System.Globalization;
 
-using NETCommon.UI.DirectPDFPrint;
 using System.Diagnostics;
-using NETCommon.UI.SilentPrint;
 using Microsoft.Win32;
 using System.Xml;
+using NETCommon.Shell;
 
 namespace WebService.Core
 {

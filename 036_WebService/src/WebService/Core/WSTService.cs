@@ -1,5 +1,4 @@
 using ICSharpCode.SharpZipLib.Zip;
-using PDFSecureSign;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +13,7 @@ using System.Threading;
 namespace WebService.Core
 {
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class WSTService : IWSTService
+    public partial class WSTService : IWSTService
     {
         private int _hash = 0;
         class PTD

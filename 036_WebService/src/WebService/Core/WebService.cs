@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using System.IO;
 using System.Globalization;
+using NETCommon.DataAccessLayer;
 
 namespace WebService.Core {
 	public class WCFServiceRequestEventArgs : EventArgs {
