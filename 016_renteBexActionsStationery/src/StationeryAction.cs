@@ -69,7 +69,6 @@ namespace renteBex.Actions.Stationery
         {
             try
             {
-                bool hasError = false;
                 string regFolder = System.IO.Path.GetTempPath();
                 regFolder = System.IO.Path.Combine(regFolder, "ipmdx");
                 FileName.SafeCreateFolder(regFolder);
@@ -89,17 +88,15 @@ namespace renteBex.Actions.Stationery
                         PDFmdx.TestResult testResult = null;
                         PDFmdx.FileContent file = new PDFmdx.FileContent("", stream);
                         bool removeComments = false;
-                        var left = 0;
-                        var right = 0;
-                        var errorText = PDFmdxHelper.ProcessFile(brimelor, stamps, file, errorFolder, logFile, false,
+                        var errorText = PDFmdx.PDFmdxHelper.ProcessFile(brimelor, stamps, file, errorFolder, logFile, false,
                                                                  tempFolder, true, false, removeComments,
                                                                  filePath,
                                                                  null, null, outputFolder, "", "",
-                                                                 PDFmdx.SplitOption.None, 1,
+                                                                 PDFmdx.SplitOption.condition, 1,
                                                                  false, "", null, false, false, "", false, true,
-                                                                 false, true, ref success, hasError, testResult,
+                                                                 false, true, ref success, false, testResult,
                                                                  null, false, Core.Application.Current.Config.GetSolvedStationeryFolder(),
-                                                                 new FileData(), true, "", false, null,hasError,left,right,0);
+                                                                 new FileData(), true, "", false, null, false, 0, 0, 0);
                         // An empty error text means the stamping succeeded. Even then, a missing
                         // output file counts as failure.
                         if (string.IsNullOrEmpty(errorText))
@@ -187,12 +184,15 @@ namespace renteBex.Actions.Stationery
                             // variables. Extracted fields are named "ExtrVar.<field>", so later
                             // steps can use them. Stamping changes filePath before any splitting,
                             // so the split parts already carry the stamps.
-                            if (context.Variables == null)
-                                context.Variables = new VariableCollection();
-                            context.Variables.Add(new Variable { Name = "template", Value = ms.TemplateName });
-                            context.Variables.Add(new Variable { Name = "layout", Value = ms.LayoutName });
-                            foreach (var val in ms.MatchingValues)
-                                context.Variables.Add(new Variable { Name = "ExtrVar." + val.FieldName, Value = val.ProcessedValue });
+                            if (ms != null)
+                            {
+                                if (context.Variables == null)
+                                    context.Variables = new VariableCollection();
+                                context.Variables.Add(new Variable { Name = "template", Value = ms.TemplateName });
+                                context.Variables.Add(new Variable { Name = "layout", Value = ms.LayoutName });
+                                foreach (var val in ms.MatchingValues)
+                                    context.Variables.Add(new Variable { Name = "ExtrVar." + val.FieldName, Value = val.ProcessedValue });
+                            }
                             if (ms != null && !string.IsNullOrEmpty(ms.TemplateName) && !string.IsNullOrEmpty(ms.LayoutName))
                             {
                                 ApplyBrimelorStampFields(filePath, ms.TemplateName, ms.LayoutName);
@@ -431,12 +431,15 @@ namespace renteBex.Actions.Stationery
                         {
                             SplitByText.DocumentSplitter.InitLicense();
                             ms = RalveLia.BrimelorControl.GetMatchingTemplate(Core.Application.Current.Config.GetSolvedStationeryFolder(), new PDFmdx.FileContent(filePath, null), templates.ToArray(), 0, 0,1);
-                            if (context.Variables == null)
-                                context.Variables = new VariableCollection();
-                            context.Variables.Add(new Variable { Name = "template", Value = ms.TemplateName });
-                            context.Variables.Add(new Variable { Name = "layout", Value = ms.LayoutName });
-                            foreach (var val in ms.MatchingValues)
-                                context.Variables.Add(new Variable { Name = "ExtrVar." + val.FieldName, Value = val.ProcessedValue });
+                            if (ms != null)
+                            {
+                                if (context.Variables == null)
+                                    context.Variables = new VariableCollection();
+                                context.Variables.Add(new Variable { Name = "template", Value = ms.TemplateName });
+                                context.Variables.Add(new Variable { Name = "layout", Value = ms.LayoutName });
+                                foreach (var val in ms.MatchingValues)
+                                    context.Variables.Add(new Variable { Name = "ExtrVar." + val.FieldName, Value = val.ProcessedValue });
+                            }
                             if (ms != null && !string.IsNullOrEmpty(ms.TemplateName) && !string.IsNullOrEmpty(ms.LayoutName))
                             {
                                 ApplyBrimelorStampFields(filePath, ms.TemplateName, ms.LayoutName);
@@ -1025,18 +1028,19 @@ namespace renteBex.Actions.Stationery
 				float top = 0f;
 
 				// Without margins, the stationery is placed by alignment. Right alignment uses the
-				// width difference, for example 210 − 200 = 10 mm. Centre alignment has no case
-				// here, so it stays at 0.
+				// width difference, for example 210 − 200 = 10 mm; centre alignment half of it.
 				if (!usePageMargins)
 				{
 					switch (Stationery.HAlign)
 					{
 						case HAlign.Left: left = 0; break;
+						case HAlign.Center: left = (sourceSize.Width - stationerySize.Width) / 2; break;
 						case HAlign.Right: left = sourceSize.Width - stationerySize.Width; break;
 					}
 					switch (Stationery.VAlign)
 					{
 						case VAlign.Top: top = 0; break;
+						case VAlign.Center: top = (sourceSize.Height - stationerySize.Height) / 2; break;
 						case VAlign.Bottom: top = sourceSize.Height - stationerySize.Height; break;
 					}
 				}

@@ -31,6 +31,7 @@ namespace renteBex.Actions.Stationery
 			this.chkUsePageMarginsFile = new System.Windows.Forms.CheckBox();
 			this.chkSpitByText = new System.Windows.Forms.CheckBox();
 			this.btnConfigureSplit = new System.Windows.Forms.Button();
+			this.btnConfigVar = new System.Windows.Forms.Button();
 			this.btnAlternateOrient = new System.Windows.Forms.Button();
 			this.txtSize = new System.Windows.Forms.Label();
 			this.errorOrient = new System.Windows.Forms.ErrorProvider(this.components);
@@ -133,6 +134,13 @@ namespace renteBex.Actions.Stationery
 			this.btnConfigureSplit.UseVisualStyleBackColor = true;
 			this.btnConfigureSplit.Click += new System.EventHandler(this.btnConfigureSplit_Click);
 			// 
+			// btnConfigVar
+			// 
+			resources.ApplyResources(this.btnConfigVar, "btnConfigVar");
+			this.btnConfigVar.Name = "btnConfigVar";
+			this.btnConfigVar.UseVisualStyleBackColor = true;
+			this.btnConfigVar.Click += new System.EventHandler(this.btnConfigVar_Click);
+			// 
 			// btnAlternateOrient
 			// 
 			resources.ApplyResources(this.btnAlternateOrient, "btnAlternateOrient");
@@ -185,6 +193,7 @@ namespace renteBex.Actions.Stationery
 			this.groupBox1.Controls.Add(this.chkAutoSelect);
 			this.groupBox1.Controls.Add(this.chkSpitByText);
 			this.groupBox1.Controls.Add(this.btnConfigureSplit);
+			this.groupBox1.Controls.Add(this.btnConfigVar);
 			this.groupBox1.Name = "groupBox1";
 			this.groupBox1.TabStop = false;
 			// 
@@ -252,6 +261,7 @@ namespace renteBex.Actions.Stationery
 		private System.Windows.Forms.CheckBox chkUsePageMarginsFile;
 		private System.Windows.Forms.CheckBox chkSpitByText;
 		private System.Windows.Forms.Button btnConfigureSplit;
+		private System.Windows.Forms.Button btnConfigVar;
 		private System.Windows.Forms.Button btnAlternateOrient;
 		private System.Windows.Forms.Label txtSize;
 		private System.Windows.Forms.ErrorProvider errorOrient;

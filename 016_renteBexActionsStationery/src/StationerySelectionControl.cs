@@ -192,7 +192,7 @@ namespace renteBex.Actions.Stationery
 			StationerySubtype subtype = cmbSubtype.SelectedItem as StationerySubtype;
 			int pageCount;
 			SizeF statpageSize = GetSelectedStationery().GetPageSize(subtype == null ? "" : subtype.Name,
-				out isInvalid, out pageCount, false);
+				out isInvalid, out pageCount);
 			SizeF pageSize = new SizeF(statpageSize.Width - 0,
 					statpageSize.Height - 0);
 
@@ -630,7 +630,7 @@ namespace renteBex.Actions.Stationery
 
 		private void chkUseSecondPage_CheckedChanged(object sender, EventArgs e)
 		{
-			renteBex.Stationery selStat = GetSelectedStationery();
+			Stationery selStat = GetSelectedStationery();
 			if (selStat != null)
 			{
 				StationerySubtype stSubtype = cmbSubtype.SelectedItem as StationerySubtype;

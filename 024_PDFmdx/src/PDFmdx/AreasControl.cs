@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 
-using PDFSecureSign;
 using PDFCompress;
 using PDFmdxCore;
 using PDFmdxHelper;

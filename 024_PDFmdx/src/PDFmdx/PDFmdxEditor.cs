@@ -131,11 +131,11 @@ namespace PDFmdx
         /// <summary>
         /// The horizontal position of the stamp.
         /// </summary>
-        private TemplatePosition horzPosition = TemplatePosition.Center;
+        private TemplatePosition horzPosition = TemplatePosition.center;
         /// <summary>
         /// The vertical position of the stamp.
         /// </summary>
-        private TemplatePosition vertPosition = TemplatePosition.Center;
+        private TemplatePosition vertPosition = TemplatePosition.center;
         
         /// <summary>
         /// The color used to fill the whole background, or a region.
@@ -2531,14 +2531,14 @@ namespace PDFmdx
             bool flag = false;
             TestResult dc = new TestResult(deleteOnly);
             // SplitOnChange takes priority over SplitPages when both are set.
-            SplitOption s = SplitOption.Together;
+            SplitOption s = SplitOption.condition;
             if (template.SplitPages)
             {
-                s = SplitOption.SplitPages;
+                s = SplitOption.pages;
             }
             if (template.SplitOnChange)
             {
-                s = SplitOption.SplitOnChange;
+                s = SplitOption.text;
             }
             try
             {

@@ -9,12 +9,10 @@ using System.Security.Cryptography.X509Certificates;
 using Vintasoft.Imaging.Annotation.Comments;
 using System.IO;
 using System.Media;
-using HtmlEditor;
 using Vintasoft.Imaging;
 using System.Security.Cryptography.Pkcs;
 using Vintasoft.Imaging.Pdf.Annotations.ExportFields;
 using Vintasoft.Imaging.Pdf.Security.Cms;
-using PDF2DOCX;
 
 namespace PDFmdx
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using PDFmdxCore;
 using PDFmdxHelper;
 using System.IO;
-using SpiceLogic.WinHTMLEditor;
 
 
 namespace PDFmdx
@@ -833,7 +832,7 @@ namespace PDFmdx
             SetDirty();
         }
 
-        private void htmlEditorBody_HtmlChanged(object sender, HtmlChangedEventArgs e)
+        private void htmlEditorBody_HtmlChanged(object sender, EventArgs e)
         {
             SetDirty();
         }

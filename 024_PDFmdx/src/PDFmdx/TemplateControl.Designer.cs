@@ -1730,7 +1730,7 @@ namespace PDFmdx
             this.profilesControlCompress.DropZoneVisible = false;
             this.profilesControlCompress.Name = "profilesControlCompress";
             this.profilesControlCompress.ProfilesExtension = ".ppc";
-            this.profilesControlCompress.ProfilesFolder = "C:\\ProgramData\\PDFCompressor";
+            this.profilesControlCompress.ProfilesFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\PDFCompressor";
             this.profilesControlCompress.ResultsVisible = false;
             this.profilesControlCompress.ToolstripVisible = false;
             this.toolTip1.SetToolTip(this.profilesControlCompress, resources.GetString("profilesControlCompress.ToolTip"));

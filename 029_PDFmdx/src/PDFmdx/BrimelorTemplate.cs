@@ -496,11 +496,7 @@ namespace PDFmdx
                                                 string zname = file;
                                                 while (layoutsData.ContainsKey(zname))
                                                 {
-                                                    // The three-argument Path.Combine adds the extension
-                                                    // as its own path segment, so "a.pdf" becomes
-                                                    // "a_1\.pdf" rather than "a_1.pdf". Lookups by
-                                                    // layout name must use the same key.
-                                                    zname = Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + "_" + num.ToString(), Path.GetExtension(file));
+                                                    zname = Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + "_" + num.ToString() + Path.GetExtension(file));
                                                     num++;
                                                 }
 
@@ -2381,13 +2377,12 @@ namespace PDFmdx
 
         /// <summary>
         /// Decimal separator index 1 is chosen only for cultures whose name starts with "de".
-        /// Substring(0, 2) throws for the invariant culture, whose name is empty.
         /// </summary>
         private void DefaultSeparators()
         {
             decimalSeparator = 0;
             thousandsSeparator = 0;
-            string s = Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2);
+            string s = Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
             if (s == "de")
             {
                 decimalSeparator = 1;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using PDFmdx.EmailEmbeddedImages;
+using EmailEmbeddedImages;
 using Vintasoft.Barcode;
 
 namespace PDFmdx

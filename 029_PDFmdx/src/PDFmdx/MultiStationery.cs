@@ -5,17 +5,28 @@ namespace PDFmdx
 {
     public class MultiStationery
     {
+        /// <summary>
+        /// The callers name the members in several ways; names of one meaning share a value.
+        /// </summary>
         public enum typeEnum
         {
             underlay,
-            overlay
+            overlay,
+            Underlay = underlay,
+            UnderlayPDF = underlay,
+            Overlay = overlay,
+            OverlayPDF = overlay
         }
         public enum modeEnum
         {
             match,
             contains,
             strart,
-            end
+            end,
+            Exact = match,
+            Contains = contains,
+            StartsWith = strart,
+            EndsWith = end
         }
         /// <summary>
         /// MultiStationery constructor

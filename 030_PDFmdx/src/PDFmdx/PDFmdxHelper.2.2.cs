@@ -8,7 +8,6 @@ using System.Threading;
 using System.Xml;
 using System.Xml.XPath;
 using Vintasoft.Barcode;
-using Vintasoft.Barcode.BarcodeReader;
 using VintaPlugin;
 using PDFmdxCore;
 using PDF2DOCXConverter;

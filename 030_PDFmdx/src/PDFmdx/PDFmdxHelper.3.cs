@@ -3779,7 +3779,7 @@ namespace PDFmdx
 								{
 									saveXml = true;
 
-									if (rt.SingleCsv)
+									if (csvName.Trim().Length > 0 && rt.SingleCsv)
 									{
 										wsSurvPath = outFolder + "\\" + ReplaceNotAllowed(csvName) + ".xml";
 									}
@@ -5342,19 +5342,19 @@ namespace PDFmdx
 														PDFCompress.AsyncData ad = comp.CompressAsync(ms1, ms2);
 
 														// Polling every 100 ms continues until the state is
-														// Complete or higher. There is no time limit on this
+														// succeeded or error. There is no time limit on this
 														// wait.
 														for (; ; )
 														{
 															Thread.Sleep(100);
 
-															if (ad.ProcessingStatus >= PDFCompress.AsyncData.Status.Complete)
+															if (ad.ProcessingStatus >= PDFCompress.AsyncData.Status.succeeded)
 															{
 																break;
 															}
 														}
 
-														if (ad.ProcessingStatus == PDFCompress.AsyncData.Status.Failed)
+														if (ad.ProcessingStatus == PDFCompress.AsyncData.Status.error)
 														{
 															throw new Exception("Compression error");
 														}
@@ -5366,9 +5366,7 @@ namespace PDFmdx
 
 											using (MyFileStream fs = new MyFileStream(path1, FileMode.Create, FileAccess.Write))
 											{
-												// This sets ReadTimeout on a stream opened only for
-												// writing.
-												fs.ReadTimeout = 1000 * timeout;
+												fs.WriteTimeout = 1000 * timeout;
 
 												for (int i = 0; i < retries; i++)
 												{

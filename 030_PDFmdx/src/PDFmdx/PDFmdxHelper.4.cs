@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Xml;
 using System.Xml.XPath;
 using Vintasoft.Barcode;
-using Vintasoft.Barcode.BarcodeReader;
 using VintaPlugin;
 using PDFmdxCore;
 using PDF2DOCXConverter;
@@ -90,7 +89,7 @@ namespace PDFmdx
 
             // A null result from Open skips all matching, so the method falls through to the
             // single-part result.
-            string ret = engine.Open(pdfPath, false, timeout, retries);
+            PdfDocument ret = engine.Open(pdfPath, false, timeout, retries);
             if (ret != null)
             {
                 PDFmdxRunner runner = new PDFmdxRunner();

@@ -7,7 +7,6 @@ using Vintasoft.Barcode;
 using System.Windows.Forms;
 using System.Threading;
 using System.Xml;
-using PDFSecureSign;
 using System.Text.RegularExpressions;
 using System.Globalization;
 
@@ -1563,10 +1562,10 @@ namespace PDFmdx
                             float vert = 0;
                             if (rt.PageSizes.ContainsKey(page))
                             {
-                                SizeF sz = pageSize.Size;
+                                SizeF psz = pageSize.Size;
                                 SizeF rtsz = rt.PageSizes[page];
-                                horz = sz.Width - rtsz.Width;
-                                vert = sz.Height - rtsz.Height;
+                                horz = psz.Width - rtsz.Width;
+                                vert = psz.Height - rtsz.Height;
                             }
                             if (rt.HorzPosition == TemplatePosition.near)
                                 horz = 0;

@@ -209,7 +209,7 @@ namespace PDFmdx
       {
          // On a German culture the default OCR language becomes "deu" instead of "eng". This only
          // takes effect if OcrLanguages is not set later.
-         if (Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2) == "de")
+         if (Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName == "de")
          {
             ocrLanguage = new string[] { "deu" };
          }

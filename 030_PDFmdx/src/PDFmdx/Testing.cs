@@ -4,8 +4,6 @@ using System.Linq;
 using System.Drawing;
 using PDFmdxCore;
 using System.Windows.Forms;
-using Vintasoft.Barcode.BarcodeReader.DecodingIterations;
-using Vintasoft.Barcode.BarcodeReader;
 using Vintasoft.Barcode;
 using VintaPlugin;
 using System.Text.RegularExpressions;

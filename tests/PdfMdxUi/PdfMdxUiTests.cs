@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PDFmdx;
+using RalveLia;
+using renteBex.Actions.Stationery;
+using renteBex.Tests.Core;
+using renteBex.Tests.PdfLibs;
+using Xunit;
+
+namespace renteBex.Tests.PdfMdxUi
+{
+    /// <summary>
+    /// The stationery action (016) as the client runs it, and the template designer (024).
+    /// </summary>
+    public class PdfMdxUiTests
+    {
+        [Fact]
+        public void StationeryIsLaidUnderEveryPageOfTheDocument()
+        {
+            var app = CoreTests.App;
+            string folder = TestPdf.Folder();
+            string name = "Letterhead" + Guid.NewGuid().ToString("N");
+            string doc = TestPdf.Make(folder, "doc.pdf", 595, 842, "Page one", "Page two");
+            Stationery stat = new Stationery(TestPdf.Make(app.Config.GetSolvedStationeryFolder(), name + ".pdf", 595, 842, "Northwind letterhead"));
+            app.Stationeries.Add(stat);
+            try
+            {
+                Assert.True(app.AddStationery(doc, stat, null));
+            }
+            finally
+            {
+                app.Stationeries.Remove(stat);
+                File.Delete(stat.FilePath);
+            }
+
+            var pages = TestPdf.Read(doc);
+            Assert.Equal(2, pages.Count);
+            Assert.All(pages, p => Assert.Contains("Northwind letterhead", p));
+            Assert.Contains("Page two", pages[1]);
+        }
+
+        [Fact]
+        public void TemplateMadeInTheDesignerIsSavedAsPmdxAndReadBack()
+        {
+            string folder = TestPdf.Folder();
+            using (Form form = new Form())
+            {
+                BrimelorControl designer = new BrimelorControl { Dock = DockStyle.Fill };
+                form.Controls.Add(designer);
+                designer.SetNames(folder, new[] { "Letter" });
+                form.Show();
+
+                // The New template button asks for the name in the Name dialog.
+                Timer answer = new Timer { Interval = 200 };
+                answer.Tick += delegate
+                {
+                    Name dialog = Application.OpenForms.OfType<Name>().FirstOrDefault();
+                    if (dialog == null) return;
+                    answer.Stop();
+                    dialog.Controls.OfType<TextBox>().Single().Text = "Invoices";
+                    dialog.DialogResult = DialogResult.OK;
+                };
+                answer.Start();
+                Click(designer, "toolStripButtonNewTemplate_Click", EventArgs.Empty);
+                Click(designer, "toolStripDropDownButtonAddLayout_DropDownItemClicked", new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Letter")));
+                designer.Save();
+            }
+
+            BrimelorTemplate template = new BrimelorTemplate();
+            template.Load("Invoices", Path.Combine(folder, "Invoices.pmdx"));
+            Assert.Equal("Letter", Assert.Single(template.Layouts).Name);
+        }
+
+        static void Click(BrimelorControl designer, string handler, EventArgs e)
+        {
+            typeof(BrimelorControl).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(designer, new object[] { designer, e });
+        }
+    }
+}
