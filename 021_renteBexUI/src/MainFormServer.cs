@@ -11,6 +11,7 @@ namespace renteBex.UI
         NETCommon.ThreadSafeQueue<renteBex.Core.BatchProcessorEventArgs> events = new NETCommon.ThreadSafeQueue<renteBex.Core.BatchProcessorEventArgs>();
         SvcController svc = null;
         bool wasLoaded = false;
+        bool exitConfirmed = false;
         public MainFormServer()
         {
             InitializeComponent();
@@ -503,9 +504,11 @@ namespace renteBex.UI
 
         protected override void OnClosing(CancelEventArgs e)
         {
+            // Mono's Application.Exit calls OnClosing again: once confirmed, that close goes through.
+            if (exitConfirmed) { base.OnClosing(e); return; }
             if (NETCommon.UI.Utils.AppMessageBox.AskYesNo(global::renteBex.UI.Properties.Resources.strAskCloseServer) == DialogResult.Yes)
             {
-                
+                exitConfirmed = true;
                 try
                 {
                     renteBex.Core.Application.Current.SaveConfig();
@@ -555,8 +558,8 @@ namespace renteBex.UI
             else
             {
                 ScheduleExit();
+                trayIcon1.Dispose();
             }
-            trayIcon1.Dispose();
         }
 
         

@@ -27,12 +27,15 @@ namespace NETCommon.FS
 	/// <summary>
 	/// Watches a folder by looking into it every Interval milliseconds. Each file that matches
 	/// Filter (extensions separated by ';', empty for all) is queued once, until it is gone from
-	/// the folder; at most MaxFilesToRead files are queued per look.
+	/// the folder; at most MaxFilesToRead files are queued per look. A file is queued only when
+	/// its size and write time are the same as at the look before, so one still being copied in
+	/// is left for a later look.
 	/// </summary>
 	public class FSFolder
 	{
 		private Timer timer;
 		private readonly HashSet<string> known = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, string> seen = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		private int busy;
 
 		public FSFolder()
@@ -79,11 +82,19 @@ namespace NETCommon.FS
 						continue;
 					present.Add(file);
 					if (known.Contains(file) || added >= MaxFilesToRead) continue;
+					FileInfo info = new FileInfo(file);
+					string stamp = info.Length + "/" + info.LastWriteTimeUtc.Ticks, last;
+					bool settled = seen.TryGetValue(file, out last) && last == stamp;
+					seen[file] = stamp;
+					if (!settled) continue;
+					seen.Remove(file);
 					known.Add(file);
 					Queue.Enqueue(new FSFile(file), false);
 					added++;
 				}
 				known.IntersectWith(present);
+				foreach (string gone in new List<string>(seen.Keys))
+					if (!present.Contains(gone)) seen.Remove(gone);
 			}
 			catch { }
 			finally

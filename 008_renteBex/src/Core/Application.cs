@@ -706,7 +706,7 @@ namespace renteBex.Core
                     int lastSepIdx = fz.LastIndexOf('\\');
                     string relFolder = fz.Substring(lastSepIdx + 1);
 
-                    string relFile = s.Replace(fz, "").TrimStart('\\');
+                    string relFile = s.Replace(fz, "").TrimStart('\\', System.IO.Path.DirectorySeparatorChar);
                     string destFile = System.IO.Path.Combine(destFolder, relFile);
 
                     destFile = destFile.Replace("$OtherStationeries", "Stationeries");
@@ -1761,7 +1761,7 @@ namespace renteBex.Core
 
                 try
                 {
-                    if (settings == null)
+                    if (settings == null && iFolder.PdfA3AttachmentsEnable)
                     {
 						switch (iFolder.PdfA3AttachmentsSelectType)
                         {

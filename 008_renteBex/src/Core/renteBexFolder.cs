@@ -916,7 +916,7 @@ namespace renteBex.Core
 
             // This runs after the finally block, so it is logged only when no exception escaped
             // processing.
-            if(!ok)
+            if(!ok && Application.Config.OnErrorStopService)
             {
                 Log.Information("Service will stop because of processing error!");                
             }

@@ -306,6 +306,7 @@ namespace renteBex.Core
                         catch
                         {
                             FileName.SafeDeleteFile(temp4);
+                            return false;
                         }
                     }
 

@@ -242,7 +242,7 @@ namespace renteBex.UI
         }
       }
 
-      bool newFolder = (Folder == null);
+      bool newFolder = !Application.Current.Folders.Contains(Folder);
 
       if (Folder == null)
       {
