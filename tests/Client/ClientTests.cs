@@ -18,7 +18,8 @@ namespace renteBex.Tests.Client
     {
         /// <summary>
         /// The context's constructor runs the job (the licence question and the processing
-        /// dialogs are modal), then leaves the exit to a timer: the messages are pumped a while.
+        /// dialogs are modal) and leaves the exit to a timer, which is not waited for: under Mono
+        /// Application.Exit would reach the first UI thread of the test process.
         /// </summary>
         static void RunClient(string processFilePath)
         {
@@ -43,11 +44,6 @@ namespace renteBex.Tests.Client
                     answer.Start();
                     Activator.CreateInstance(ui.GetType("renteBex.UI.renteBexContext"), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
                         null, new object[] { CoreTests.App, processFilePath }, null);
-                    for (int i = 0; i < 50; i++)
-                    {
-                        System.Windows.Forms.Application.DoEvents();
-                        Thread.Sleep(20);
-                    }
                     answer.Dispose();
                 }
                 catch (Exception ex) { error = ex; }

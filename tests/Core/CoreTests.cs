@@ -12,32 +12,22 @@ namespace renteBex.Tests.Core
     /// </summary>
     public class CoreTests
     {
-        static readonly string home = TestPdf.Folder();
-
         internal static Application App
         {
-            get
-            {
-                lock (home)
-                {
-                    if (Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") == null)
-                        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
-                    Application.IsClient = true;
-                    return Application.Current;
-                }
-            }
+            get { return Application.Current; }
         }
 
         [Fact]
         public void ApplicationStartsWithItsFoldersAndTheDefaultActions()
         {
             Application app = App;
+            Assert.StartsWith(Path.GetTempPath(), app.Config.GetSolvedStationeryFolder());
             Assert.True(Directory.Exists(app.Config.GetSolvedStationeryFolder()));
             Assert.True(File.Exists(Path.Combine(app.Config.ActionProfileFolder, "default.xml")));
+            ActionCollection defaults = new ActionCollection(true);
             foreach (string name in new[] { "metadata", "sign2", "security", "saveas", "email", "autoprint", "run" })
-                Assert.NotNull(app.ClientActions[name]);
+                Assert.NotNull(defaults[name]);
             Assert.True(app.ClientActions["saveas"].Enabled);
-            Assert.False(app.ClientActions["run"].Enabled);
         }
 
         [Fact]

@@ -12,6 +12,8 @@ namespace renteBex.Tests.Parts
             string path = Path.Combine(Path.GetTempPath(), "renteBexTests_log_" + Path.GetRandomFileName() + ".txt");
             Log.LogFilePath = path;
             Log.Init<LE>("renteBex.Tests");
+            Log.LogErrors = true;
+            Log.LogInformation = false;
 
             Log.Error("failed {0}", 42);
             Log.Information("not written while LogInformation is off");

@@ -46,6 +46,12 @@ namespace renteBex.Tests.PdfMdxUi
         public void TemplateMadeInTheDesignerIsSavedAsPmdxAndReadBack()
         {
             string folder = TestPdf.Folder();
+            Exception error = null;
+            // A thread of its own, as the program's: no quit message of an earlier test waits there.
+            System.Threading.Thread ui = new System.Threading.Thread(() =>
+            {
+            try
+            {
             using (Form form = new Form())
             {
                 BrimelorControl designer = new BrimelorControl { Dock = DockStyle.Fill };
@@ -68,6 +74,13 @@ namespace renteBex.Tests.PdfMdxUi
                 Click(designer, "toolStripDropDownButtonAddLayout_DropDownItemClicked", new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Letter")));
                 designer.Save();
             }
+            }
+            catch (Exception ex) { error = ex; }
+            });
+            ui.SetApartmentState(System.Threading.ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
+            Assert.Null(error);
 
             BrimelorTemplate template = new BrimelorTemplate();
             template.Load("Invoices", Path.Combine(folder, "Invoices.pmdx"));

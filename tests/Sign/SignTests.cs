@@ -185,8 +185,15 @@ namespace renteBex.Tests.Sign
                         ((Button)form.Controls.Find("btOK", true)[0]).PerformClick();
                     }));
                 };
-                Application.Idle += edit;
-                typeof(eDocPluginPdfSign.FConfig).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "Test Printer" } });
+                // A thread of its own, as the program's: no quit message of an earlier test waits there.
+                System.Threading.Thread program = new System.Threading.Thread(() =>
+                {
+                    Application.Idle += edit;
+                    typeof(eDocPluginPdfSign.FConfig).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "Test Printer" } });
+                });
+                program.SetApartmentState(System.Threading.ApartmentState.STA);
+                program.Start();
+                Assert.True(program.Join(TimeSpan.FromMinutes(1)));
 
                 using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(key))
                     Assert.Equal("yes", rk.GetValue("AllowSelectProfile"));
