@@ -49,6 +49,7 @@ namespace renteBex.Tests.Client
                 catch (Exception ex) { error = ex; }
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
             Assert.True(thread.Join(TimeSpan.FromMinutes(2)));
             Assert.Null(error);

@@ -78,6 +78,7 @@ namespace renteBex.Tests.PdfMdxUi
             catch (Exception ex) { error = ex; }
             });
             ui.SetApartmentState(System.Threading.ApartmentState.STA);
+            ui.IsBackground = true;
             ui.Start();
             Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
             Assert.Null(error);

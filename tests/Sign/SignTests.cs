@@ -192,6 +192,7 @@ namespace renteBex.Tests.Sign
                     typeof(eDocPluginPdfSign.FConfig).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "Test Printer" } });
                 });
                 program.SetApartmentState(System.Threading.ApartmentState.STA);
+                program.IsBackground = true;
                 program.Start();
                 Assert.True(program.Join(TimeSpan.FromMinutes(1)));
 
