@@ -53,6 +53,12 @@ namespace renteBex.Tests.Client
             thread.Start();
             Assert.True(thread.Join(TimeSpan.FromMinutes(2)));
             Assert.Null(error);
+            // The client's thread has ended, so its form can take no more events of the
+            // application that the other tests go on using: an Invoke on it would wait forever.
+            BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+            foreach (string name in new[] { "StationeryChanged", "AutoRefreshStationery", "MonitoredDropZoneEvent" })
+                typeof(renteBex.Core.Application).GetField(name, field).SetValue(CoreTests.App, null);
+            typeof(renteBex.Core.renteBexPort).GetField("EndDocPort", field).SetValue(CoreTests.App.Port, null);
         }
 
         static string Configure(string folder)

@@ -21,9 +21,6 @@ namespace renteBex.Tests.Core
             string folder = TestPdf.Folder();
             string pdf = TestPdf.Make(folder, "sent.pdf", 595, 842, "Hello");
             string received = null;
-            // The port's only subscriber here is this test: a client form of an earlier test has
-            // no message loop left to take the file.
-            typeof(renteBexPort).GetField("EndDocPort", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(app.Port, null);
             app.Port.EndDocPort += (s, e) => received = e.FilePath;
 
             renteBexRemoteServer server = new renteBexRemoteServer();
