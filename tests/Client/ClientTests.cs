@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -21,7 +22,7 @@ namespace renteBex.Tests.Client
         /// dialogs are modal) and leaves the exit to a timer, which is not waited for: under Mono
         /// Application.Exit would reach the first UI thread of the test process.
         /// </summary>
-        static void RunClient(string processFilePath)
+        static void RunClient(string processFilePath, System.Action whileRunning = null)
         {
             Assembly ui = typeof(renteBex.UI.MainFormClient).Assembly;
             ui.GetType("renteBex.UI.Program").GetProperty("IsClient").SetValue(null, true);
@@ -42,8 +43,21 @@ namespace renteBex.Tests.Client
                             yes.PerformClick();
                     };
                     answer.Start();
-                    Activator.CreateInstance(ui.GetType("renteBex.UI.renteBexContext"), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+                    ApplicationContext context = (ApplicationContext)Activator.CreateInstance(ui.GetType("renteBex.UI.renteBexContext"), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
                         null, new object[] { CoreTests.App, processFilePath }, null);
+                    if (whileRunning != null)
+                    {
+                        // Without a file the program runs its message loop until the job is done.
+                        Form form = (Form)context.GetType().GetProperty("Form").GetValue(context);
+                        new Thread(() =>
+                        {
+                            try { whileRunning(); }
+                            catch (Exception ex) { error = ex; }
+                            // Mono posts the quit to the context's main form, or else to the first UI thread.
+                            form.BeginInvoke(new MethodInvoker(() => { context.MainForm = form; context.ExitThread(); }));
+                        }) { IsBackground = true }.Start();
+                        System.Windows.Forms.Application.Run(context);
+                    }
                     answer.Dispose();
                 }
                 catch (Exception ex) { error = ex; }
@@ -90,6 +104,38 @@ namespace renteBex.Tests.Client
             string text = TestPdf.Read(saved)[0];
             Assert.Contains("Dear customer", text);
             Assert.Contains("DEMO", text);
+        }
+
+        /// <summary>
+        /// A printed document: the port of the running program hands the file that
+        /// renteBexHandler.exe names to the client, which saves it and tells the handler to exit.
+        /// The handler waits only while a process named renteBex.UI runs; this test process has
+        /// another name, so a copy of sleep carries that name.
+        /// </summary>
+        [Fact]
+        public void HandlerHandsAPrintedFileToTheRunningProgramAndExits()
+        {
+            string folder = TestPdf.Folder();
+            string output = Configure(folder);
+            string pdf = TestPdf.Make(folder, "printed.pdf", 595, 842, "Printed page");
+            string named = Path.Combine(folder, "renteBex.UI");
+            File.Copy("/bin/sleep", named);
+            Process.Start("chmod", "+x " + named).WaitForExit();
+
+            using (Process running = Process.Start(named, "120"))
+            {
+                try
+                {
+                    RunClient(null, () =>
+                    {
+                        string handler = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "renteBexHandler.exe");
+                        using (Process p = Process.Start("mono", "\"" + handler + "\" \"" + pdf + "\" 1"))
+                            Assert.True(p.WaitForExit(60000));
+                    });
+                }
+                finally { running.Kill(); }
+            }
+            Assert.Contains("Printed page", TestPdf.Read(Path.Combine(output, "printed.pdf"))[0]);
         }
     }
 }

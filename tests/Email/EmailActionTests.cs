@@ -55,20 +55,26 @@ namespace renteBex.Tests.Email
             }, TaskCreationOptions.LongRunning);
         }
 
-        // The action waits for the send to complete through the thread's context. Mono's WinForms context
-        // posts to the thread that used it first, here maybe another test's: a plain one completes on the pool.
-        private static void RunWithPlainContext(IAction act, string pdf, ActionContext ctx)
+        // The action waits for the send to complete, pumping the messages of its thread. Mono's WinForms
+        // context posts to the thread that used it first, here maybe another test's: the action runs on a
+        // thread of its own with a plain context, which completes on the pool.
+        private static void RunWithPlainContext(IAction act, string pdf, ActionContext ctx, System.Action onThread = null)
         {
-            SynchronizationContext old = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-            try
+            Exception error = null;
+            var thread = new Thread(() =>
             {
-                act.Run(pdf, ctx);
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(old);
-            }
+                SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+                try
+                {
+                    if (onThread != null) onThread();
+                    act.Run(pdf, ctx);
+                }
+                catch (Exception ex) { error = ex; }
+            }) { IsBackground = true };
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromMinutes(1)));
+            if (error != null)
+                throw error;
         }
 
         private static IAction CreateAction(string xml, string dir, out string pdf)
@@ -145,21 +151,22 @@ namespace renteBex.Tests.Email
                     + "<smtp><server>127.0.0.1</server><port>" + ((IPEndPoint)listener.LocalEndpoint).Port + "</port><sender>office@example.com</sender></smtp></action>";
                 string pdf;
                 IAction act = CreateAction(xml, dir, out pdf);
-                var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
+                RunWithPlainContext(act, pdf, new ActionContext(), () =>
                 {
-                    MailForm form = Application.OpenForms.OfType<MailForm>().FirstOrDefault();
-                    if (form == null) return;
-                    timer.Stop();
-                    form.Controls.OfType<TextBox>().First().Text = "typed@example.com";
-                    form.Subject = "Typed %FILENAME%";
-                    form.Controls.OfType<Button>().First(b => b.Text == "Send").PerformClick();
-                    // The dialog's loop put in the WinForms context.
-                    SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-                };
-                timer.Start();
-
-                RunWithPlainContext(act, pdf, new ActionContext());
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        MailForm form = Application.OpenForms.OfType<MailForm>().FirstOrDefault();
+                        if (form == null) return;
+                        timer.Stop();
+                        form.Controls.OfType<TextBox>().First().Text = "typed@example.com";
+                        form.Subject = "Typed %FILENAME%";
+                        form.Controls.OfType<Button>().First(b => b.Text == "Send").PerformClick();
+                        // The dialog's loop put in the WinForms context.
+                        SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+                    };
+                    timer.Start();
+                });
 
                 Assert.Same(session, await Task.WhenAny(session, Task.Delay(30000)));
                 string sent = await session;
