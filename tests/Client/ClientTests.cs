@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -22,7 +23,7 @@ namespace renteBex.Tests.Client
         /// dialogs are modal) and leaves the exit to a timer, which is not waited for: under Mono
         /// Application.Exit would reach the first UI thread of the test process.
         /// </summary>
-        static void RunClient(string processFilePath, System.Action whileRunning = null)
+        static void RunClient(string processFilePath, System.Action<Form> whileRunning = null)
         {
             Assembly ui = typeof(renteBex.UI.MainFormClient).Assembly;
             ui.GetType("renteBex.UI.Program").GetProperty("IsClient").SetValue(null, true);
@@ -51,8 +52,11 @@ namespace renteBex.Tests.Client
                         Form form = (Form)context.GetType().GetProperty("Form").GetValue(context);
                         new Thread(() =>
                         {
-                            try { whileRunning(); }
+                            try { whileRunning(form); }
                             catch (Exception ex) { error = ex; }
+                            // A quit posted while a dialog of the job is open would end only the dialog's loop.
+                            for (int i = 0; i < 600 && (bool)form.Invoke(new Func<bool>(() => System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Modal))); i++)
+                                Thread.Sleep(100);
                             // Mono posts the quit to the context's main form, or else to the first UI thread.
                             form.BeginInvoke(new MethodInvoker(() => { context.MainForm = form; context.ExitThread(); }));
                         }) { IsBackground = true }.Start();
@@ -126,7 +130,7 @@ namespace renteBex.Tests.Client
             {
                 try
                 {
-                    RunClient(null, () =>
+                    RunClient(null, form =>
                     {
                         string handler = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "renteBexHandler.exe");
                         using (Process p = Process.Start("mono", "\"" + handler + "\" \"" + pdf + "\" 1"))
@@ -136,6 +140,36 @@ namespace renteBex.Tests.Client
                 finally { running.Kill(); }
             }
             Assert.Contains("Printed page", TestPdf.Read(Path.Combine(output, "printed.pdf"))[0]);
+        }
+    
+        /// <summary>
+        /// Several files at once (as the monitored drop-zone folder hands them) go into the queue;
+        /// the user opens the queue window and processes it: one PDF with all their pages.
+        /// </summary>
+        [Fact]
+        public void TwoFilesInTheQueueAreProcessedAsOnePdf()
+        {
+            string folder = TestPdf.Folder();
+            string output = Configure(folder);
+            string[] files = { TestPdf.Make(folder, "first.pdf", 595, 842, "One"), TestPdf.Make(folder, "second.pdf", 595, 842, "Two", "Three") };
+            CoreTests.App.Q.Clear();
+
+            RunClient(null, form =>
+            {
+                form.Invoke(new MethodInvoker(() => ((renteBex.UI.MainFormClient)form).ReceiveFilesUI(files)));
+                form.Invoke(new MethodInvoker(() =>
+                {
+                    Form queue = System.Windows.Forms.Application.OpenForms.OfType<renteBex.UI.QueueForm>().Single();
+                    ((ToolStripButton)typeof(renteBex.UI.QueueForm).GetField("btnProcess", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(queue)).PerformClick();
+                }));
+                for (int i = 0; i < 600 && !(Directory.Exists(output) && Directory.GetFiles(output, "*.pdf").Length > 0); i++)
+                    Thread.Sleep(100);
+            });
+
+            var pages = TestPdf.Read(Directory.GetFiles(output, "*.pdf").Single());
+            Assert.Equal(3, pages.Count);
+            Assert.Contains("One", pages[0]);
+            Assert.Contains("Three", pages[2]);
         }
     }
 }
