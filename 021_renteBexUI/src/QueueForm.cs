@@ -242,7 +242,7 @@ namespace renteBex.UI
             if (!(gridFiles.GetSelectedCount() > 0))
                 return;
 
-            if (Util.AppMessageBox.AskYesNo(Resources.strAskRemoveFileQueue) != DialogResult.Yes)
+            if (Util.AppMessageBox.AskYesNo(string.Format(Resources.strAskRemoveFileQueue, gridFiles.GetSelectedCount())) != DialogResult.Yes)
                 return;
 
             //Delete selected
@@ -521,6 +521,8 @@ namespace renteBex.UI
 
         private void mnuSortByFileDate_Click(object sender, EventArgs e)
         {
+            EndRename();
+
             // Sorting goes through the property descriptor named "FileDate". Renaming that
             // property makes Find return null.
             var _props = TypeDescriptor.GetProperties(typeof(FileQueueItem));
