@@ -314,7 +314,7 @@ namespace renteBex.UI
 
             if (!FileName.SafeLaunchFile(x.FilePath))
             {
-                Util.AppMessageBox.DisplayError(renteBex.UI.Properties.Resources.strErrViewFile);
+                Util.AppMessageBox.DisplayError(string.Format(renteBex.UI.Properties.Resources.strErrViewFile, x.FilePath));
             }
 
 

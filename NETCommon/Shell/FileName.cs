@@ -351,7 +351,8 @@ namespace NETCommon.Shell
 				// The Process object is disposed at once; the launched program keeps running.
 				// Start may return null when an existing process handles the file, and disposing
 				// null inside using is allowed.
-				using(Process p=Process.Start(filePath))
+				// Mono's shell opens no document: on Unix xdg-open does, given '/' separators.
+				using(Process p=Environment.OSVersion.Platform == PlatformID.Unix ? Process.Start("xdg-open", "\"" + filePath.Replace('\\', '/') + "\"") : Process.Start(filePath))
 				{
 					return true;
 				}
