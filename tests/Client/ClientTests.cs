@@ -21,7 +21,8 @@ namespace renteBex.Tests.Client
         /// <summary>
         /// The context's constructor runs the job (the licence question and the processing
         /// dialogs are modal) and leaves the exit to a timer, which is not waited for: under Mono
-        /// Application.Exit would reach the first UI thread of the test process.
+        /// Application.Exit would reach the first UI thread of the test process. Without a file,
+        /// the program runs its message loop while whileRunning does the user's part.
         /// </summary>
         static void RunClient(string processFilePath, System.Action<Form> whileRunning = null)
         {
@@ -48,7 +49,6 @@ namespace renteBex.Tests.Client
                         null, new object[] { CoreTests.App, processFilePath }, null);
                     if (whileRunning != null)
                     {
-                        // Without a file the program runs its message loop until the job is done.
                         Form form = (Form)context.GetType().GetProperty("Form").GetValue(context);
                         new Thread(() =>
                         {
@@ -124,7 +124,6 @@ namespace renteBex.Tests.Client
             string pdf = TestPdf.Make(folder, "printed.pdf", 595, 842, "Printed page");
             string named = Path.Combine(folder, "renteBex.UI");
             File.Copy("/bin/sleep", named);
-            Process.Start("chmod", "+x " + named).WaitForExit();
 
             using (Process running = Process.Start(named, "120"))
             {
@@ -141,7 +140,7 @@ namespace renteBex.Tests.Client
             }
             Assert.Contains("Printed page", TestPdf.Read(Path.Combine(output, "printed.pdf"))[0]);
         }
-    
+
         /// <summary>
         /// Several files at once (as the monitored drop-zone folder hands them) go into the queue;
         /// the user opens the queue window and processes it: one PDF with all their pages.
