@@ -1,5 +1,5 @@
 // Stands in for the Vintasoft imaging SDK: renders PDF pages to bitmaps through PDFium
-// (Docnet.Core). Where PDFium cannot be loaded, a page renders as a plain white image of its size.
+// (Docnet.Core). Where PDFium cannot be loaded, the load error reaches the caller.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -12,7 +12,6 @@ namespace Vintasoft.Imaging
     internal static class PageRenderer
     {
         static readonly object sync = new object();
-        static bool unavailable = false;
         static bool preloaded = false;
 
         [DllImport("libdl.so.2")]
@@ -48,7 +47,7 @@ namespace Vintasoft.Imaging
 
         /// <summary>
         /// The page as shown (its Rotate applied) at the given resolution, on white. displaySize is
-        /// the shown size in points, used for the white page when PDFium is missing.
+        /// the shown size in points.
         /// </summary>
         internal static Bitmap Render(byte[] pdf, int pageIndex, SizeF displaySize, float dpiX, float dpiY)
         {
@@ -59,54 +58,33 @@ namespace Vintasoft.Imaging
             using (Graphics g = Graphics.FromImage(result))
             {
                 g.Clear(Color.White);
-                Bitmap page = RenderRaw(pdf, pageIndex, w, h);
-                if (page != null)
-                {
-                    using (page)
-                        g.DrawImage(page, new Rectangle(0, 0, w, h));
-                }
+                using (Bitmap page = RenderRaw(pdf, pageIndex, w, h))
+                    g.DrawImage(page, new Rectangle(0, 0, w, h));
             }
             return result;
         }
 
         static Bitmap RenderRaw(byte[] pdf, int pageIndex, int w, int h)
         {
-            if (unavailable)
-                return null;
-            try
+            lock (sync)
             {
-                lock (sync)
+                if (!preloaded)
+                    Preload();
+                // Docnet takes the smaller side first and fits the page, either way round, into the two.
+                using (var reader = DocLib.Instance.GetDocReader(pdf, new PageDimensions(Math.Min(w, h), Math.Max(w, h))))
+                using (var page = reader.GetPageReader(pageIndex))
                 {
-                    if (!preloaded)
-                        Preload();
-                    using (var reader = DocLib.Instance.GetDocReader(pdf, new PageDimensions(w, h)))
-                    using (var page = reader.GetPageReader(pageIndex))
-                    {
-                        int pw = page.GetPageWidth();
-                        int ph = page.GetPageHeight();
-                        byte[] bgra = page.GetImage();
-                        Bitmap b = new Bitmap(pw, ph, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                        var data = b.LockBits(new Rectangle(0, 0, pw, ph), ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                        for (int y = 0; y < ph; y++)
-                            Marshal.Copy(bgra, y * pw * 4, data.Scan0 + y * data.Stride, pw * 4);
-                        b.UnlockBits(data);
-                        return b;
-                    }
+                    int pw = page.GetPageWidth();
+                    int ph = page.GetPageHeight();
+                    byte[] bgra = page.GetImage();
+                    Bitmap b = new Bitmap(pw, ph, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    var data = b.LockBits(new Rectangle(0, 0, pw, ph), ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                    for (int y = 0; y < ph; y++)
+                        Marshal.Copy(bgra, y * pw * 4, data.Scan0 + y * data.Stride, pw * 4);
+                    b.UnlockBits(data);
+                    return b;
                 }
             }
-            catch (DllNotFoundException)
-            {
-                unavailable = true;
-            }
-            catch (TypeInitializationException)
-            {
-                unavailable = true;
-            }
-            catch (EntryPointNotFoundException)
-            {
-                unavailable = true;
-            }
-            return null;
         }
     }
 }

@@ -111,6 +111,42 @@ namespace renteBex.Tests.Client
         }
 
         /// <summary>
+        /// The options dialog previews a PDF whose first page is landscape: the page lies across,
+        /// its text (72 pt from the left, 100 pt from the top) in the top left quarter.
+        /// </summary>
+        [Fact]
+        public void OptionsDialogPreviewsALandscapePage()
+        {
+            string pdf = TestPdf.Make(TestPdf.Folder(), "wide.pdf", 842, 595, "Wide page");
+            System.Drawing.Bitmap page = null;
+            Exception error = null;
+            Thread ui = new Thread(() =>
+            {
+                try
+                {
+                    using (var frm = new renteBex.UI.AskOptionsForm(pdf, false) { AutomaticPreview = true })
+                    {
+                        frm.Show();
+                        System.Windows.Forms.Application.DoEvents();
+                        BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+                        object control = typeof(renteBex.UI.AskOptionsForm).GetField("pdfViewer", field).GetValue(frm);
+                        var viewer = (Vintasoft.Imaging.UI.ImageViewer)control.GetType().GetField("viewer", field).GetValue(control);
+                        page = viewer.Image.GetAsBitmap();
+                    }
+                }
+                catch (Exception ex) { error = ex; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
+            Assert.Null(error);
+            Assert.True(page.Width > page.Height);
+            int w = page.Width / 2;
+            Assert.Contains(Enumerable.Range(0, w * page.Height / 2), i => page.GetPixel(i % w, i / w).R < 128);
+        }
+
+        /// <summary>
         /// A printed document: the port of the running program hands the file that
         /// renteBexHandler.exe names to the client, which saves it and tells the handler to exit.
         /// The handler waits only while a process named renteBex.UI runs; this test process has
