@@ -360,8 +360,9 @@ namespace Vintasoft.Imaging.Pdf
 
         void WriteTo(string path, PdfFormat format)
         {
-            using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write))
-                Write(fs, format);
+            MemoryStream ms = new MemoryStream();
+            Write(ms, format);
+            File.WriteAllBytes(path, ms.ToArray());
         }
 
         void WriteToSource(PdfFormat format)
@@ -388,7 +389,7 @@ namespace Vintasoft.Imaging.Pdf
                 return;
             encryption.Apply(Doc);
             this.encryption = encryption;
-            password = string.IsNullOrEmpty(encryption.OwnerPassword) ? encryption.UserPassword : encryption.OwnerPassword;
+            password = encryption.AppliedOwnerPassword;
         }
 
         public void Pack(string filename)

@@ -55,17 +55,20 @@ namespace Vintasoft.Imaging.Pdf.Security
             this.permissions = permissions;
             UserPassword = userPassword;
             OwnerPassword = ownerPassword;
+            AppliedOwnerPassword = string.IsNullOrEmpty(ownerPassword) ? Guid.NewGuid().ToString("N") : ownerPassword;
         }
 
         public string UserPassword { get; private set; }
         public string OwnerPassword { get; private set; }
 
-        /// <summary>Without an owner password a random one guards the permissions.</summary>
+        /// <summary>Without an owner password a random one, drawn once, guards the permissions.</summary>
+        internal string AppliedOwnerPassword { get; private set; }
+
         internal void Apply(Sharp.PdfDocument doc)
         {
             var s = doc.SecuritySettings;
             s.UserPassword = UserPassword ?? "";
-            s.OwnerPassword = string.IsNullOrEmpty(OwnerPassword) ? Guid.NewGuid().ToString("N") : OwnerPassword;
+            s.OwnerPassword = AppliedOwnerPassword;
             s.PermitPrint = (permissions & UserAccessPermissions.PrintDocumentInLowResolution) != 0;
             s.PermitFullQualityPrint = (permissions & UserAccessPermissions.PrintDocumentInHighResolution) != 0;
             s.PermitModifyDocument = (permissions & UserAccessPermissions.ModifyContents) != 0;

@@ -87,6 +87,16 @@ namespace renteBex.Tests.Actions
         }
 
         [Fact]
+        public void SecurityWithItsDefaultEmptyPasswordsGivesAPdfThatOpens()
+        {
+            using (IAction a = manager.CreateInstanceOf("security"))
+                a.Run(pdf, new ActionContext());
+            Assert.Contains("/Encrypt", File.ReadAllText(pdf));
+            using (var doc = PdfReader.Open(pdf, "", PdfDocumentOpenMode.Import))
+                Assert.Equal(1, doc.PageCount);
+        }
+
+        [Fact]
         public void RunStartsTheCommandWithTheFile()
         {
             string copy = Path.Combine(folder, "ran.pdf");
