@@ -7,6 +7,7 @@ using System.Diagnostics;
 
 using NETCommon;
 using Shell = NETCommon.Shell;
+using WaitCursor = NETCommon.WaitCursor;
 using NETCommon.UI.Forms;
 using NETCommon.UI.Utils;
 
