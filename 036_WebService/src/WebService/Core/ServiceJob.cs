@@ -1251,7 +1251,7 @@ namespace WebService.Core
                                     jjobLabel = jjobLabel.Substring(0, 256);
                                     job.JobLabel = jjobLabel;
                                 }
-                                conn.AddParameter(cmd, "@dateCreated", job.DateCreated);
+                                conn.AddParameter(cmd, "@DateCreated", job.DateCreated);
                                 conn.AddParameter(cmd, "@DateProcessed", job.DateProcessed);
                                 conn.AddParameter(cmd, "@SrcFilePath", job.SrcFilePath);
                                 conn.AddParameter(cmd, "@StatusCode", (int)job.StatusCode);
