@@ -2531,14 +2531,14 @@ namespace PDFmdx
             bool flag = false;
             TestResult dc = new TestResult(deleteOnly);
             // SplitOnChange takes priority over SplitPages when both are set.
-            SplitOption s = SplitOption.condition;
+            SplitOption s = SplitOption.Together;
             if (template.SplitPages)
             {
-                s = SplitOption.pages;
+                s = SplitOption.SplitPages;
             }
             if (template.SplitOnChange)
             {
-                s = SplitOption.text;
+                s = SplitOption.SplitOnChange;
             }
             try
             {

@@ -1,9 +1,9 @@
 namespace PDFmdx
 {
     /// <summary>
-    /// Criteria for splitting a document: by pages, by text, or by a condition. The designer
-    /// names them Together (by condition), SplitPages and SplitOnChange (on a change of text);
-    /// None splits by no criterion.
+    /// Criteria for splitting a document: by pages, by text, or by a condition.
+    /// The designer names them Together (by condition), SplitPages and SplitOnChange (on a
+    /// change of text); None splits by no criterion.
     /// </summary>
     public enum SplitOption
     {

@@ -7,7 +7,9 @@ namespace renteBex.Actions.Email
 	public enum EmailEngineType
 	{
 		Mapi = 0,
+		Redemption = Mapi,
 		Outlook = 1,
+		Client = Outlook,
 		Smtp = 2,
 		Notes = 3
 	}

@@ -256,8 +256,8 @@ namespace renteBex.Actions.Email
             // enum order.
             bool smtp = (cmbEmail.SelectedIndex == (int)EmailEngineType.Smtp);
             bool notes = (cmbEmail.SelectedIndex == (int)EmailEngineType.Notes);
-            bool redemption = (cmbEmail.SelectedIndex == (int)EmailEngineType.Mapi);
-            bool client = (cmbEmail.SelectedIndex == (int)EmailEngineType.Outlook);
+            bool redemption = (cmbEmail.SelectedIndex == (int)EmailEngineType.Redemption);
+            bool client = (cmbEmail.SelectedIndex == (int)EmailEngineType.Client);
             Control[] controls = new Control[] { labelSMTPServer, txtServer, labelSMTPUserName, txtUserName, labelSMTPPassword, txtPassword, labelSMTPPort, txtPort, 
                 labelSMTPSender, txtSenderAddres, labelTestTo, groupTest, txtTestTo, btnTest};
 
