@@ -1066,7 +1066,19 @@ namespace SignLib.Pdf
 
             iTextSharp.text.pdf.PdfSignature dic = new iTextSharp.text.pdf.PdfSignature(PdfName.AdobePpklite, new PdfName("ETSI.RFC3161"));
             dic.Put(PdfName.TYPE, new PdfName("DocTimeStamp"));
+            PdfDictionary app = new PdfDictionary();
+            app.Put(PdfName.Name, new PdfName(Application));
+            PdfDictionary build = new PdfDictionary();
+            build.Put(new PdfName("App"), app);
+            dic.Put(new PdfName("Prop_Build"), build);
             sap.CryptoDictionary = dic;
+
+            // The Producer and PDF/A are set as for a signature. The timestamp is appended, and an
+            // appended revision keeps the document's encryption, which it cannot change.
+            if (SaveAsPdfA)
+                ApplyPdfA(sap.Stamper, true);
+            sap.Stamper.MoreInfo = new NullValueDictionary<string, string>();
+            sap.Stamper.MoreInfo["Producer"] = Producer;
 
             NullValueDictionary<PdfName, int> exclusions = new NullValueDictionary<PdfName, int>();
             // The hex-encoded Contents take two characters per byte plus the two angle brackets.
