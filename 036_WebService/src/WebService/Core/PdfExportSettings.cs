@@ -15,15 +15,12 @@ namespace WebService.Core
 		}
 
 		/// <summary>
-		/// The file of a named settings, or "" for an empty name or one that leads outside the
-		/// folder.
+		/// The file of a named settings, or "" for an empty name.
 		/// </summary>
 		private static string PdfExportSettingsPath(string profileName)
 		{
 			if (string.IsNullOrEmpty(profileName)) return "";
-			string folder = Path.GetFullPath(PdfExportSettingsFolder);
-			string path = Path.GetFullPath(Path.Combine(folder, profileName + ".xml"));
-			return Path.GetDirectoryName(path) == folder ? path : "";
+			return Path.Combine(PdfExportSettingsFolder, profileName + ".xml");
 		}
 
 		public static string[] EnumPdfExportSettingsForWCF()
