@@ -167,14 +167,12 @@ namespace WebService.Core
 				}
 
                 //================ Admin ================================================================================
-                // The HTTP hosts listen on the configured host (WebServices/Host) only.
                 string wcfurlhttp = GetUrl(false, true, true);
                 string restsvcurlhttp = GetUrl(false, false, true);
 
                 try
                 {
                     hostAdminHttp = new WebServiceHost(CurrentAdminHttp, new Uri(wcfurlhttp));
-                    hostAdminHttp.AddServiceEndpoint(typeof(IWSTAdmin), new WebHttpBinding() { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
                     hostAdminHttp.UnknownMessageReceived += host_UnknownMessageReceived;
 
                     hostAdminHttp.Open();
@@ -187,7 +185,6 @@ namespace WebService.Core
                 try
                 {
                     hostAdmin2Http = new ServiceHost(CurrentAdmin2Http, new Uri(restsvcurlhttp));
-                    hostAdmin2Http.AddServiceEndpoint(typeof(IWSTAdmin2), new BasicHttpBinding() { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
                     hostAdmin2Http.Open();
                 }
                 catch (Exception)
@@ -268,14 +265,12 @@ namespace WebService.Core
 				}
 
                 //================ Http Host ================================================================================
-                // The HTTP hosts listen on the configured host (WebServices/Host) only.
                 string wcfurlhttp = GetUrl(false, true, false);
                 string restsvcurlhttp = GetUrl(false, false, false);
 
                 try
                 {
                     hostHttp = new WebServiceHost(CurrentServiceHttp, new Uri(wcfurlhttp));
-                    hostHttp.AddServiceEndpoint(typeof(IWSTService), new WebHttpBinding() { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
                     hostHttp.UnknownMessageReceived += host_UnknownMessageReceived;
 
                     hostHttp.Open();
@@ -288,7 +283,6 @@ namespace WebService.Core
                 try
                 {
                     host2Http = new ServiceHost(CurrentService2http, new Uri(restsvcurlhttp));
-                    host2Http.AddServiceEndpoint(typeof(IWSTService2), new BasicHttpBinding() { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
                     host2Http.Open();
                 }
                 catch (Exception)
