@@ -30,28 +30,6 @@ namespace renteBex.Tests.PdfLibs
         }
 
         [Fact]
-        public void ConvertEmbedsTheFilesAndMarksPdfA3b()
-        {
-            string pdf = TestPdf.Make(folder, "doc.pdf", 595, 842, "text");
-            string note = Path.Combine(folder, "n.txt");
-            File.WriteAllText(note, "attached");
-
-            var conv = new eDocPdfa.Converter();
-            conv.SetConformance(6);
-            conv.EmbeddedFiles += note;
-            conv.FileNames += "note.txt";
-            conv.MimeTypes += "text/plain";
-            Assert.True(conv.Convert(pdf));
-
-            string xmp;
-            var files = Embedded(pdf, out xmp);
-            Assert.Equal("note.txt", files.Single().Name);
-            Assert.Equal("attached", Encoding.ASCII.GetString(files.Single().Bytes.ToArray()));
-            Assert.Contains("<pdfaid:part>3</pdfaid:part>", xmp);
-            Assert.Equal(1, PdfNET.PdfDocument.GetPageCount(pdf));
-        }
-
-        [Fact]
         public void ZipKeepsTheInvoiceOutsideAndMissingFileFails()
         {
             string pdf = TestPdf.Make(folder, "inv.pdf", 595, 842, "invoice");

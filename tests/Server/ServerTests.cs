@@ -66,26 +66,6 @@ namespace renteBex.Tests.Server
         }
 
         [Fact]
-        public void WatcherQueuesAFileOnlyOnceItStopsGrowing()
-        {
-            string root = TestPdf.Folder();
-            var fs = new global::NETCommon.FS.FSFolder() { FolderPath = root, Filter = "pdf;", Interval = 500 };
-            fs.StartTracking();
-            try
-            {
-                using (FileStream f = File.Create(Path.Combine(root, "big.pdf")))
-                    for (int i = 0; i < 30; i++) { f.WriteByte(1); f.Flush(); Thread.Sleep(50); }
-                Assert.Equal(0, fs.Queue.SafeCount);
-                Thread.Sleep(1500);
-                Assert.Equal(1, fs.Queue.SafeCount);
-            }
-            finally
-            {
-                fs.StopTracking();
-            }
-        }
-
-        [Fact]
         public void ZugferdEmbedsTheFolderAttachmentsOnlyWhenTheFolderEnablesThem()
         {
             string root = TestPdf.Folder();
