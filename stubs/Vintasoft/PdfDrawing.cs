@@ -3,6 +3,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using PdfSharp.Drawing;
 using Vintasoft.Imaging.Pdf.Content;
 using Vintasoft.Imaging.Pdf.Tree;
@@ -120,9 +121,9 @@ namespace Vintasoft.Imaging.Pdf.Drawing
                 g.DrawString(text, f, new XSolidBrush(XColor.FromArgb(0, 0, 0, 0)), Flip(location), XStringFormats.BaseLineLeft);
             else if (brush == null || mode == TextRenderingMode.Stroke)
             {
-                XGraphicsPath path = new XGraphicsPath();
-                path.AddString(text, f.FontFamily, XFontStyleEx.Regular, size, Flip(location), XStringFormats.BaseLineLeft);
-                g.DrawPath(pen.ToXPen(), path);
+                // PDFsharp makes no glyph outlines: the text is drawn in PDF's stroke rendering mode with the pen.
+                g.Internals.ContentStringBuilder.AppendFormat(CultureInfo.InvariantCulture, "1 Tr {0} {1} {2} RG {3} w\n", pen.Color.R / 255f, pen.Color.G / 255f, pen.Color.B / 255f, pen.Width);
+                g.DrawString(text, f, new PdfBrush(pen.Color).ToXBrush(), Flip(location), XStringFormats.BaseLineLeft);
             }
             else
                 g.DrawString(text, f, brush.ToXBrush(), Flip(location), XStringFormats.BaseLineLeft);

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using PDFCompress;
 using UglyToad.PdfPig;
+using UglyToad.PdfPig.Core;
 using Xunit;
 
 namespace renteBex.Tests.Compress
@@ -86,8 +87,9 @@ namespace renteBex.Tests.Compress
             {
                 var page = doc.GetPage(1);
                 Assert.Equal(300, page.GetImages().Single().WidthInSamples);
-                // The demo stamp is outlined in red; the page itself sets no colour.
-                Assert.Contains(page.Operations, o => o.Operator == "RG");
+                // The demo stamp is text outlined in red; the page itself has no text.
+                Assert.Equal("DEMO VERSION", string.Concat(page.Letters.Select(l => l.Value)));
+                Assert.All(page.Letters, l => Assert.Equal(TextRenderingMode.Stroke, l.RenderingMode));
             }
             Directory.Delete(folder, true);
         }
