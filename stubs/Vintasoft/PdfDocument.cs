@@ -158,6 +158,12 @@ namespace Vintasoft.Imaging.Pdf
                     textDoc.Dispose();
                 textDoc = null;
                 textRegions.Clear();
+                // PDFsharp's own Flate streams lack zlib's checksum: mended, the copy is written again.
+                if (StreamCodec.Mend(Doc))
+                {
+                    dirty = true;
+                    return GetBytes();
+                }
             }
             return bytes;
         }

@@ -5,7 +5,9 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using PDFCompress;
+using PdfSharp.Pdf.IO;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Core;
 using Xunit;
@@ -14,6 +16,7 @@ namespace renteBex.Tests.Compress
 {
     // PDFCompress.dll also holds a namespace PDFCompressor (its ProfilesForm), which would hide the class.
     using PDFCompressor = PDFCompress.PDFCompressor;
+    using PdfDictionary = PdfSharp.Pdf.PdfDictionary;
 
     /// <summary>
     /// PDFCompressor without a licence (demo mode) on a PDF written here: one page drawing an
@@ -92,6 +95,22 @@ namespace renteBex.Tests.Compress
                 Assert.All(page.Letters, l => Assert.Equal(TextRenderingMode.Stroke, l.RenderingMode));
             }
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void CompressedFlateStreamsAreWholeZlibStreams()
+        {
+            string folder = Folder();
+            string input = Path.Combine(folder, "in.pdf"), output = Path.Combine(folder, "out.pdf");
+            File.WriteAllBytes(input, MakePdf());
+            new PDFCompressor { ProfilesFolder = folder }.Compress(input, output);
+
+            // SharpZipLib inflates a stream to its end and checks its Adler-32 checksum.
+            var flate = PdfReader.Open(output, PdfDocumentOpenMode.Import).Internals.GetAllObjects()
+                .OfType<PdfDictionary>().Where(d => d.Elements["/Filter"] + "" == "/FlateDecode").ToList();
+            Assert.NotEmpty(flate);
+            foreach (PdfDictionary d in flate)
+                new InflaterInputStream(new MemoryStream(d.Stream.Value)).CopyTo(Stream.Null);
         }
 
         [Fact]
