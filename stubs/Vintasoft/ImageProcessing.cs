@@ -1,6 +1,6 @@
 // Stands in for the Vintasoft imaging SDK: image processing commands over System.Drawing
 // bitmaps. Text orientation comes from Tesseract's orientation detection where the command is
-// installed; deskew and line removal hand the image on unchanged.
+// installed.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -39,6 +39,12 @@ namespace Vintasoft.Imaging.ImageProcessing
                 Marshal.Copy(data.Scan0 + y * data.Stride, px, y * b.Width, b.Width);
             b.UnlockBits(data);
             return px;
+        }
+
+        internal static bool Dark(int argb)
+        {
+            Color c = Color.FromArgb(argb);
+            return (c.R * 30 + c.G * 59 + c.B * 11) / 100 < 160;
         }
 
         internal static Bitmap FromPixels(int[] px, int w, int h, Bitmap like)
@@ -282,17 +288,83 @@ namespace Vintasoft.Imaging.ImageProcessing.Document
         }
     }
 
+    /// <summary>
+    /// Finds the skew between -10 and 10 degrees, in quarter degrees, as the angle along which the
+    /// dark pixels fall into the sharpest rows (the largest sum of squared row counts), and turns
+    /// the image back by it.
+    /// </summary>
     public class DeskewCommand : ProcessingCommandBase
     {
         public override void ExecuteInPlace(VintasoftImage image)
         {
+            Bitmap b = image.Bitmap;
+            int w = b.Width, h = b.Height;
+            int[] px = Pixels(b);
+            List<int> dark = new List<int>();
+            for (int i = 0; i < px.Length; i++)
+                if (Dark(px[i]))
+                    dark.Add(i);
+            double skew = 0, best = 0;
+            for (double a = -10; a <= 10; a += 0.25)
+            {
+                double sin = Math.Sin(a * Math.PI / 180), cos = Math.Cos(a * Math.PI / 180), score = 0;
+                int[] rows = new int[h + 2 * w];
+                foreach (int i in dark)
+                    rows[(int)(i / w * cos - i % w * sin) + w]++;
+                foreach (int n in rows)
+                    score += (double)n * n;
+                if (score > best)
+                {
+                    best = score;
+                    skew = a;
+                }
+            }
+            if (skew == 0)
+                return;
+            Bitmap r = new Bitmap(w, h, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            r.SetResolution(b.HorizontalResolution, b.VerticalResolution);
+            using (Graphics g = Graphics.FromImage(r))
+            {
+                g.Clear(Color.White);
+                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                g.TranslateTransform(w / 2f, h / 2f);
+                g.RotateTransform((float)-skew);
+                g.TranslateTransform(-w / 2f, -h / 2f);
+                g.DrawImage(b, 0, 0, w, h);
+            }
+            image.Replace(r);
         }
     }
 
+    /// <summary>Blanks horizontal and vertical runs of dark pixels longer than an eighth of the image's width or height.</summary>
     public class LineRemovalCommand : ProcessingCommandBase
     {
         public override void ExecuteInPlace(VintasoftImage image)
         {
+            Bitmap b = image.Bitmap;
+            int w = b.Width, h = b.Height;
+            int[] px = Pixels(b), result = (int[])px.Clone();
+            Blank(px, result, h, w, w, 1);
+            Blank(px, result, w, 1, h, w);
+            image.Replace(FromPixels(result, w, h, b));
+        }
+
+        /// <summary>Looks along each of count lines (line i starts at i * lineStep, its pixels are step apart).</summary>
+        static void Blank(int[] px, int[] result, int count, int lineStep, int length, int step)
+        {
+            for (int l = 0; l < count; l++)
+                for (int i = 0, run = 0; i <= length; i++)
+                {
+                    if (i < length && Dark(px[l * lineStep + i * step]))
+                        run++;
+                    else
+                    {
+                        if (run > length / 8)
+                            for (int k = i - run; k < i; k++)
+                                result[l * lineStep + k * step] = Color.White.ToArgb();
+                        run = 0;
+                    }
+                }
         }
     }
 }

@@ -78,9 +78,12 @@ namespace Vintasoft.Imaging
         public int Width { get { return Bitmap.Width; } }
         public int Height { get { return Bitmap.Height; } }
 
+        /// <summary>A copy; Mono's copy leaves out the resolution, which is set again.</summary>
         public Bitmap GetAsBitmap()
         {
-            return new Bitmap(Bitmap);
+            Bitmap copy = new Bitmap(Bitmap);
+            copy.SetResolution(Bitmap.HorizontalResolution, Bitmap.VerticalResolution);
+            return copy;
         }
 
         public void Invert()

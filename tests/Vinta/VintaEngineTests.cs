@@ -143,6 +143,20 @@ namespace renteBex.Tests.Vinta
         }
 
         [Fact]
+        public void AutorotateTurnsASkewedSidewaysFormUpright()
+        {
+            // Text rows underlined and crossed by lines, turned 98 degrees: sideways and skewed by 8 degrees.
+            var form = new StringBuilder("q -0.1392 0.9903 -0.9903 -0.1392 297 421 cm 2 w\n");
+            string[] rows = { "Invoice 4711 Delivery of goods", "Total due 99.50 within thirty days", "Please pay to our account", "Thank you for your order" };
+            for (int i = 0; i < rows.Length; i++)
+                form.Append("BT /F1 12 Tf -300 " + (60 - 30 * i) + " Td (" + rows[i] + ") Tj ET -320 " + (60 - 30 * i) + " m 320 " + (60 - 30 * i) + " l S\n");
+            for (int x = -320; x <= 320; x += 160)
+                form.Append(x + " -45 m " + x + " 75 l S\n");
+            Vintasoft.Imaging.Pdf.PdfDocument doc = new VintaEngine().Open(MakePdf(Folder(), null, 0, form + "Q"), true, 10, 1);
+            Assert.Equal(90, doc.Pages[0].Rotate);
+        }
+
+        [Fact]
         public void DetectsABlankPage()
         {
             VintaEngine engine = Open(MakePdf(Folder(), null, 0, "", "0 0 0 rg 100 100 300 300 re f", Text));
