@@ -215,7 +215,7 @@ namespace renteBex.Actions.SaveAs
                 name = Path.GetFileName(filePath);
             string target = Path.Combine(folder, name);
 
-            if (ShowSaveAs && !context.IsBatch && Environment.UserInteractive)
+            if (ShowSaveAs && !context.IsBatch && renteBex.Core.Application.IsClient)
             {
                 using (SaveFileDialog dlg = new SaveFileDialog())
                 {
@@ -247,6 +247,7 @@ namespace renteBex.Actions.SaveAs
 
         public void DisableClientFeatures()
         {
+            full.DisableClientFeatures();
         }
     }
 }

@@ -80,6 +80,14 @@ namespace renteBex.Actions.SaveAs
                 chkShowSaveAs.Enabled = false;
         }
 
+        /// <summary>
+        /// A hot folder runs in the server, where no Save As dialog can be shown.
+        /// </summary>
+        internal void DisableClientFeatures()
+        {
+            chkShowSaveAs.Checked = chkShowSaveAs.Enabled = false;
+        }
+
         private void btnBrowse_Click(object sender, EventArgs e)
         {
             using (FolderBrowserDialog dlg = new FolderBrowserDialog())

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using PdfSharp.Pdf.IO;
 using renteBex.Actions;
@@ -98,6 +100,37 @@ namespace renteBex.Tests.Actions
                 a.Run(pdf, new ActionContext());
             }
             Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(copy));
+        }
+
+        /// <summary>
+        /// An interactive run asks for the path in the Save As dialog, which the user cancels
+        /// here; the same action in a hot folder (client features off) saves without asking.
+        /// </summary>
+        [Fact]
+        public void SaveAsShowsItsDialogOnlyOutsideAHotFolder()
+        {
+            Exception asked = null, hotFolder = null;
+            Thread ui = new Thread(() =>
+            {
+                using (IAction a = manager.CreateInstanceOf("saveas"))
+                using (System.Windows.Forms.Timer cancel = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    a.SetProperty("FolderPath", Path.Combine(folder, "out"));
+                    a.SetProperty("ShowSaveAs", true);
+                    cancel.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Modal)?.Close();
+                    cancel.Start();
+                    asked = Record.Exception(() => a.Run(pdf, new ActionContext()));
+                    a.DisableClientFeatures();
+                    hotFolder = Record.Exception(() => a.Run(pdf, new ActionContext()));
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
+            Assert.Contains("cancelled", Assert.IsType<ActionException>(asked).Message);
+            Assert.Null(hotFolder);
+            Assert.True(File.Exists(Path.Combine(folder, "out", "doc.pdf")));
         }
     }
 }
