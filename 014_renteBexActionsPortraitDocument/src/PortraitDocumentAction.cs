@@ -168,6 +168,7 @@ namespace renteBex.Actions.PortraitDocument
         public void ReadFromXml(System.Xml.XmlElement el)
         {
             ElementRW r = new ElementRW(el);
+            this.Enabled = r.GetBool("enabled", true);
             // The cw value goes straight into the combo box, so loading XML also changes what the
             // panel shows.
             CW = r.GetBool("cw");
@@ -199,8 +200,8 @@ namespace renteBex.Actions.PortraitDocument
                 // Written in lowercase; TryReadFromXml ignores case, so this still matches Name.
                 r.WriteString("type", "portrait");
                 r.WriteBool("enabled", this.Enabled);
-                // Variables and the enabled flag are not read back by ReadFromXml, so only cw,
-                // displayname and disabled options round-trip.
+                // Variables are not read back by ReadFromXml, so only enabled, cw, displayname
+                // and disabled options round-trip.
                 r.WriteBool("cw", CW);
                 r.WriteString("displayname", DisplayName);
 

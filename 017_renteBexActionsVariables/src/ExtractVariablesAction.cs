@@ -46,6 +46,7 @@ namespace renteBex.Actions.Variables
         internal bool ReadVariables { get; set; }
         internal string VariablesPath { get; set; } = "";
         internal bool DeleteVariables { get; set; }
+        ActionContext extracted;
 
         public ExtractVariablesAction()
         {
@@ -172,6 +173,9 @@ namespace renteBex.Actions.Variables
         /// </summary>
         void ExtractVars( string filePath, ActionContext context )
         {
+            // Once per document: the core runs the action up to three times, and the file may be gone.
+            if (extracted == context) return;
+            extracted = context;
             if (context.Variables == null)
             {
                 context.Variables = new VariableCollection();

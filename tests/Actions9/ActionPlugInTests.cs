@@ -181,5 +181,36 @@ namespace renteBex.Tests.Actions9
                 Assert.Equal(new[] { "INVOICE 2", "end" }, TestPdf.Read(splitter.ResultFiles[1]).Select(t => t.Split('\n')[0]));
             }
         }
+
+        [Fact]
+        public void PortraitDisabledInItsProfileLeavesThePageAsItIs()
+        {
+            string pdf = TestPdf.Make(TestPdf.Folder(), "wide.pdf", 842, 595, "Wide");
+
+            RunClient(pdf, Load("<action><type>portrait</type><enabled>false</enabled><cw>true</cw></action>"));
+
+            using (var doc = UglyToad.PdfPig.PdfDocument.Open(pdf))
+                Assert.Equal(0, doc.GetPage(1).Rotation.Value);
+        }
+
+        /// <summary>
+        /// The enabled action runs again in its own slot, after the file is gone.
+        /// </summary>
+        [Fact]
+        public void VariablesFromAFileDeletedAfterReadingNameTheSavedFile()
+        {
+            string folder = TestPdf.Folder();
+            string pdf = TestPdf.Make(folder, "doc.pdf", 595, 842, "Document");
+            string file = Path.Combine(folder, "vars.txt");
+            File.WriteAllText(file, "Customer=Globex\n");
+            IAction save = Manager.CreateInstanceOf("saveas");
+            save.SetProperty("FolderPath", Path.Combine(folder, "out"));
+            save.SetProperty("FileName", "%Var.Customer%.pdf");
+
+            RunClient(pdf, Load("<action><type>extractvars</type><read-variables-file>true</read-variables-file><variables-file>" + file +
+                "</variables-file><delete-variables-file>true</delete-variables-file><variables><variable name=\"Customer\" value=\"ACME\"/></variables></action>"), save);
+
+            Assert.Equal(new[] { "Globex.pdf" }, Directory.GetFiles(Path.Combine(folder, "out")).Select(Path.GetFileName));
+        }
     }
 }
