@@ -27,7 +27,7 @@ namespace renteBex.UI
 					Location = new Point(Location.X + e.X - dragStart.X, Location.Y + e.Y - dragStart.Y);
 			};
 			label.ContextMenuStrip = new ContextMenuStrip();
-			label.ContextMenuStrip.Items.Add("Close", null, (s, e) => Close());
+			label.ContextMenuStrip.Items.Add("Close", null, (s, e) => this.mainForm.HideDropZone());
 			Controls.Add(label);
 			FormBorderStyle = FormBorderStyle.None;
 			ShowInTaskbar = false;

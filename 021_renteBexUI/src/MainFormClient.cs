@@ -242,7 +242,7 @@ namespace renteBex.UI
       mnuShowDropZone.Checked = true;
     }
 
-    private void HideDropZone()
+    internal void HideDropZone()
     {
       if (frmDropZone != null)
       {

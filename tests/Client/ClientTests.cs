@@ -170,5 +170,41 @@ namespace renteBex.Tests.Client
             Assert.Contains("One", pages[0]);
             Assert.Contains("Three", pages[2]);
         }
+
+        /// <summary>
+        /// The port drops a job whose file is missing, yet releases the handler that waits for it.
+        /// </summary>
+        [Fact]
+        public void HandlerGivenAMissingFileEndsWhileTheProgramRuns()
+        {
+            Assert.NotNull(CoreTests.App.Port);
+            string folder = TestPdf.Folder();
+            string named = Path.Combine(folder, "renteBex.UI");
+            File.Copy("/bin/sleep", named);
+            string handler = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "renteBexHandler.exe");
+            using (Process running = Process.Start(named, "120"))
+            using (Process p = Process.Start("mono", "\"" + handler + "\" \"" + Path.Combine(folder, "missing.pdf") + "\" 1"))
+            {
+                try { Assert.True(p.WaitForExit(30000)); }
+                finally { running.Kill(); if (!p.HasExited) p.Kill(); }
+            }
+        }
+
+        [Fact]
+        public void DropZoneClosedFromItsOwnMenuStaysClosedAtTheNextStart()
+        {
+            Configure(TestPdf.Folder());
+            CoreTests.App.Config.ShowDropZone = true;
+
+            RunClient(null, form => form.Invoke(new MethodInvoker(() =>
+            {
+                Form zone = System.Windows.Forms.Application.OpenForms.OfType<renteBex.UI.DropZoneForm>().Single();
+                zone.Controls[0].ContextMenuStrip.Items[0].PerformClick();
+                Assert.False(((ToolStripMenuItem)typeof(renteBex.UI.MainFormClient).GetField("mnuShowDropZone", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Checked);
+            })));
+
+            Assert.False(CoreTests.App.Config.ShowDropZone);
+            Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<renteBex.UI.DropZoneForm>());
+        }
     }
 }

@@ -265,6 +265,8 @@ namespace renteBex.Core
                                 { ;}
                             }
                         }
+                        if (!System.IO.File.Exists(lines[0]))
+                            System.IO.File.WriteAllText(System.IO.Path.ChangeExtension(file, "rd"), "ready");
                         if (lines.Length == 1)
                         {
                             if (System.IO.File.Exists(lines[0]))
