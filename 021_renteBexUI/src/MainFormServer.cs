@@ -607,12 +607,7 @@ namespace renteBex.UI
         {
             try
             {
-                // Notepad is started from the system folder by full path rather than looked up
-                // through the search path.
-                var windir = Environment.GetFolderPath(Environment.SpecialFolder.System).TrimEnd('\\');
-                using (var p=Process.Start(windir + "\\notepad.exe", global::Log.LogFilePath))
-                {
-                }
+                NETCommon.Shell.FileName.SafeLaunchFile(global::Log.LogFilePath);
             }
             catch (Exception)
             {

@@ -110,5 +110,38 @@ namespace renteBex.Tests.Server
                 }
             }
         }
+
+        /// <summary>
+        /// The server window's View log hands the log file to xdg-open, here a script that
+        /// writes down what it was given.
+        /// </summary>
+        [Fact]
+        public void ViewLogOpensTheLogFileThroughXdgOpen()
+        {
+            string root = TestPdf.Folder(), seen = Path.Combine(root, "seen.txt"), path = Environment.GetEnvironmentVariable("PATH"), log = Log.LogFilePath;
+            File.WriteAllText(Path.Combine(root, "xdg-open"), "#!/bin/sh\necho \"$1\" > '" + seen + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(root, "xdg-open")).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", root + ":" + path);
+            Log.LogFilePath = Path.Combine(root, "renteBex.log");
+            File.WriteAllText(Log.LogFilePath, "entry");
+            try
+            {
+                Thread ui = new Thread(() =>
+                {
+                    using (renteBex.UI.MainFormServer form = new renteBex.UI.MainFormServer())
+                        ((System.Windows.Forms.ToolStripMenuItem)typeof(renteBex.UI.MainFormServer).GetField("mnuViewLog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form)).PerformClick();
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.Start();
+                Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
+                for (int i = 0; i < 100 && !File.Exists(seen); i++) Thread.Sleep(100);
+                Assert.Equal(Log.LogFilePath, File.ReadAllText(seen).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Log.LogFilePath = log;
+            }
+        }
     }
 }
