@@ -206,5 +206,44 @@ namespace renteBex.Tests.Client
             Assert.False(CoreTests.App.Config.ShowDropZone);
             Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<renteBex.UI.DropZoneForm>());
         }
+
+        /// <summary>
+        /// The action-list editor and the hot-folder dialog, as shown: each fits a 1280x1024
+        /// screen, and no control of their own starts outside its parent.
+        /// </summary>
+        [Fact]
+        public void ActionListEditorAndHotFolderDialogFitA1280x1024Screen()
+        {
+            Exception error = null;
+            Thread ui = new Thread(() =>
+            {
+                try
+                {
+                    foreach (Form form in new Form[] { new renteBex.UI.ActionListEditorFrm(new renteBex.Core.ActionCollection(true), true, true, true), new renteBex.UI.FolderForm(null) })
+                        using (form)
+                        {
+                            form.Show();
+                            Assert.True(form.Width <= 1280 && form.Height <= 1024, form.Name + " " + form.Size);
+                            AssertInside(form);
+                        }
+                }
+                catch (Exception ex) { error = ex; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
+            Assert.Null(error);
+        }
+
+        static void AssertInside(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                Assert.True(c.Right <= parent.ClientSize.Width && c.Top < parent.ClientSize.Height, parent.Name + "/" + c.Name + " " + c.Bounds + " in " + parent.ClientSize);
+                // An action's own page is laid out by its plug-in.
+                if (!(c is UserControl) || c is renteBex.Core.UI.ActionSettingsControl)
+                    AssertInside(c);
+            }
+        }
     }
 }
