@@ -69,6 +69,7 @@ namespace renteBex.Actions.Stationery
         {
             try
             {
+                bool hasError = false;
                 string regFolder = System.IO.Path.GetTempPath();
                 regFolder = System.IO.Path.Combine(regFolder, "ipmdx");
                 FileName.SafeCreateFolder(regFolder);
@@ -86,17 +87,19 @@ namespace renteBex.Actions.Stationery
                         PDFmdxRunner brimelor = new PDFmdxRunner();
                         KeyValuePair<string, string>[] stamps = new KeyValuePair<string, string>[] { new KeyValuePair<string, string>(templateName, layoutName) };
                         PDFmdx.TestResult testResult = null;
-                        PDFmdx.FileContent file = new PDFmdx.FileContent("", stream);
+                        PDFmdx.FileContent file = new PDFmdx.FileContent(filePath, stream);
                         bool removeComments = false;
+                        var left = 0;
+                        var right = 0;
                         var errorText = PDFmdx.PDFmdxHelper.ProcessFile(brimelor, stamps, file, errorFolder, logFile, false,
                                                                  tempFolder, true, false, removeComments,
                                                                  filePath,
                                                                  null, null, outputFolder, "", "",
-                                                                 PDFmdx.SplitOption.condition, 1,
+                                                                 PDFmdx.SplitOption.None, 1,
                                                                  false, "", null, false, false, "", false, true,
-                                                                 false, true, ref success, false, testResult,
+                                                                 false, true, ref success, hasError, testResult,
                                                                  null, false, Core.Application.Current.Config.GetSolvedStationeryFolder(),
-                                                                 new FileData(), true, "", false, null, false, 0, 0, 0);
+                                                                 new FileData(), true, "", false, null,hasError,left,right,0);
                         // An empty error text means the stamping succeeded. Even then, a missing
                         // output file counts as failure.
                         if (string.IsNullOrEmpty(errorText))

@@ -42,6 +42,31 @@ namespace renteBex.Tests.PdfMdxUi
             Assert.Contains("Page two", pages[1]);
         }
 
+        /// <summary>
+        /// The action's stamp step (behind its licence check) on a template in the stationery
+        /// folder whose stamp field prints the value read from the document.
+        /// </summary>
+        [Fact]
+        public void StampStepStampsTheReadValueIntoTheDocument()
+        {
+            string name = "Stamped" + Guid.NewGuid().ToString("N");
+            string doc = TestPdf.Make(TestPdf.Folder(), "doc.pdf", 595, 842, "Invoice 4711");
+            BrimelorTemplate t = new BrimelorTemplate();
+            t.Clear(true);
+            t.Name = name;
+            t.Layouts.Add(new BrimelorLayout("A"));
+            t.AddField(new BrimelorField("Number"));
+            t.AddField(new BrimelorField("Paid") { StampType = true, StampText = "Paid: %AREA-Number%" });
+            t.Layouts[0].GetArea("Number").Rect = new System.Drawing.RectangleF(0.9f, 1.15f, 3f, 0.3f);
+            t.Layouts[0].GetArea("Paid").Rect = new System.Drawing.RectangleF(1f, 5f, 4f, 0.5f);
+            t.Layouts[0].GetArea("Number").Page = 1;
+            t.Save(Path.Combine(CoreTests.App.Config.GetSolvedStationeryFolder(), name + ".pmdx"));
+
+            Assert.True((bool)typeof(StationeryAction).GetMethod("ApplyBrimelorStampFields", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new StationeryAction(), new object[] { doc, name, "A" }));
+            Assert.Contains("Paid: Invoice 4711", TestPdf.Read(doc)[0]);
+        }
+
         [Fact]
         public void TemplateMadeInTheDesignerIsSavedAsPmdxAndReadBack()
         {
