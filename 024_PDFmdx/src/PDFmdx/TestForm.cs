@@ -38,7 +38,7 @@ namespace PDFmdx
         {
             textBoxPdf.Text = Path.GetFileNameWithoutExtension(pdfPath);
             // The stream is kept and not copied. Later runs write it to a temp file when the text
-            // box holds only a name with no backslash.
+            // box holds only a name with no directory separator.
             pdfStream = ms;
             this.pdfPath = pdfPath;
             testResult = null;
@@ -432,20 +432,20 @@ namespace PDFmdx
             parent.Save();
             string alpha_path = textBoxPdf.Text;
             string tmpPath = "";
-            // A text box value with no backslash means the in-memory sample from ShowTest. It is
-            // written to the temp folder under that name and deleted after the test.
-            if (!alpha_path.Contains("\\"))
+            // A text box value with no directory separator means the in-memory sample from ShowTest.
+            // It is written to the temp folder under that name and deleted after the test.
+            if (!alpha_path.Contains(Path.DirectorySeparatorChar.ToString()))
             {
                 tmpPath = Path.GetTempPath() + textBoxPdf.Text + ".pdf";
                 if (File.Exists(tmpPath))
                     File.Delete(tmpPath);
                 File.WriteAllBytes(tmpPath, pdfStream.ToArray());
             }
-            // pdfStream is dereferenced above when no backslash is present, so the tmpPath branch
-            // is reached only when a full path was typed. For a full path, fileData is cleared so
-            // the file on disk is read.
+            // pdfStream is dereferenced above when no directory separator is present, so the tmpPath
+            // branch is reached only when a full path was typed. For a full path, fileData is
+            // cleared so the file on disk is read.
             FileContent fileContent = new FileContent((pdfStream == null) ? tmpPath : textBoxPdf.Text, pdfStream);
-            if (textBoxPdf.Text.Contains("\\"))
+            if (textBoxPdf.Text.Contains(Path.DirectorySeparatorChar.ToString()))
                 fileContent.fileData = null;
 
             string layout = comboBoxLayout.Text;
@@ -570,7 +570,7 @@ namespace PDFmdx
             buttonCoverage.Enabled = false;
             string alpha_path = textBoxPdf.Text;
             string tmpPath = "";
-            if (!alpha_path.Contains("\\"))
+            if (!alpha_path.Contains(Path.DirectorySeparatorChar.ToString()))
             {
                 tmpPath = Path.GetTempPath() + textBoxPdf.Text + ".pdf";
                 if (File.Exists(tmpPath))
@@ -578,7 +578,7 @@ namespace PDFmdx
                 File.WriteAllBytes(tmpPath, pdfStream.ToArray());
             }
             FileContent fileContent = new FileContent((pdfStream == null) ? tmpPath : textBoxPdf.Text, pdfStream);
-            if (textBoxPdf.Text.Contains("\\"))
+            if (textBoxPdf.Text.Contains(Path.DirectorySeparatorChar.ToString()))
                 fileContent.fileData = null;
 
             VintaEngine dlg = new VintaEngine();
