@@ -109,6 +109,24 @@ namespace renteBex.Tests.Sign
         }
 
         [Fact]
+        public void TheDefaultProfileSignsWithTheCertificateItCreates()
+        {
+            Assert.Equal(new[] { "default" }, PDFSign.PDFSign.GetProfiles());
+            PDFSign.PDFSign sign = new PDFSign.PDFSign();
+            sign.LoadProfile("default");
+            string signed = Path.Combine(folder, "signed.pdf");
+            Assert.True(sign.Sign(pdf, signed, ""));
+            Assert.Single(new PdfReader(signed).AcroFields.GetSignatureNames());
+        }
+
+        [Fact]
+        public void APageOneProfileStaysOnPageOneWithoutASampleDocument()
+        {
+            using (PDFSign.LayoutViewer viewer = new PDFSign.LayoutViewer("1", System.Drawing.PointF.Empty, "", SaveProfile(), "", false, false))
+                Assert.Equal("1", viewer.GetPages());
+        }
+
+        [Fact]
         public void AnEncryptedSignedPdfOpensOnlyWithItsPassword()
         {
             PDFSign.PDFSign sign = SaveProfile();

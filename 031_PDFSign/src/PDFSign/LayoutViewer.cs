@@ -428,6 +428,7 @@ namespace PDFSign
                         count = 1;
                         pages = new bool[1];
                         pages[0] = true;
+                        SignLib.Pdf.PdfSignature.GetSignaturePages(Pages, count, ref dollar);
                         pd.Save(newProto);
                     }
                 }
@@ -450,6 +451,7 @@ namespace PDFSign
                         for (int i = 0; i < pages.Length; i++)
                             pages[i] = false;
 
+                        dollar = 0;
                         // Page numbers from GetSignaturePages are 1-based. The first one also sets
                         // the blank page size and the page shown first.
                         int[] indx = SignLib.Pdf.PdfSignature.GetSignaturePages(Pages, count, ref dollar);

@@ -295,7 +295,7 @@ namespace PDFSign
                     File.WriteAllBytes(path, global::PDFSign.Properties.Resources.Test___Certificate_for_PDFSign);
                 }
 
-                File.WriteAllBytes(Path.Combine(folder, "default.psn"), global::PDFSign.Properties.Resources._default);
+                File.WriteAllText(Path.Combine(folder, "default.psn"), Encoding.UTF8.GetString(global::PDFSign.Properties.Resources._default).Replace(@"C:\ProgramData\PDFSign\Certificates\Test - Certificate for PDFSign.pfx", path));
             }
             catch (Exception ex)
             {
