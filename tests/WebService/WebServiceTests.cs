@@ -160,6 +160,14 @@ namespace renteBex.Tests.WebService
 		}
 
 		[Fact]
+		public void PagesOfAnUploadedPdfAreCounted()
+		{
+			byte[] pdf = File.ReadAllBytes(TestPdf.Make(service.Folder, Guid.NewGuid().ToString("N") + ".pdf", 595, 842, "One", "Two", "Three"));
+			string guid = Regex.Match(Call("UploadJob?ext=pdf", "PUT", pdf), "\"JobGuid\":\"([0-9a-f-]{36})\"").Groups[1].Value;
+			Assert.Contains("\"GetNrOfPagesResult\":3", Call("GetNrOfPages?jobID=" + guid));
+		}
+
+		[Fact]
 		public void ProfileUploadsAndIsListed()
 		{
 			UploadSigningProfile("listed");

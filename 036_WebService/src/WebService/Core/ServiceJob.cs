@@ -1888,15 +1888,13 @@ namespace WebService.Core
 
         /// <summary>
         /// Get number of Pages for input filename.
-        /// Actuall returns 1
         /// </summary>
         /// <param name="filePath"></param>
         /// <returns></returns>
         private static int GetPageCount(string filePath)
         {
-            // Every upload therefore has one page, so page limits and the page sums above count
-            // one per document.
-            return 1;
+            using (iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(filePath))
+                return reader.NumberOfPages;
         }
 
         public static int GetNrOfPagesInQueue()
