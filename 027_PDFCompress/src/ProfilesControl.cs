@@ -734,7 +734,11 @@ namespace PDFCompress
                         // reloads them.
                         if (toolStripComboBoxProfiles.Items[i].ToString() == crtProfile)
                         {
+                            // Removing the selected item may raise the selection handler, which would
+                            // save the old name again and clear the controls.
+                            toolStripComboBoxProfiles.SelectedIndexChanged -= toolStripComboBoxProfiles_SelectedIndexChanged;
                             toolStripComboBoxProfiles.Items.RemoveAt(i);
+                            toolStripComboBoxProfiles.SelectedIndexChanged += toolStripComboBoxProfiles_SelectedIndexChanged;
                             break;
                         }
                     }
@@ -759,10 +763,11 @@ namespace PDFCompress
                 {
                     // Deletes by the combo text, which is the selected profile's name.
                     compressor.DeleteProfile(toolStripComboBoxProfiles.Text);
-                    toolStripComboBoxProfiles.Items.RemoveAt(toolStripComboBoxProfiles.SelectedIndex);
-                    // Cleared before the reselect below, so the selection handler cannot save the
-                    // current values back under the deleted name.
+                    // Cleared before the item goes and the reselect below, both of which may raise
+                    // the selection handler, so it cannot save the current values back under the
+                    // deleted name.
                     crtProfile = "";
+                    toolStripComboBoxProfiles.Items.RemoveAt(toolStripComboBoxProfiles.SelectedIndex);
                     if (toolStripComboBoxProfiles.Items.Count > 0)
                     {
                         toolStripComboBoxProfiles.SelectedIndex = 0;
