@@ -219,6 +219,9 @@ namespace renteBex.Tests.Sign
                 Assert.Equal("test", profile.GetPrinterProfile("Test Printer"));
                 Assert.Equal(folder, profile.GetProfilesFolder("Test Printer"));
                 Assert.Equal(1, profile.GetProfileCount("Test Printer", folder));
+                // The port driver's stand-in (stubs/ole32) has no printer on its port.
+                Assert.Equal(0, profile.GetPrinterCount());
+                Assert.Equal("", profile.GetPrinterName(0));
             }
             finally
             {
