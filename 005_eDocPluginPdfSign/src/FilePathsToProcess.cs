@@ -29,7 +29,7 @@ namespace eDocPluginPdfSign
             // always .pdf.
             string temPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".pdf");
 
-            string newPath = path;
+            string newPath = bMove ? path : temPath;
             if (bMove)
             {
                 try
