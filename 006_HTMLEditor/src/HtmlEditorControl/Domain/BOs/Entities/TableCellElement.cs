@@ -128,14 +128,15 @@ namespace HTMLEditor.HtmlEditorControl.Domain.BOs.Entities
             // Width 
             if (theIHtmlElement.style.width != null)
             {
-                // A "%" width is taken as a percentage and parsed with int.Parse, which throws on
-                // a non-integer such as "12.5%". Every other width is treated as pixels through
-                // TryParse, so a failed parse keeps WidthUnit "px" with Width null.
+                // A "%" width is taken as a percentage and every other width as pixels, both parsed
+                // through TryParse, so a failed parse such as "12.5%" keeps the unit with Width null.
                 if (theIHtmlElement.style.width.ToString().Contains("%"))
                 {
                     WidthUnit = "%";
                     // For example, "50%" gives WidthUnit "%" and Width 50.
-                    Width = int.Parse(theIHtmlElement.style.width.ToString().Replace("%", String.Empty));
+                    int pct;
+                    if (int.TryParse(theIHtmlElement.style.width.ToString().Replace("%", String.Empty), out pct))
+                        Width = pct;
                 }
                 else
                 {
@@ -150,11 +151,13 @@ namespace HTMLEditor.HtmlEditorControl.Domain.BOs.Entities
             if (theIHtmlElement.style.height != null)
             {
                 // Height follows the same rule as width: "30%" gives HeightUnit "%" and Height 30,
-                // and int.Parse throws on "12.5%".
+                // and "12.5%" keeps HeightUnit "%" with Height null.
                 if (theIHtmlElement.style.height.ToString().Contains("%"))
                 {
                     HeightUnit = "%";
-                    Height = int.Parse(theIHtmlElement.style.height.ToString().Replace("%", String.Empty));
+                    int pct;
+                    if (int.TryParse(theIHtmlElement.style.height.ToString().Replace("%", String.Empty), out pct))
+                        Height = pct;
                 }
                 else
                 {
@@ -344,8 +347,8 @@ namespace HTMLEditor.HtmlEditorControl.Domain.BOs.Entities
         }
 
         /// <summary>
-        /// Each cell's cssText is replaced by this object's CSSStyle. The border values set on
-        /// theCell are never written back, so only the cssText assignment changes the page.
+        /// Writes this object's border colour, style and width into each cell's own inline style,
+        /// keeping the cell's other style properties.
         /// </summary>
         public void ApplyBorderStylesToAllCells()
         {
@@ -355,7 +358,12 @@ namespace HTMLEditor.HtmlEditorControl.Domain.BOs.Entities
                 theCell.BorderColor = BorderColor;
                 theCell.BorderStyle = BorderStyle;
                 theCell.BorderWidth = BorderWidth;
-                curHtmlElement.style.cssText = CSSStyle;
+                CSSStyleBuilder cssStyleBuilder = new CSSStyleBuilder();
+                cssStyleBuilder.Initialize(theCell.CSSStyle);
+                cssStyleBuilder.SetStyleValue("border-color", !String.IsNullOrEmpty(theCell.BorderColor) ? theCell.BorderColor : String.Empty);
+                cssStyleBuilder.SetStyleValue("border-style", !String.IsNullOrEmpty(theCell.BorderStyle) ? theCell.BorderStyle : String.Empty);
+                SetWidthForAttribute(cssStyleBuilder, "border-width", theCell.BorderWidth, "px");
+                curHtmlElement.style.cssText = cssStyleBuilder.CSSText;
             }
         }
 
@@ -424,22 +432,30 @@ namespace HTMLEditor.HtmlEditorControl.Domain.BOs.Entities
         }
 
         /// <summary>
-        /// Applies the settings to the active cell alone and returns its inner HTML, then restores
-        /// the inner HTML it had before. The cell's style, noWrap and class stay as applied.
+        /// Applies the settings to the active cell alone and returns its outer HTML, then restores
+        /// the inner HTML, style, noWrap and class it had before.
         /// </summary>
         public string ToHtmlString()
         {
             string oldHtml = TheActiveHTMLElement.innerHTML;
+            string oldStyle = TheActiveHTMLElement.style.cssText;
+            string oldClassName = TheActiveHTMLElement.className;
+            IHTMLTableCell theTableCell = TheActiveHTMLElement as IHTMLTableCell;
+            bool oldNoWrap = theTableCell != null && theTableCell.noWrap;
 
             // The override flag is cleared for the preview so that only the active cell is
             // touched, and is restored afterwards.
             Boolean overrideToAllCellsTemp = OverrideSettingsToAllCells;
             OverrideSettingsToAllCells = false;
             UpdateTheActiveHtmlElement();
-            string newHtml = TheActiveHTMLElement.innerHTML;
+            string newHtml = TheActiveHTMLElement.outerHTML;
             OverrideSettingsToAllCells = overrideToAllCellsTemp;
             
             TheActiveHTMLElement.innerHTML = oldHtml;
+            TheActiveHTMLElement.style.cssText = oldStyle ?? String.Empty;
+            TheActiveHTMLElement.className = oldClassName ?? String.Empty;
+            if (theTableCell != null)
+                theTableCell.noWrap = oldNoWrap;
             return newHtml;
         }
 
