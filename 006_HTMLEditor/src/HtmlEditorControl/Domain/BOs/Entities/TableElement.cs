@@ -72,6 +72,8 @@ namespace HTMLEditor.HtmlEditorControl.Domain.BOs.Entities
 					    CSSStyle = ZeroBorderTableService.GetTableOriginalStyle(theIHtmlElement);
 					ZeroBorderTableService.RevertZeroBorderStyle(TheActiveHTMLElement);
 				}
+				else if (theIHtmlElement.style != null && !string.IsNullOrEmpty(theIHtmlElement.style.cssText))
+					CSSStyle = theIHtmlElement.style.cssText;
 
 				var title = theIHtmlElement.getAttribute("title", 0);
 				if (title != null && title.ToString() != string.Empty)
@@ -515,7 +517,7 @@ namespace HTMLEditor.HtmlEditorControl.Domain.BOs.Entities
 
 					// A spanning cell adds its colSpan to every row it covers, not just the row it
 					// sits in.
-					for (int i = currentRowIndex; i < currentRowIndex + cell.rowSpan; i++)
+					for (int i = currentRowIndex; i < currentRowIndex + cell.rowSpan && i < columnsSumPerRow.Length; i++)
 						columnsSumPerRow[i] += cell.colSpan;
 					
 				}
