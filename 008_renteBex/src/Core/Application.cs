@@ -128,7 +128,6 @@ namespace renteBex.Core
             {
                 if (this.SelectedStationery.HasSubtype(subType)) this.SelectedStationery.Subtype = subType;
             }
-            else this.SelectedStationery = null;
 		}
 
 		public void DefinePluginStationery()
@@ -690,6 +689,9 @@ namespace renteBex.Core
                 string otherFilesFolder = System.IO.Path.Combine(destFolder, "OtherFiles");
                 string attsFolder = System.IO.Path.Combine(destFolder, "Atts");
 
+                XmlDocument importedConfig = new XmlDocument();
+                importedConfig.Load(System.IO.Path.Combine(fz, "renteBex.xml"));
+
                 NETCommon.Shell.FileName.SafeClearFolder(destFolder);
 
                 foreach (string s in System.IO.Directory.GetDirectories(destFolder))
@@ -709,7 +711,7 @@ namespace renteBex.Core
                     string relFile = s.Replace(fz, "").TrimStart('\\', System.IO.Path.DirectorySeparatorChar);
                     string destFile = System.IO.Path.Combine(destFolder, relFile);
 
-                    destFile = destFile.Replace("$OtherStationeries", "Stationeries");
+                    destFile = destFile.Replace(System.IO.Path.DirectorySeparatorChar + "$OtherStationeries", "");
 
                     string f = System.IO.Path.GetDirectoryName(destFile);
                     NETCommon.Shell.FileName.SafeCreateFolder(f);
@@ -1928,7 +1930,10 @@ namespace renteBex.Core
                     else
                     {
 						// *** STEP 4 ***: Convert to ZUGFeRD (if needed)
-						Zugferd(y.FilePath, null);
+						if (!Zugferd(y.FilePath, null))
+						{
+							ctx.Errors.Add(new renteBex.Actions.ActionException("ZUGFeRD conversion failed."));
+						}
                     }
                 };
 			}
@@ -1958,7 +1963,10 @@ namespace renteBex.Core
 			    else
 			    {
 			        // *** STEP 4 ***: Convert to ZUGFeRD (if needed)
-			        Zugferd(filePath, null);
+			        if (!Zugferd(filePath, null))
+			        {
+			            ctx.Errors.Add(new renteBex.Actions.ActionException("ZUGFeRD conversion failed."));
+			        }
 			    }
             }
 
