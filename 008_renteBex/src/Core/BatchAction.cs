@@ -79,7 +79,7 @@ namespace renteBex.Core
             try
             {
                 if (!IsValid) throw new ActionException(string.Format(Resources.strFmtInvalidAction, Type));
-                using (IAction action = Application.Current.ActionManager.CreateInstanceOf(Type))
+                using (IAction action = CreateAction())
                 {
                     if (action == null) throw new ActionException(string.Format(Resources.strFmtInitActionFailed, Type));
                     actionName = action.Name;
