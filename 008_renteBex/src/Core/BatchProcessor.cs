@@ -124,6 +124,9 @@ namespace renteBex.Core
                 }
                 catch
                 {
+                    // A folder that throws still gives way to the next one.
+                    ++i;
+                    if (i >= Application.Folders.Count) i = 0;
                 }
                 Thread.Sleep(100);
             }
