@@ -187,7 +187,7 @@ namespace renteBex.Core.UI
 			// formats without going through Config.
 			AppDomain.CurrentDomain.SetData("DateFormat", cmbDateFormat.Text);
 			AppDomain.CurrentDomain.SetData("TimeFormat", cmbTimeFormat.Text);
-			this.DialogResult = DialogResult.Cancel;
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void btnOpenStat_Click(object sender, System.EventArgs e)
