@@ -860,6 +860,7 @@ namespace renteBex.Core
                             List<string> Errors = new List<string>();
                             if (!renteBexPDFA.DoPDFA(filePath, PdfALevel == 3, Errors, PdfAConvertToImageIfFail, PdfAImageRes))
                             {
+                                ok = false;
                                 errors.Add(new ActionException("PDF/A conversion failed.\r\n" + String.Join("\r\n", Errors.ToArray())));
                             }
                             else
@@ -867,6 +868,7 @@ namespace renteBex.Core
                                 string error = "";
                                 if (!Application.ZugferdServer(filePath, this, null, out error))
                                 {
+                                    ok = false;
                                     errors.Add(new ActionException(error));
                                 }
                             }
@@ -911,6 +913,7 @@ namespace renteBex.Core
             }
             finally
             {
+                FileName.SafeDeleteFile(localCopyOfFile);
                 Log.Information("");
             }
 
