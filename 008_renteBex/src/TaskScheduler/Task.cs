@@ -139,6 +139,8 @@ namespace TaskScheduler
         {
             while (nextRun <= now)
             {
+                if (Interval <= 0 && Repeat != RepeatTask.None && Repeat != RepeatTask.Weekly)
+                    return nextRun;
                 switch (Repeat)
                 {
                     case RepeatTask.None:
