@@ -158,6 +158,7 @@ namespace renteBex.Actions.AutoPrint2 {
 				rServerPrinting.Checked = !a.IsLocalPrinting;
 				rLocalPrinting.Checked = a.IsLocalPrinting;
                 cmbOrientation.SelectedIndex = a.Orientation;
+                cmbEngine.SelectedIndex = a.PrintEngine;
                 cmbMode.SelectedIndex = a.PrintMode;
                 chkDefaultPrinter.Checked = a.DefaultPrinter;
                 // Scale, DPI and timeout must lie within their control ranges (0..600, 0..1200,
@@ -170,7 +171,6 @@ namespace renteBex.Actions.AutoPrint2 {
                 } catch {
                     updDefNumberCopies.Value = 1;
                 }
-                cmbEngine.SelectedIndex = a.PrintEngine;
                 updMaxDPI.Value = (decimal)a.MaxDPI;
                 updTimeout.Value = (decimal)a.TimeoutSec;
 
@@ -305,6 +305,7 @@ namespace renteBex.Actions.AutoPrint2 {
 
         private void chkDefaultPrinter_CheckedChanged(object sender, EventArgs e) {
 			cmbLocalPrinters.Enabled = labelPrinter.Enabled = !chkDefaultPrinter.Checked;
+            ProcessDisabledOptions();
         }
 
         private void cmbEngine_SelectedIndexChanged(object sender, EventArgs e) {
