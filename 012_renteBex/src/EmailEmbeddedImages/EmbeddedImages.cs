@@ -174,6 +174,12 @@ namespace EmailEmbeddedImages
                             // A GUID keeps ids distinct when two files share a name; every
                             // occurrence of the path in the body is pointed at this resource.
                             resource.ContentId = Guid.NewGuid().ToString() + "@" + Path.GetFileName(image.path);
+                            Uri fileUri;
+                            if (Uri.TryCreate(image.path, UriKind.Absolute, out fileUri) && fileUri.IsFile)
+                            {
+                                msg.Body = msg.Body.Replace(fileUri.AbsoluteUri, "cid:" + resource.ContentId);
+                            }
+                            msg.Body = msg.Body.Replace(image.path.Replace('\\', '/'), "cid:" + resource.ContentId);
                             msg.Body = msg.Body.Replace(image.path, "cid:" + resource.ContentId);
                             objectCollection.Add(resource);
                         }
