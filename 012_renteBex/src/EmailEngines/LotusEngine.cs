@@ -134,6 +134,7 @@ namespace EmailEngines
             }
             catch (Exception ex)
             {
+                throw;
             }
             finally
             {
