@@ -37,6 +37,9 @@ namespace EmailEngines.MAPI
             get;
             set;
             }
+
+        [DllImport("MAPI32.DLL")]
+        private static extern uint MAPILogoff(IntPtr lhSession, IntPtr ulUIParam, uint flFlags, uint ulReserved);
         public void SendMessage(bool silent, string from, string[] to, string[] cc, string[] bcc, string subject, string body, string[] attachments, string[] attDisplayNames)
         {
             List<IntPtr> MapiRecipientHandle = new List<IntPtr>();
@@ -222,6 +225,13 @@ namespace EmailEngines.MAPI
             catch (Exception exception)
             {
                 throw new EmailEngineException(renteBex.Actions.Email.Properties.Resources.strFailedToSendMail, exception);
+            }
+            finally
+            {
+                if (session != IntPtr.Zero)
+                {
+                    MAPILogoff(session, HwndParent, 0, 0);
+                }
             }
         }
     }
