@@ -56,7 +56,7 @@ namespace renteBex.Actions.Email
 
 			try
 			{
-                Rectangle rect = (Rectangle)AppDomain.CurrentDomain.GetData("TextBodyRect");
+                Rectangle rect = AppDomain.CurrentDomain.GetData("TextBodyRect") as Rectangle? ?? Rectangle.Empty;
                 if (!rect.IsEmpty)
                 {
                     this.StartPosition = FormStartPosition.Manual;
