@@ -266,16 +266,15 @@ namespace renteBex.Actions.Merge
 
             full.AppendEnabled = er.GetBool("enableappend", false);
             full.AppendFilePath = er.GetString("appendfile", "");
-            // The existence check here uses the raw path without ExpandENV, so a path with
-            // environment variables that does not exist literally is turned off on load even if it
-            // would resolve at run time.
-            if (!FileName.SafeFileExists(full.AppendFilePath))
+            // The existence check here uses the path after ExpandENV, matching the check made
+            // at run time.
+            if (!FileName.SafeFileExists(FileName.ExpandENV(full.AppendFilePath)))
             {
                 full.AppendEnabled = false;
             }
             full.InsertEnabled = er.GetBool("enableinsert", false);
             full.InsertFilePath = er.GetString("insertfile", "");
-            if (!FileName.SafeFileExists(full.InsertFilePath))
+            if (!FileName.SafeFileExists(FileName.ExpandENV(full.InsertFilePath)))
             {
                 full.InsertEnabled = false;
             }
@@ -299,13 +298,13 @@ namespace renteBex.Actions.Merge
 
                 // Saving also switches the checkboxes off when the file is missing, so the panel
                 // state changes as a side effect of writing.
-                if (!FileName.SafeFileExists(full.AppendFilePath))
+                if (!FileName.SafeFileExists(FileName.ExpandENV(full.AppendFilePath)))
                 {
                     full.AppendEnabled = false;
                 }
                 er.WriteBool("enableappend", full.AppendEnabled);
                 er.WriteString("appendfile", full.AppendFilePath);
-                if (!FileName.SafeFileExists(full.InsertFilePath))
+                if (!FileName.SafeFileExists(FileName.ExpandENV(full.InsertFilePath)))
                 {
                     full.InsertEnabled = false;
                 }
