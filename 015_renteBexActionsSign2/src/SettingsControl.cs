@@ -72,9 +72,9 @@ namespace renteBex.Actions.Sign2
 
 		internal void SetCurrentProfileName(string name, string folder)
 		{
-			// The folder is reloaded only when it differs, ignoring case, from the global default,
-			// so the default folder set in the constructor is not scanned again.
-			if (GetProfilesFolder().ToLower() != folder.ToLower())
+			// The folder is reloaded only when it differs, ignoring case, from the current one,
+			// so the folder already loaded is not scanned again.
+			if (ui.ProfilesFolder.ToLower() != folder.ToLower())
 			{
 				ui.ProfilesFolder = folder;
 				ui.RefreshProfiles();
@@ -150,6 +150,9 @@ namespace renteBex.Actions.Sign2
 				// Signing writes to a temporary file, which is then copied over the source, so the
 				// input file is replaced only after a successful signature.
 				sign.SignedAction = PDFSign.PDFSign.Action.None;
+				bool prevEncrypt = sign.SecuritySettings.Encrypt;
+				bool prevEncryptDocument = sign.EncryptDocument;
+				bool prevPdfa = sign.Pdfa;
 				if (disableSecurity == true)
 				{
 					sign.SecuritySettings.Encrypt = false;
@@ -175,6 +178,12 @@ namespace renteBex.Actions.Sign2
 					// The temporary file is removed whether signing or copying succeeded or
 					// failed.
 					FileName.SafeDeleteFile(tmpFile);
+					if (disableSecurity == true)
+					{
+						sign.SecuritySettings.Encrypt = prevEncrypt;
+						sign.EncryptDocument = prevEncryptDocument;
+						sign.Pdfa = prevPdfa;
+					}
 				}
 			}
 		}
