@@ -880,7 +880,7 @@ namespace renteBex.Actions.Stationery
 						using (PdfDocument ds = PdfDocument.Open(stationeryFile, true))
 						{
 							int p = 0;
-							for (p = 1; p < pgCountStat - last; p++)
+							for (p = 1; p <= pgCountStat - last; p++)
 							{
 								stationeryFiles[p - 1] = FileName.GetTempFile("pdf");
 								ds.ExtractPages(p, p, stationeryFiles[p - 1]);
@@ -888,11 +888,12 @@ namespace renteBex.Actions.Stationery
 
 							int startingIndex = p;
 							int last2 = p;
-							for (; p < pgCountStat; p++)
+							for (; p <= pgCount; p++)
 							{
+								stationeryFiles[p - 1] = FileName.GetTempFile("pdf");
 								ds.ExtractPages(startingIndex, startingIndex, stationeryFiles[p - 1]);
 								startingIndex++;
-								if (startingIndex >= pgCountStat)
+								if (startingIndex > pgCountStat)
 									startingIndex = last2;
 							}
 
