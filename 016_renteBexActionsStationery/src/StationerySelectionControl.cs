@@ -837,9 +837,9 @@ namespace renteBex.Actions.Stationery
             {
                 selStat.UseLastPage = chkUseLastPage.Checked;
             }
-            // Stationery flags are written straight into the selected object, so the pending-edit
-            // flag is cleared rather than set.
-            IsModified = false;
+            // Stationery flags are written straight into the selected object, so only the local
+            // pending-edit flag is cleared, leaving the settings control's flag as it is.
+            isModified = false;
         }
 
 		internal void SetFirstStat()
@@ -970,7 +970,7 @@ namespace renteBex.Actions.Stationery
                 // places set.
                 selStat.UseLastNPages = (int)updLastNPages.Value;
             }
-            IsModified = false;
+            isModified = false;
         }
     }
 }
