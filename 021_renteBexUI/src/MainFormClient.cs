@@ -56,6 +56,8 @@ namespace renteBex.UI
     /// </summary>
     internal static bool isProcessing = false;
 
+    private static readonly object processingLock = new object();
+
     private DropZoneForm frmDropZone;
     private QueueForm frmQueue;
     private System.Windows.Forms.StatusStrip mainStatusStrip;
@@ -537,8 +539,16 @@ namespace renteBex.UI
     /// </summary>
     internal void QueueFileProcessed(object data)
     {
-      while (IsProcessingStarted())
+      while (true)
       {
+        lock (processingLock)
+        {
+          if (!IsProcessingStarted())
+          {
+            MarkStartProcessing();
+            break;
+          }
+        }
         Thread.Sleep(1000);
       }
       QueueFileData qData = data as QueueFileData;
@@ -550,6 +560,7 @@ namespace renteBex.UI
       }
       catch
       {
+        MarkEndProcessing();
       }
     }
 
@@ -677,7 +688,7 @@ namespace renteBex.UI
           addedToQueue = true;
         }
         // A queued port file produces no ProcessFile call, so the port is released here instead.
-        if (fromPort)
+        if (fromPort && addedToQueue)
         {
           MakeReady();
         }
@@ -1626,12 +1637,11 @@ namespace renteBex.UI
                 int lastIndex = bookmarkName.LastIndexOf(Core.Application.Current.Config.FileNameSepChar);
                 int numCopies = 1;
                 // When the name contains two or more separators, the text after the last one is
-                // the copy count. Values outside 0–255 fall back to 1. A non-numeric value throws
-                // into the empty catch, and the file stays in the folder.
+                // the copy count. Values outside 0–255 fall back to 1, and so does a non-numeric
+                // value.
                 if (index < lastIndex)
                 {
-                  numCopies = int.Parse(bookmarkName.Substring(lastIndex + 1));
-                  if (numCopies < 0 || numCopies > 255)
+                  if (!int.TryParse(bookmarkName.Substring(lastIndex + 1), out numCopies) || numCopies < 0 || numCopies > 255)
                   {
                     numCopies = 1;
                   }
