@@ -75,9 +75,10 @@ public class LogEntry
     {
       List<Field> fList = new List<Field>();
 
-      PropertyInfo[] t = GetType().GetProperties();
+      List<MemberInfo> t = new List<MemberInfo>(GetType().GetProperties());
+      t.AddRange(GetType().GetFields());
 
-      foreach (PropertyInfo f in t)
+      foreach (MemberInfo f in t)
       {
         object[] attrib = f.GetCustomAttributes(typeof(LogEntryFieldAttribute), true);
         foreach (object att in attrib)
@@ -87,7 +88,7 @@ public class LogEntry
             object val = null;
             try
             {
-              val = f.GetValue(this, null);
+              val = (f is PropertyInfo) ? ((PropertyInfo)f).GetValue(this, null) : ((FieldInfo)f).GetValue(this);
             }
             catch
             { }
