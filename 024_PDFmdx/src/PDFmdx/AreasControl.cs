@@ -227,10 +227,10 @@ namespace PDFmdx
                 }
                 checkBoxPage.Enabled = possible;
                 checkBoxSearch.Enabled = true;
-                // This overrides the line above. An area that is already linked to an anchor
-                // cannot become an anchor itself, and when it is not linked both boxes are simply
-                // enabled. That also means the one-page-anchor rule computed above is replaced.
-                checkBoxSearch.Enabled = checkBoxPage.Enabled = l.Anchor.Length == 0;
+                // An area that is already linked to an anchor cannot become an anchor itself.
+                // The page anchor box also keeps the one-page-anchor rule computed above.
+                checkBoxSearch.Enabled = l.Anchor.Length == 0;
+                checkBoxPage.Enabled = possible && checkBoxSearch.Enabled;
 
                 if (l.PageAnchor == true || l.SearchAnchor == true)
                 {
@@ -455,13 +455,12 @@ namespace PDFmdx
                         l.BringToFront();
                     }
 
-                    // Events are suppressed only for the page range. The default value below is
-                    // set with events on, but no area is selected at that point yet, so nothing
-                    // gets written.
+                    // Events are suppressed for the page range and the default value, so the
+                    // selected area's stored values are not overwritten.
                     allowEvent = false;
                     textBoxPages.Text = p.Pages;
-                    allowEvent = true;
                     textBoxDefault.Text = "";
+                    allowEvent = true;
                     panelValue.Enabled = false;
                     foreach (BrimelorLabel ctl in panel1.Controls)
                     {
@@ -484,8 +483,10 @@ namespace PDFmdx
                     currentLabel = (sender as BrimelorLabel);
                     currentLabel.Selected = true;
                     panelValue.Enabled = !f.StampType;
+                    allowEvent = false;
                     textBoxPages.Text = "";
                     textBoxDefault.Text = p.Value;
+                    allowEvent = true;
                 }
             }
 
