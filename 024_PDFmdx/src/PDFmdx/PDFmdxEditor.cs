@@ -686,7 +686,7 @@ namespace PDFmdx
                 {
                     try
                     {
-                        toolStripTextBoxPdf.Text = Path.GetFileNameWithoutExtension(pdfPath);
+                        toolStripTextBoxPdf.Text = pdfPath;
                         toolStripTextBoxPdf.ToolTipText = toolStripTextBoxPdf.Text;
                         pdfStream.Position = 0;
                         pdfStream.SetLength(0);
