@@ -330,11 +330,11 @@ namespace PDFmdx
                     // characters after i, and the closing '%' is searched from i + 7, so a token
                     // needs a name at least one character long. For "%AREA-X%" at index 0, the
                     // close is found at 7 and the name is "X".
-                    for (int i = f.StampText.IndexOf("%AREA-"); i >= 0; i = f.StampText.IndexOf("%AREA-", i + 8))
+                    for (int i = f.StampText.IndexOf("%AREA-"); i >= 0; i = f.StampText.IndexOf("%AREA-", Math.Min(i + 8, f.StampText.Length)))
                     {
                         // If no closing '%' follows, k is -1 and the test below skips the token,
                         // so a dangling "%AREA-" is ignored rather than throwing.
-                        int k = f.StampText.IndexOf("%", i + 7);
+                        int k = f.StampText.IndexOf("%", Math.Min(i + 7, f.StampText.Length));
                         if (k > i)
                         {
                             patt.Add(f.StampText.Substring(i + 6, k - i - 6));
