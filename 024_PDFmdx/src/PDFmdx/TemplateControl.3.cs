@@ -1053,6 +1053,7 @@ namespace PDFmdx
                 allowMultiUpdate = false;
                 MultiStationery ms = (MultiStationery)dataGridViewStationeries.SelectedRows[0].Tag;
                 textBoxMultiPath.Text = ms.FilePath;
+                comboBoxStationeryField.SelectedIndex = -1;
                 for (int i = 0; i < comboBoxStationeryField.Items.Count; i++)
                 {
                     if (comboBoxStationeryField.Items[i].ToString() == ms.Condition)
