@@ -724,9 +724,14 @@ namespace PDFmdx
                             columns[column] = value;
                         }
                     }
+                    if (db.GetLasterror().Length > 0)
+                    {
+                        return;
+                    }
                 }
                 catch
                 {
+                    return;
                 }
             }
 
@@ -738,8 +743,11 @@ namespace PDFmdx
             // show database columns
             using (ColumnsValues form = new ColumnsValues(menuColumns, fields, columns))
             {
-                form.ShowDialog();
-                // Stored values are replaced whatever the dialog result was, and keys not returned
+                if (form.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                // Stored values are replaced when the dialog is confirmed, and keys not returned
                 // by the form are dropped.
                 crtTemplate.ColumnsValues.Clear();
                 foreach (string column in form.Columns.Keys)
