@@ -87,7 +87,7 @@ namespace RalveLia
                     if (iOfData >= 0)
                     {
                         img = new BodyHtmlImages(ImageSrcType.dataImage);
-                        string sPattern = "data:image/(.*?);base64,(.*?)['\"\"]";//busco los src
+                        string sPattern = "data:image/(.*?);base64,(.*?)(?:['\"\"]|$)";//busco los src
 						MatchCollection mc = Regex.Matches(imgSrcVal, sPattern, RegexOptions.IgnoreCase);
 						if (mc.Count > 0)
 						{
