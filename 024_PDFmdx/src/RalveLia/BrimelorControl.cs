@@ -250,12 +250,12 @@ namespace RalveLia
             {
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
+                    Save();
                     currentTemplate = new BrimelorTemplate();
                     currentTemplate.Name = dialog.NewName;
-                    // The first Save writes the new file. FromTemplate then loads the new template
-                    // into the condition control, and the second Save reads that control back
-                    // through ToTemplate so the file matches what is shown.
-                    Save();
+                    // The first Save writes pending edits of the previous template. FromTemplate then
+                    // loads the new template into the condition control, and the second Save reads
+                    // that control back through ToTemplate and writes the new file.
                     templateControl1.FromTemplate(currentTemplate);
                     Save();
                     int idx = toolStripComboBoxTemplates.Items.Add(currentTemplate);
@@ -300,13 +300,14 @@ namespace RalveLia
             {
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    // Saves under the old name, then renames the same object and saves again,
-                    // which writes a second file under the new name.
+                    // Saves under the old name, then copies that file under the new name and
+                    // loads the copy as a separate template.
                     Save();
-                    currentTemplate.Name = dialog.NewName;
-                    Save();
-                    toolStripComboBoxTemplates.Items.Add(currentTemplate);
-                    toolStripComboBoxTemplates.SelectedItem = currentTemplate;
+                    File.Copy(folderPath + "\\" + currentTemplate.Name + ".pmdx", folderPath + "\\" + dialog.NewName + ".pmdx", false);
+                    BrimelorTemplate copy = new BrimelorTemplate();
+                    copy.Load(dialog.NewName, folderPath + "\\" + dialog.NewName + ".pmdx");
+                    toolStripComboBoxTemplates.Items.Add(copy);
+                    toolStripComboBoxTemplates.SelectedItem = copy;
                 }
             }
             UpdateExport();
