@@ -38,9 +38,9 @@ namespace RalveLia
             if (oLinkedResources.Count > 0)//ecuentro imagenes embebidas
             {
                 //ya preparado el body se lo paso a una alternateView para permitir adicionar imagenes
-                AlternateView avHtmlBody = AlternateView.CreateAlternateViewFromString(htmlNew, Encoding.Default, "text/html");
+                AlternateView avHtmlBody = AlternateView.CreateAlternateViewFromString(htmlNew, Encoding.UTF8, "text/html");
                 avHtmlBody.ContentId = "htmlView";
-                avHtmlBody.TransferEncoding = System.Net.Mime.TransferEncoding.SevenBit;
+                avHtmlBody.TransferEncoding = System.Net.Mime.TransferEncoding.QuotedPrintable;
                 //imagenes que van embebidas deben ir con ese formato
                 foreach (DictionaryEntry oLinkedImages in oLinkedResources)
                 {
@@ -182,8 +182,8 @@ namespace RalveLia
 
                 AlternateView av1 = null;
                 // Built from the body before data images are converted, so this view still carries
-                // inline base64 src values; it is added after the views from
-                // ProcessEmbeddingImages.
+                // inline base64 src values; it is added only when ProcessEmbeddingImages
+                // returns no views.
                 av1 = AlternateView.CreateAlternateViewFromString(msg.Body, System.Text.Encoding.UTF8, "text/html");
                 foreach (LinkedResource img in imgs)
                 {
@@ -205,10 +205,14 @@ namespace RalveLia
                     msg.Body = newMsgBody;
                     foreach (AlternateView aV in Views)
                     {
+                        foreach (LinkedResource img in imgs)
+                        {
+                            aV.LinkedResources.Add(img);
+                        }
                         msg.AlternateViews.Add(aV);
                     }
                 }
-                if (av1 != null)
+                else if (av1 != null)
                 {
                     msg.AlternateViews.Add(av1);
                 }
