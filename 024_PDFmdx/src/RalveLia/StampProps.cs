@@ -102,6 +102,8 @@ namespace RalveLia
             comboBoxBarcodes.Enabled = checkBoxBarcode.Checked;
             comboBoxFilter.Enabled = checkBoxBarcode.Checked;
             comboBoxFilter.SelectedIndex = f.StampBarcodeFilter;
+            comboBoxBarcodes.SelectedIndex = -1;
+            LoadBarcodes();
             // maskAngle keeps the angle handler from writing while the stored angle is shown. The
             // stored value must lie within 0 to 359, the range set on the control, or the
             // assignment throws.
