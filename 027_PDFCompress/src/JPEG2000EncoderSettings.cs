@@ -149,7 +149,7 @@ namespace PDFCompress
             FileFormat = (JPEG2000FileFormat)PDFOptimizerSettings.GetAttribute(xe, "file-format", 1);
             CompressionType = (JPEG2000CompressionType)PDFOptimizerSettings.GetAttribute(xe, "compression-type", 1);
             // The fallback ratio depends on the color flag: 40 for color, 25 for gray.
-            CompressionRatio = PDFOptimizerSettings.GetAttribute(xe, "compression-ratio", color ? 40 : 25);
+            CompressionRatio = PDFOptimizerSettings.GetAttribute(xe, "compression-ratio", color ? 40.0 : 25.0);
             FileSize = PDFOptimizerSettings.GetAttribute(xe, "file_size", 0);
             ProgressionOrder = (JPEG2000ProgressionOrder)PDFOptimizerSettings.GetAttribute(xe, "progression-order", 0);
             EncodeAlphaChannelInPalette = PDFOptimizerSettings.GetAttribute(xe, "encode-alpha-channel-in-palette", true);
