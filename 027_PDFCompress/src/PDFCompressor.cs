@@ -510,7 +510,23 @@ namespace PDFCompress
                 ad.ProcessingStatus = AsyncData.Status.working;
 
                 // loading document file
-                using (MemoryStream docStream = new MemoryStream(File.ReadAllBytes(ad.InputFile)))
+                byte[] docBytes;
+                try
+                {
+                    docBytes = File.ReadAllBytes(ad.InputFile);
+                }
+                catch (Exception ex)
+                {
+                    // wrong inputs, inside error
+                    ad.Errors.Add(ex.Message);
+                    ad.ProcessingStatus = AsyncData.Status.error;
+
+                    // alerting anyone who listening
+                    ad.RiseFinished();
+                    DecrementThreads();
+                    return;
+                }
+                using (MemoryStream docStream = new MemoryStream(docBytes))
                 {
                     try
                     {
