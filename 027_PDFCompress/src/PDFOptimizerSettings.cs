@@ -286,6 +286,7 @@ namespace PDFCompress
         /// </summary>
         public void CopyTo(PDFOptimizerSettings newOptimizer)
         {
+            newOptimizer.UseDefault = UseDefault;
             newOptimizer.Binary = Binary;
             BWImageSettings.CopyTo(newOptimizer.BWImageSettings);
             newOptimizer.ChangeResourcesCompression = ChangeResourcesCompression;
@@ -295,6 +296,13 @@ namespace PDFCompress
             newOptimizer.CompressXref = CompressXref;
             GrayImageSettings.CopyTo(newOptimizer.GrayImageSettings);
             newOptimizer.ResourcesCompression = ResourcesCompression;
+            newOptimizer.ResourcesCompressionImageTypes = ResourcesCompressionImageTypes;
+            newOptimizer.ResourcesCompressionImageDetection = ResourcesCompressionImageDetection;
+            newOptimizer.DetectionInaccuracy = DetectionInaccuracy;
+            newOptimizer.DefaultCompressImages = DefaultCompressImages;
+            newOptimizer.DefaultImagesColorDepth = DefaultImagesColorDepth;
+            newOptimizer.SubsetFonts = SubsetFonts;
+            newOptimizer.RemoveDuplicateResources = RemoveDuplicateResources;
             newOptimizer.OptimizeImagesColorDepth = OptimizeImagesColorDepth;
             newOptimizer.OptimizeResolutionImageInacurracy = OptimizeResolutionImageInacurracy;
             newOptimizer.OptimizeResolutionImageTypes = OptimizeResolutionImageTypes;
@@ -807,11 +815,11 @@ namespace PDFCompress
                         (maximumResolution.Horizontal > compressionMinResolution.Horizontal
                         || maximumResolution.Vertical > compressionMinResolution.Vertical))
                     {
-                        // The scale is the target resolution over the usage resolution. For
+                        // The scale is the best resolution over the usage resolution. For
                         // example, a 150 target against a 300 usage gives 0.5, which halves that
-                        // axis; a usage below the target gives a scale above 1.
-                        float scaleX = (float)(compressionResolution.Horizontal / maximumResolution.Horizontal);
-                        float scaleY = (float)(compressionResolution.Vertical / maximumResolution.Vertical);
+                        // axis; a usage below the target gives a scale of 1.
+                        float scaleX = (float)(bestResolution.Horizontal / maximumResolution.Horizontal);
+                        float scaleY = (float)(bestResolution.Vertical / maximumResolution.Vertical);
                         PdfCompression compressionMethod = compression;
                         if (compressionMethod == PdfCompression.Undefined)
                             compressionMethod = image.Compression;
