@@ -1058,6 +1058,8 @@ namespace PDFCompress
             // Files are compressed one after another on the UI thread. The wait cursor and the
             // disabled drop zone stay until the loop ends.
             Cursor = Cursors.WaitCursor;
+            try
+            {
 
             // Reset the parallel count.            
             parallelCount = 0;
@@ -1102,8 +1104,12 @@ namespace PDFCompress
                 Info(Properties.Resource.info2.Replace("%n", droppedList.Length.ToString()).
                     Replace("%k", (DateTime.Now - before).TotalSeconds.ToString("0.00")));
             }
-            labelDrop.Enabled = true;
-            Cursor = Cursors.Default;
+            }
+            finally
+            {
+                labelDrop.Enabled = true;
+                Cursor = Cursors.Default;
+            }
         }
 
         /// <summary>
