@@ -266,7 +266,7 @@ namespace PDFCompress
                     // underline and strikeout all turn together.
                     AffineMatrix matrix = new AffineMatrix();
                     matrix.RotateAtPrepend(rotation,
-                        (xx + w0 / 2) * 72, (ph - yy + h0 / 2) * 72);
+                        (xx + w0 / 2) * 72, (ph - yy - h0 / 2) * 72);
 
                     graphics.MultiplyTransform(matrix);
 
