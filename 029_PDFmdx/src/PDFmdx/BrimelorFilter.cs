@@ -200,8 +200,9 @@ namespace PDFmdx
                     }
                     // name, text, area, mode, layout and ignore-case are required; level and not
                     // are optional. A leaf's Name comes from its name attribute. SaveFilters
-                    // writes a node as a filter element only when Name is "filter" in any case;
-                    // otherwise the node is saved as a group element.
+                    // writes a node as a filter element when its Name is "filter" in any case, or
+                    // when it has no sub-filters and is no OR, AND or separator node; otherwise the
+                    // node is saved as a group element.
                     filter.AddFilter(new BrimelorFilter(not, child.Attributes["name"].Value, child.Attributes["text"].Value, child.Attributes["area"].Value, int.Parse(child.Attributes["mode"].Value), child.Attributes["layout"].Value, level, child.Attributes["ignore-case"].Value == "yes"));
                 }
                 else
@@ -244,7 +245,7 @@ namespace PDFmdx
         {
             foreach (BrimelorFilter af in filter.Filters)
             {
-                if (af.Name.ToLower() == "filter")
+                if (af.Name.ToLower() == "filter" || (af.Filters.Length == 0 && af.Name.ToLower() != "or" && af.Name.ToLower() != "and" && af.Name.ToLower() != "separator"))
                 {
                     XmlElement f = el.OwnerDocument.CreateElement("filter");
                     XmlAttribute name = el.OwnerDocument.CreateAttribute("name");
