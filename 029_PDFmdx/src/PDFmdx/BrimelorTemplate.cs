@@ -1062,19 +1062,17 @@ namespace PDFmdx
                     BrimelorCondition.LoadConditions(el0, norm);
                 }
 
-                // The OR wrapper is dropped when neither plain nor split conditions were found.
-                // Sliding conditions are added to it afterwards even when it is no longer attached
-                // to the root.
-                if (norm.Conditions.Length == 0)
-                {
-                    this.Condition.Clear();
-                }
-
                 el0 = el["sliding-conditions"];
                 if (el0 != null)
                 {
                     SetConditionType(el0, "G");
                     BrimelorCondition.LoadConditions(el0, norm);
+                }
+
+                // The OR wrapper is dropped when no plain, split or sliding conditions were found.
+                if (norm.Conditions.Length == 0)
+                {
+                    this.Condition.Clear();
                 }
 
                 layout.Prototype = pdf;
@@ -1172,15 +1170,16 @@ namespace PDFmdx
                     int number = (int)layout.SlidingBottom;
                     int.TryParse(fattr.Value, out number);
 
-                    // 297 - 4 = 293 is the fallback width when no area was read. Otherwise the
-                    // page width of the first area is used, and 293 / 25.4 ≈ 11.54.
+                    // 297 - 4 = 293 is the fallback width when no area was read, otherwise the
+                    // page width of the first area. The bottom edge is the parsed value, scaled
+                    // like group-top.
                     float width = 297 - 4;
                     if (areaList.Count > 0)
                     {
                         width = areaList[0].PageSize.Width;
                     }
 
-                    layout.SlidingBottom = width / 25.4f;
+                    layout.SlidingBottom = number / 25.4f;
                 }
 
                 fattr = el.Attributes["skip-group"];
@@ -2299,6 +2298,13 @@ namespace PDFmdx
             this.Name = "";
             this.skipGroup = false;
             this.skipSubGroup = false;
+            this.skipSubSubGroup = false;
+            this.keepInfo = false;
+            this.keepDate = false;
+            this.multiStationery = false;
+            this.stationeryPages = 1;
+            this.compress = false;
+            this.enableFilters = false;
             this.ocrSettings = 0;
             this.tolerance = 1000;
             this.minHeight = 0;
