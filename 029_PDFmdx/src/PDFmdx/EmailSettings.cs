@@ -318,9 +318,9 @@ namespace PDFmdx
 
             doc.Save(baseFolder + "\\" + filename);
 
-            // With an empty HTML body no .ebx is written, so a stale file from an earlier save
-            // stays on disk and LoadTemplate will read it back.
-            if (htmlBody.Length > 0) SaveHtmlBody();
+            // With an empty HTML body no .ebx is written, and any file from an earlier save is
+            // removed so LoadTemplate does not read it back.
+            if (htmlBody.Length > 0) SaveHtmlBody(); else File.Delete(GetHtmlPath());
         }
 
         #endregion
@@ -848,7 +848,7 @@ namespace PDFmdx
                             if (stream.Name.ToLower() == attachment.ToLower()) { found = true; break; }
                         }
 
-                        if (!found) message.Attachments.Add(new System.Net.Mail.Attachment(attachment));
+                        if (!found && File.Exists(attachment)) message.Attachments.Add(new System.Net.Mail.Attachment(attachment));
                     }
 
                     return true;
@@ -886,7 +886,7 @@ namespace PDFmdx
                 {
                     foreach (string item in attachments)
                     {
-                        // Attachment paths that do not exist are skipped silently here, unlike the
+                        // Attachment paths that do not exist are skipped silently here, as in the
                         // merge path above.
                         if (File.Exists(item))
                             message.Attachments.Add(new System.Net.Mail.Attachment(item));
