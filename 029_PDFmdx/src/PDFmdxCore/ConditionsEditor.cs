@@ -85,12 +85,14 @@ namespace PDFmdxCore
         /// <param name="newName">New layout name</param>
         private void RenameLayout(TreeNode tn, string oldName, string newName)
         {
-            // Only nodes whose text ends with "LAYOUT=old" are renamed. pos1 + 7 skips the length
-            // of "LAYOUT=".
-            int pos1 = tn.Text.IndexOf("LAYOUT=" + oldName);
-            if (tn.Text.EndsWith("LAYOUT=" + oldName))
+            // Only nodes whose layout parameter is "LAYOUT=old", at the end or followed by another
+            // parameter, are renamed. pos1 + 7 skips the length of "LAYOUT=".
+            int pos1 = tn.Text.IndexOf("LAYOUT=" + oldName + ";");
+            if (pos1 < 0 && tn.Text.EndsWith("LAYOUT=" + oldName))
+                pos1 = tn.Text.Length - oldName.Length - 7;
+            if (pos1 >= 0)
             {
-                tn.Text = tn.Text.Substring(0, pos1 + 7) + newName;
+                tn.Text = tn.Text.Substring(0, pos1 + 7) + newName + tn.Text.Substring(pos1 + 7 + oldName.Length);
                 SetDirty();
             }
 
@@ -1033,9 +1035,9 @@ namespace PDFmdxCore
                     allowEvent = false;
                     checkBoxSub.Checked = false;
                     allowEvent = true;
-                    ChangeCondition();
                 }
 
+                ChangeCondition();
                 SetDirty();
             }
         }
