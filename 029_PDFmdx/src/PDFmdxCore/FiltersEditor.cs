@@ -102,13 +102,16 @@ namespace PDFmdxCore
 
         private void RenameLayout(TreeNode tn, string oldName, string newName)
         {
-            // Only a condition whose text ends with this layout is renamed. LAYOUT is not the last
-            // key in full condition text, so nodes that carry IGNORECASE after it are left
-            // unchanged. pos + 7 skips the seven characters of "LAYOUT=".
-            int pos = tn.Text.IndexOf("LAYOUT=" + oldName);
-            if (tn.Text.EndsWith("LAYOUT=" + oldName))
+            // A condition is renamed when this layout is followed by ';' or ends its text.
+            // pos + 7 skips the seven characters of "LAYOUT=".
+            int pos = tn.Text.IndexOf("LAYOUT=" + oldName + ";");
+            if (pos < 0 && tn.Text.EndsWith("LAYOUT=" + oldName))
             {
-                tn.Text = tn.Text.Substring(0, pos + 7) + newName;
+                pos = tn.Text.Length - oldName.Length - 7;
+            }
+            if (pos >= 0)
+            {
+                tn.Text = tn.Text.Substring(0, pos + 7) + newName + tn.Text.Substring(pos + 7 + oldName.Length);
                 SetDirty();
             }
 
@@ -157,9 +160,8 @@ namespace PDFmdxCore
         private void DeleteLayout(TreeNode tn, string name, List<TreeNode> forDel)
         {
             int pos = tn.Text.IndexOf("LAYOUT=" + name);
-            // Uses the same ends-with test as RenameLayout, so conditions whose text continues
-            // past LAYOUT are not collected.
-            if (tn.Text.EndsWith("LAYOUT=" + name))
+            // Uses the same test as RenameLayout: the layout is followed by ';' or ends the text.
+            if (tn.Text.EndsWith("LAYOUT=" + name) || tn.Text.Contains("LAYOUT=" + name + ";"))
             {
                 forDel.Add(tn);
             }
@@ -666,26 +668,26 @@ namespace PDFmdxCore
 
             if (crtTreeNode != null)
             {
-                // Wraps the root node's first child in a new OR group. Any other existing children
-                // are cleared and lost.
+                // Wraps all of the root node's existing children in a new OR group.
                 if (crtTreeNode.Name == "Root")
                 {
-                    TreeNode oldChild = null;
+                    TreeNode[] oldChildren = new TreeNode[crtTreeNode.Nodes.Count];
                     if (crtTreeNode.Nodes.Count > 0)
                     {
-                        oldChild = crtTreeNode.Nodes[0];
+                        crtTreeNode.Nodes.CopyTo(oldChildren, 0);
                         crtTreeNode.Nodes.Clear();
                     }
 
                     TreeNode orTreeNode = crtTreeNode.Nodes.Add("OR");
                     orTreeNode.Name = "OR";
-                    if (oldChild != null)
+                    foreach (TreeNode oldChild in oldChildren)
                     {
                         orTreeNode.Nodes.Add(oldChild);
                         oldChild.Expand();
                     }
                     crtTreeNode.Expand();
                     orTreeNode.Expand();
+                    SetDirty();
                 }
                 else if (crtTreeNode.Name == "Filter")
                 {
@@ -699,6 +701,7 @@ namespace PDFmdxCore
                         orTreeNode.Nodes.Add(crtTreeNode);
                         crtTreeNode.Expand();
                         orTreeNode.Expand();
+                        SetDirty();
                     }
                 }
                 else
@@ -722,24 +725,25 @@ namespace PDFmdxCore
             {
                 if (crtTreeNode.Name == "Root")
                 {
-                    TreeNode oldChild = null;
+                    TreeNode[] oldChildren = new TreeNode[crtTreeNode.Nodes.Count];
                     if (crtTreeNode.Nodes.Count > 0)
                     {
-                        oldChild = crtTreeNode.Nodes[0];
+                        crtTreeNode.Nodes.CopyTo(oldChildren, 0);
                         crtTreeNode.Nodes.Clear();
                     }
 
                     TreeNode andTreeNode = crtTreeNode.Nodes.Add("AND");
                     andTreeNode.Name = "AND";
-                    if (oldChild != null)
+                    foreach (TreeNode oldChild in oldChildren)
                     {
                         andTreeNode.Nodes.Add(oldChild);
                         oldChild.Expand();
                     }
                     crtTreeNode.Expand();
                     andTreeNode.Expand();
+                    SetDirty();
                 }
-                else if (crtTreeNode.Name == "Condition")
+                else if (crtTreeNode.Name == "Filter")
                 {
                     if (crtTreeNode.Parent != null)
                     {
@@ -749,6 +753,7 @@ namespace PDFmdxCore
                         andTreeNode.Nodes.Add(crtTreeNode);
                         crtTreeNode.Expand();
                         andTreeNode.Expand();
+                        SetDirty();
                     }
                 }
                 else
@@ -1313,9 +1318,8 @@ namespace PDFmdxCore
         private void buttonSep_Click(object sender, EventArgs e)
         {
             TreeNode prevNode = treeViewFilters.SelectedNode;
-            // prevNode is dereferenced before the null check, so pressing this with no node
-            // selected throws.
-            TreeNode parent = prevNode.Parent;
+            // With no node selected there is no parent, and nothing is inserted.
+            TreeNode parent = prevNode != null ? prevNode.Parent : null;
 
             // A separator is placed only between siblings, never after the last one.
             if (prevNode != null && parent != null && prevNode.Index < parent.Nodes.Count - 1)
