@@ -195,7 +195,7 @@ namespace PDFmdx
                                 // FromXml returns null for an unexpected element. AddFolder
                                 // ignores null, so that entry is skipped.
                                 Folder f = Folder.FromXml(e);
-                                f.Updated = true;
+                                if (f != null) f.Updated = true;
                                 AddFolder(f);
                             }
                         }
@@ -249,8 +249,12 @@ namespace PDFmdx
                         loadAttempt++;
                     }
                 }
-                // If every load attempt fails, the document is still empty and DocumentElement is
-                // null here.
+                // If every load attempt fails, the document is still empty, so a new root element
+                // is created here.
+                if (doc.DocumentElement == null)
+                {
+                    doc.AppendChild(doc.CreateElement("pdfmdx"));
+                }
                 XmlElement foldersElement = doc.DocumentElement["folders"];
                 if (foldersElement != null)
                 {
