@@ -704,9 +704,8 @@ namespace PDFmdx
                         result.DateOut.Add(ii, m.DateOut);
                         if (fl.Page > 0)
                         {
-                            // PageSizes is keyed by the one-based layout page, while callers look
-                            // it up with several different indexes.
-                            result.PageSizes[fl.Page] = new SizeF(fl.PageSize.Width, fl.PageSize.Height);
+                            // PageSizes is keyed by the zero-based page index, as callers look it up.
+                            result.PageSizes[fl.Page - 1] = new SizeF(fl.PageSize.Width, fl.PageSize.Height);
                         }
                         if (fl.SearchAnchor)
                         {
@@ -887,11 +886,11 @@ namespace PDFmdx
                         float horz = 0;
                         float vert = 0;
                         // This overload takes a zero-based page and looks the template size up at
-                        // page+1.
-                        if (rt.PageSizes.ContainsKey(page + 1))
+                        // that page.
+                        if (rt.PageSizes.ContainsKey(page))
                         {
                             SizeF sz = pageSize.Size;
-                            SizeF rtsz = rt.PageSizes[page + 1];
+                            SizeF rtsz = rt.PageSizes[page];
                             horz = sz.Width - rtsz.Width;
                             vert = sz.Height - rtsz.Height;
                         }
@@ -1633,6 +1632,10 @@ namespace PDFmdx
                     archosen = ra;
                     break;
                 }
+            }
+            if (archosen == null)
+            {
+                return false;
             }
             SizeF sz = pageSize.Size;
             string str2 = archosen.DefaultText;
