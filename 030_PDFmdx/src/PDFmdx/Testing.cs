@@ -557,7 +557,7 @@ namespace PDFmdx
         {
             foreach (int n in GetDeletedPages(before))
             {
-                if (n < page)
+                if (n <= page)
                 {
                     page++;
                 }
