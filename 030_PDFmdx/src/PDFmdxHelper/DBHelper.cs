@@ -382,10 +382,9 @@ namespace PDFmdxHelper
 
                 try
                 {
-                    // The freshly created table has no JobID, JobName or JobDescription, so
-                    // WriteLog fails until CreateLog is called again and the upgrade path adds
-                    // them.
-                    string sqlcode = "CREATE TABLE [" + EscapeName(tableName) + "](ID int IDENTITY(1,1) PRIMARY KEY, PROCESS_ID INT, WsName TEXT, UserName TEXT, Template TEXT, Layout TEXT, Status TEXT, InputPath TEXT, InputFileName TEXT, InputFolder TEXT, OutputPath TEXT, OutputFileName TEXT, OutputFolder TEXT, ErrorMessage TEXT, StartTime DATETIME, EndTime DATETIME, ProcessingTime NUMERIC (8,2), ErrorCode INT)";
+                    // The freshly created table holds every column that WriteLog inserts,
+                    // including JobID, JobName and JobDescription.
+                    string sqlcode = "CREATE TABLE [" + EscapeName(tableName) + "](ID int IDENTITY(1,1) PRIMARY KEY, PROCESS_ID INT, WsName TEXT, UserName TEXT, Template TEXT, Layout TEXT, Status TEXT, InputPath TEXT, InputFileName TEXT, InputFolder TEXT, OutputPath TEXT, OutputFileName TEXT, OutputFolder TEXT, ErrorMessage TEXT, StartTime DATETIME, EndTime DATETIME, ProcessingTime NUMERIC (8,2), ErrorCode INT, JobID INT, JobName TEXT, JobDescription TEXT)";
                     using (SqlCommand cmd = new SqlCommand(sqlcode, connection))
                     {
                         cmd.ExecuteNonQuery();
@@ -502,10 +501,10 @@ namespace PDFmdxHelper
                         cmd.Parameters.AddWithValue("p10", inPath);
                         // Stores the bare file name without extension: C:\in\a.pdf gives "a".
                         cmd.Parameters.AddWithValue("p11", Path.GetFileNameWithoutExtension(inPath));
-                        cmd.Parameters.AddWithValue("p12", Path.GetDirectoryName(inPath));
+                        cmd.Parameters.AddWithValue("p12", string.IsNullOrEmpty(inPath) ? "" : Path.GetDirectoryName(inPath) ?? "");
                         cmd.Parameters.AddWithValue("p13", erPath);
                         cmd.Parameters.AddWithValue("p14", Path.GetFileNameWithoutExtension(erPath));
-                        cmd.Parameters.AddWithValue("p15", Path.GetDirectoryName(erPath));
+                        cmd.Parameters.AddWithValue("p15", string.IsNullOrEmpty(erPath) ? "" : Path.GetDirectoryName(erPath) ?? "");
                         cmd.Parameters.AddWithValue("p16", msg);
                         cmd.Parameters.AddWithValue("p17", errCode);
                         cmd.Parameters.AddWithValue("p18", jobID);
