@@ -220,7 +220,7 @@ namespace PDFSign
         public void SaveToRegistry(RegistryKey rk)
         {
             // The "pages-offset" value is written only when at least one page has its own offset,
-            // and an empty dictionary leaves any older value in the key untouched. The format is
+            // and an empty dictionary removes any older value from the key. The format is
             // "page,x,y" entries joined by '|', for example {2:(10.5,-3)} becomes "2,10.5,-3".
             if (PagesOffset.Count > 0)
             {
@@ -239,6 +239,8 @@ namespace PDFSign
                 s = s.TrimEnd('|');
                 rk.SetValue("pages-offset", s);
             }
+            else
+                rk.DeleteValue("pages-offset", false);
 
             // search
             rk.SetValue("use-search", UseSearch ? "yes" : "no");
@@ -288,7 +290,7 @@ namespace PDFSign
             // font
             rk.SetValue("custom-font", CustomFont ? "yes" : "no");
             rk.SetValue("font-name", FontName);
-            rk.SetValue("custom-font-name", CustomFontName);
+            rk.SetValue("custom-font-name", CustomFontName ?? "");
             // ColorTranslator.ToHtml gives a name such as "Black" for known colors and "#RRGGBB"
             // for others, and FromHtml accepts both when loading.
             rk.SetValue("font-color", System.Drawing.ColorTranslator.ToHtml(FontColor));
@@ -356,13 +358,12 @@ namespace PDFSign
                     PagesToSign = "$";
                 if (pages == 2)
                 {
-                    // "pages" is reused here to hold the page number. If that number happens to be
-                    // 3, the check below also matches and sets "1-$" instead.
+                    // "pages" is reused here to hold the page number.
                     pages = (int)rk.GetValue("page", 0);
                     if (pages > 0)
                         PagesToSign = pages.ToString();
                 }
-                if (pages == 3)
+                else if (pages == 3)
                     PagesToSign = "1-$";
             }
 
@@ -470,11 +471,12 @@ namespace PDFSign
             PDFSign.AddAttribute(xe, "border", FloatToString(Border));
 
             // pages offset
+            XmlElement oldxep;
+            while ((oldxep = xe["pages-offset"]) != null)
+                xe.RemoveChild(oldxep);
             if (PagesOffset.Count > 0)
             {
-                // A fresh "pages-offset" element is appended on every save. If "appearance"
-                // already existed, this can give duplicates, and the loader reads only the first
-                // one.
+                // A fresh "pages-offset" element is appended on every save, replacing any earlier one.
                 XmlElement xep = parent.OwnerDocument.CreateElement("pages-offset");
                 xe.AppendChild(xep);
                 foreach (int p in PagesOffset.Keys)
@@ -541,8 +543,10 @@ namespace PDFSign
             PDFSign.AddAttribute(xe, "label-reason", LabelReason);
             PDFSign.AddAttribute(xe, "label-date", LabelDate);
 
-            // A new "search" child is always appended. LoadFromXmlElement reads only the first
-            // "search" child.
+            // A new "search" child is always appended in place of any earlier one.
+            XmlElement oldxes1;
+            while ((oldxes1 = xe["search"]) != null)
+                xe.RemoveChild(oldxes1);
             XmlElement xes1 = xe.OwnerDocument.CreateElement("search");
             xe.AppendChild(xes1);
             Search.SaveToXmlElement(xes1);
@@ -583,8 +587,7 @@ namespace PDFSign
 
                 // signature pages
                 PagesToSign = PDFSign.GetAttributeValue(xe, "pages-to-sign", "");
-                // The same fallback from the older "pages"/"page" numbers as in LoadFromRegistry,
-                // including the case where page 3 maps to "1-$".
+                // The same fallback from the older "pages"/"page" numbers as in LoadFromRegistry.
                 if (PagesToSign.Length == 0)
                 {
                     int pages = int.Parse(PDFSign.GetAttributeValue(xe, "pages", "-1"));
@@ -598,7 +601,7 @@ namespace PDFSign
                         if (pages > 0)
                             PagesToSign = pages.ToString();
                     }
-                    if (pages == 3)
+                    else if (pages == 3)
                         PagesToSign = "1-$";
                 }
 
