@@ -414,6 +414,7 @@ namespace PDFSign
                 }
 
                 imageViewer1.Images.ClearAndDisposeItems();
+                oldIndex = 0;
 
                 int count = 0;
                 SizeF blanc = SizeF.Empty;
@@ -552,7 +553,7 @@ namespace PDFSign
             {
                 customFirst = false;
                 Offset.X = page.Size.Width / 10.0f * 25.4f / 72.0f;
-                Offset.Y = page.Size.Height * 9.0f / 10.0f * 25.4f / 72.0f - aw.Rectangle.Height;
+                Offset.Y = (page.Size.Height * 9.0f / 10.0f - aw.Rectangle.Height) * 25.4f / 72.0f;
             }
 
             PointF offset = Offset;
