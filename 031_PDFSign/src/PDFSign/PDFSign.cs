@@ -1498,7 +1498,7 @@ namespace PDFSign
             sig.SignatureText = signText.Trim();
             sig.OldStyleAdobeSignature = appearance.StatusImage;
 
-            sig.SignedBy = sig.DigitalSignatureCertificate.IssuerName.Name;
+            sig.SignedBy = sig.DigitalSignatureCertificate.GetNameInfo(X509NameType.SimpleName, false);
             if (debugging)
                 sig.Debugging = true;
             sig.SignerContactInformation =
