@@ -184,17 +184,18 @@ namespace PDFSign
     /// <param name="profileName"></param>
     public void SaveToProfile(string profileName)
     {
-      // Any failure, such as a missing profiles folder or an invalid file name, is swallowed, so
-      // the caller cannot tell whether the save happened.
+      // The profiles folder is created if missing; any other failure, such as an invalid file
+      // name, is passed on to the caller.
       try
       {
+                Directory.CreateDirectory(PDFSign.ProfilesFolder);
                 XmlDocument xd = new XmlDocument();
                 XmlElement root = xd.CreateElement("security-profile");
                 xd.AppendChild(root);
                 SaveToXmlElement(root);                
                 xd.Save(Path.Combine(PDFSign.ProfilesFolder, profileName + PDFSign.SecurityProfilesExtension));
       }
-      catch (Exception) { }
+      catch (Exception) { throw; }
     }
 
     /// <summary>
