@@ -66,7 +66,7 @@ namespace SampleStationeryPlugin
             // null.
             if (stats == null || string.IsNullOrEmpty(_currentPath) || string.IsNullOrEmpty(_currentDisplayName) || !File.Exists(_currentPath))
             {
-                if (!string.IsNullOrEmpty(_statFolder))
+                if (!string.IsNullOrEmpty(_statFolder) && Directory.Exists(_statFolder))
                 {
                     stats = Directory.GetFiles(_statFolder, "*.pdf");
                     if (stats.Length > 0)
@@ -74,9 +74,9 @@ namespace SampleStationeryPlugin
                         if (string.IsNullOrEmpty(_currentDisplayName))
                             _currentDisplayName = Path.GetFileNameWithoutExtension(stats[0]);
 
-                        // When the saved path is missing or has no extension, the first PDF found
-                        // replaces both path and name, overriding any name set just above.
-                        if (string.IsNullOrEmpty(_currentPath) || !Path.HasExtension(_currentPath))
+                        // When the saved path is empty, has no extension or its file is gone, the first
+                        // PDF found replaces both path and name, overriding any name set just above.
+                        if (string.IsNullOrEmpty(_currentPath) || !Path.HasExtension(_currentPath) || !File.Exists(_currentPath))
                         {
                             _currentPath = stats[0];
                             _currentDisplayName = Path.GetFileNameWithoutExtension(_currentPath);
