@@ -68,9 +68,14 @@ namespace VintaPlugin
         }
 
         /// <summary>
-        /// Text by page and rectangle, filled by GetText and GetTextEx and cleared only in Close.
+        /// Text by zero-based page and rectangle, filled by GetText and cleared in Close, DeletePage and RemovePage.
         /// </summary>
         Dictionary<int, Dictionary<RectangleF, string>> cache = new Dictionary<int, Dictionary<RectangleF, string>>();
+
+        /// <summary>
+        /// Text by one-based page and rectangle, filled by GetTextEx.
+        /// </summary>
+        Dictionary<int, Dictionary<RectangleF, string>> cacheEx = new Dictionary<int, Dictionary<RectangleF, string>>();
 
         public bool EnableCache { get; set; } = true;
 
@@ -181,6 +186,9 @@ namespace VintaPlugin
                     if (pdf.Pages.Count > index)
                     {
                         this.pdf.Pages.RemoveAt(index);
+                        pageTexts.Clear();
+                        cache.Clear();
+                        cacheEx.Clear();
                     }
                 }
             }
@@ -202,6 +210,7 @@ namespace VintaPlugin
             this.pageTexts.Clear();
             this.documentPath = "";
             this.cache.Clear();
+            this.cacheEx.Clear();
 
             if (myStream != null)
             {
@@ -282,7 +291,13 @@ namespace VintaPlugin
             if (this.pdf.Pages.Count > 0)
             {
                 this.pdf.SaveChanges();
-                byte[] data = myStream.ToArray();
+                MemoryStream source = myStream;
+                if (source == null)
+                {
+                    source = new MemoryStream();
+                    this.pdf.Save(source);
+                }
+                byte[] data = source.ToArray();
                 using (MyFileStream fs = new MyFileStream(filePath, FileMode.Create, FileAccess.Write))
                 {
                     fs.ReadTimeout = 1000 * timeout;
@@ -350,11 +365,11 @@ namespace VintaPlugin
                             if (ar.IsOrientationDetermined)
                             {
                                 if (ar.AppliedRotation == ImageRotateFlipType.Rotate90FlipNone)
-                                    item.Rotate = 90;
-                                if (ar.AppliedRotation == ImageRotateFlipType.Rotate180FlipNone)
-                                    item.Rotate = 180;
-                                if (ar.AppliedRotation == ImageRotateFlipType.Rotate270FlipNone)
-                                    item.Rotate = 270;
+                                    item.Rotate = (item.Rotate + 90) % 360;
+                                else if (ar.AppliedRotation == ImageRotateFlipType.Rotate180FlipNone)
+                                    item.Rotate = (item.Rotate + 180) % 360;
+                                else if (ar.AppliedRotation == ImageRotateFlipType.Rotate270FlipNone)
+                                    item.Rotate = (item.Rotate + 270) % 360;
 
                             }
                         }
@@ -574,7 +589,7 @@ namespace VintaPlugin
                 ocr -= 10;
             }
             // Cached results are keyed by page and rectangle only. Other arguments do not take
-            // part, and entries are cleared only in Close.
+            // part, and entries are cleared only in Close, DeletePage and RemovePage.
             if (EnableCache)
             {
                 if (cache.ContainsKey(page))
@@ -748,11 +763,11 @@ namespace VintaPlugin
         {
             if (EnableCache)
             {
-                if (cache.ContainsKey(page))
+                if (cacheEx.ContainsKey(page))
                 {
-                    if (cache[page].ContainsKey(rect))
+                    if (cacheEx[page].ContainsKey(rect))
                     {
-                        return cache[page][rect];
+                        return cacheEx[page][rect];
                     }
                 }
             }
@@ -760,12 +775,17 @@ namespace VintaPlugin
 
             if ((ocr == 0) || (ocr == 2))
             {
+                float pageHeight = pdf.Pages[page - 1].Size.Height;
+                RectangleF pdfrect = new RectangleF(rect.X * 72 / 25.4f, pageHeight - rect.Y * 72 / 25.4f - rect.Height * 72 / 25.4f,
+                    rect.Width * 72 / 25.4f, rect.Height * 72 / 25.4f);
                 PdfTextRegion[] regions = pdf.Pages[page - 1].TextRegion.GetWords();
                 foreach (var region in regions)
                 {
                     foreach (var w in region.GetWords(new Predicate<char>(IsWordCharacter), new Predicate<char>(IsWordDelimiter), new Predicate<char>(IsWhiteSpaceCharacter)))
                     {
                         if (w.Rectangle.Height < minHeight)
+                            continue;
+                        if (!pdfrect.Contains(w.Rectangle))
                             continue;
                         if (includeHidden)
                         {
@@ -827,13 +847,13 @@ namespace VintaPlugin
 
             if (EnableCache)
             {
-                if (!cache.ContainsKey(page))
+                if (!cacheEx.ContainsKey(page))
                 {
-                    cache[page] = new Dictionary<RectangleF, string>();
+                    cacheEx[page] = new Dictionary<RectangleF, string>();
                 }
-                if (!cache[page].ContainsKey(rect))
+                if (!cacheEx[page].ContainsKey(rect))
                 {
-                    cache[page][rect] = s;
+                    cacheEx[page][rect] = s;
                 }
             }
 
@@ -1041,8 +1061,8 @@ namespace VintaPlugin
                     float wf = ((float)image.Width) / size.Width;
                     float hf = ((float)image.Height) / size.Height;
 
-                    Rectangle rrr = new Rectangle((int)((rect.X / 25.4) * wf), (int)((rect.Y / 25.4) * hf),
-                        (int)((rect.Width / 25.4) * wf), (int)((rect.Height / 25.4) * hf));
+                    Rectangle rrr = new Rectangle((int)((rect.X / 25.4) * 72 * wf), (int)((rect.Y / 25.4) * 72 * hf),
+                        (int)((rect.Width / 25.4) * 72 * wf), (int)((rect.Height / 25.4) * 72 * hf));
 
                     ocr.RecognitionRegion = new RegionOfInterest(rrr);
                     OcrPage ocrPage = ocr.Recognize(image);
@@ -1650,6 +1670,9 @@ namespace VintaPlugin
                 return;
 
             pdf.Pages.RemoveAt(page - 1);
+            pageTexts.Clear();
+            cache.Clear();
+            cacheEx.Clear();
         }
 
         /// <summary>
@@ -2034,7 +2057,7 @@ namespace VintaPlugin
 
                 AffineMatrix am = new AffineMatrix();
                 // Rotates around the block's center in points.
-                am.RotateAtPrepend(rotation, (xx + x1 / 2) * 72, (pageheight - yy + y1 / 2) * 72);
+                am.RotateAtPrepend(rotation, (xx + x1 / 2) * 72, (pageheight - yy - y1 / 2) * 72);
                 g.MultiplyTransform(am);
 
                 if (outline)
