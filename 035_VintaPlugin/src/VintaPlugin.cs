@@ -258,12 +258,12 @@ namespace VintaPlugin
 			if (System.Threading.Thread.CurrentThread.CurrentCulture.Name.ToLower().StartsWith("de-"))
 			{
 				if (this.Id == "deu")
-					return -1;
+					return t.Id == "deu" ? 0 : -1;
 				if (this.Id == "eng")
 				{
 					if (t.Id == "deu")
 						return 1;
-					return -1;
+					return t.Id == "eng" ? 0 : -1;
 				}
 				if (t.Id == "deu")
 					return 1;
@@ -277,12 +277,12 @@ namespace VintaPlugin
 			else
 			{
 				if (this.Id == "eng")
-					return -10;
+					return t.Id == "eng" ? 0 : -10;
 				if (this.Id == "deu")
 				{
 					if (t.Id == "eng")
 						return 1;
-					return -1;
+					return t.Id == "deu" ? 0 : -1;
 				}
 				if (t.Id == "eng")
 					return 1;
@@ -348,9 +348,11 @@ namespace VintaPlugin
 				// For example, count 10000 is read as 4096, 4096 and 1808 bytes.
 				int c = count;
 				if (c > 4096) c = 4096;
-				total += base.Read(array, offset, c);
-				count -= c;
-				offset += c;
+				int n = base.Read(array, offset, c);
+				if (n <= 0) break;
+				total += n;
+				count -= n;
+				offset += n;
 			}
 			return total;
 		}
