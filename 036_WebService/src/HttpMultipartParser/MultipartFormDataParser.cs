@@ -28,8 +28,8 @@ namespace HttpMultipartParser
             Parameters = new Dictionary<string, ParameterPart>();
 
             var streamingParser = new StreamingMultipartFormDataParser(stream, boundary, encoding, binaryBufferSize);
-            // Dictionary.Add throws on a repeated parameter name, which ends the parse.
-            streamingParser.ParameterHandler += parameterPart => Parameters.Add(parameterPart.Name, parameterPart);
+            // A repeated parameter name keeps the last value received.
+            streamingParser.ParameterHandler += parameterPart => Parameters[parameterPart.Name] = parameterPart;
             streamingParser.FileHandler += (name, fileName, type, disposition, buffer, bytes) =>
             {
                 // Chunks arrive in order. A new part starts only when the name changes, so
