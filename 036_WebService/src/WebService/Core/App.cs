@@ -326,6 +326,7 @@ namespace WebService.Core
 				string uniquePath = Path.Combine(fileFolder, uniqueFileName);
 
 				if (TryCreateFile(uniquePath)) return uniquePath;
+				if (!FileExists(uniquePath)) throw new IOException("Cannot create file: " + uniquePath);
 
 				counter++;
 				if (counter.ToString().Length > digits) digits = counter.ToString().Length;
