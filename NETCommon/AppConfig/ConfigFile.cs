@@ -91,6 +91,22 @@ namespace AppConfig
         }
 
         /// <summary>
+        /// Parses every property value that ReadFromXml would read, without changing any state.
+        /// </summary>
+        private void CheckXml(XmlElement e)
+        {
+            foreach (ConfigSection section in _Sections)
+            {
+                XmlElement s = e[section.Name];
+                if (s == null)
+                    continue;
+                foreach (ConfigProperty prop in section)
+                    if (s[prop.Name] != null)
+                        new ConfigProperty(s[prop.Name]);
+            }
+        }
+
+        /// <summary>
         /// This protected routine should be overridden to initialize the sections and
         /// properties of the derived class.
         /// </summary>
@@ -260,6 +276,7 @@ namespace AppConfig
                 if (File.Exists(filePath))
                 {
                     xmldoc.Load(filePath);
+                    CheckXml(xmldoc.DocumentElement);
                     // The new document replaces the old one before ReadFromXml runs, so any
                     // missing sections are re-added to the document just loaded.
                     _XmlDoc = xmldoc;
