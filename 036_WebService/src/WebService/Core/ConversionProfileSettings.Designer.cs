@@ -97,7 +97,7 @@ namespace WebService.Core
             appearanceSettings1.CustomFontName = "Arial";
             appearanceSettings1.CustomPosition = ((System.Drawing.RectangleF)(resources.GetObject("appearanceSettings1.CustomPosition")));
             appearanceSettings1.CustomText = "";
-            appearanceSettings1.DateFormat = "yyyy.mm.dd";
+            appearanceSettings1.DateFormat = "yyyy.MM.dd";
             appearanceSettings1.FontColor = System.Drawing.Color.Black;
             appearanceSettings1.FontName = "Helvetica";
             appearanceSettings1.FontSize = 8F;
