@@ -255,8 +255,11 @@ namespace WebService.Core
 
                 var files = Directory.GetFiles(tempFolder, "*.xml", SearchOption.TopDirectoryOnly);
 
-                // The archive must contain at least one top-level .xml file. With several,
+                // An archive without a top-level .xml file loads nothing. With several,
                 // whichever comes first is loaded, and the others are ignored.
+                if (files.Length == 0)
+                    return;
+
                 string defaultFile = files[0];
 
                 // Loads into the current Profile, so its Name comes from the archive and the next
