@@ -169,6 +169,8 @@ namespace WebService.Core
 
             Profile.SaveToXmlFile(path);
             profilePath = path;
+            if (!Profile.lastSaveSucceeded)
+                return false;
 
             return true;
         }

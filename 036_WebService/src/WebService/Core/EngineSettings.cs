@@ -34,6 +34,7 @@ namespace WebService.Core
 		/// Path to profile's XML file
 		/// </summary>
 		internal string FilePath { get; set; }
+		internal bool lastSaveSucceeded;
 		[DataMember]
 		public string EngineName { get { return Name; } set { } }
 		[DataMember]
@@ -134,9 +135,11 @@ namespace WebService.Core
 
 				Name = Path.GetFileNameWithoutExtension(file);
 				FilePath = file;
+				lastSaveSucceeded = true;
 			}
 			catch
 			{
+				lastSaveSucceeded = false;
 			}
 
 		}
@@ -145,7 +148,7 @@ namespace WebService.Core
 			if (!string.IsNullOrEmpty(FilePath))
 			{
 				SaveToXmlFile(FilePath);
-				return true;
+				return lastSaveSucceeded;
 			}
 			else return false;
 		}
@@ -290,7 +293,7 @@ namespace WebService.Core
             if (es.LoadFromXml(xml))
             {
                 es.SaveToXmlFile(file);
-                return true;
+                return es.lastSaveSucceeded;
             }
             else
                 return false;
