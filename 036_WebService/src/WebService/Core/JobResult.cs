@@ -58,7 +58,7 @@ namespace WebService.Core
 		private static string ConvertDateTimeISO(DateTime date)
 		{
 			TimeSpan ts= TimeZone.CurrentTimeZone.GetUtcOffset(date);
-			return date.ToString("s") + "+" + ts.TotalHours.ToString("00") + ":00";
+			return date.ToString("s") + (ts < TimeSpan.Zero ? "-" : "+") + Math.Abs(ts.TotalHours).ToString("00") + ":00";
 		}
 
         internal JobResult(ServiceJob job)
