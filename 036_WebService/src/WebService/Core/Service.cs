@@ -241,6 +241,7 @@ namespace WebService.Core
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
