@@ -73,10 +73,11 @@ namespace WebService.Core {
 					}
 				}
 				obj.Dispose();
-				// Any exception is swallowed, so a failed save leaves no trace and a partial file
+				// Any exception is passed on to the caller, and a partial file
 				// may remain.
 				writer.Flush(); writer.Close();
 			} catch {
+				throw;
 			}
 		}
 
