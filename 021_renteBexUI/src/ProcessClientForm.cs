@@ -226,7 +226,7 @@ namespace renteBex.UI
                         {
                             // The e-invoice step runs only after a successful conversion; it
                             // receives no batch settings in this flow.
-                            Core.Application.Zugferd(y.FilePath, null);
+                            if (!Core.Application.Zugferd(y.FilePath, null)) context.Errors.Add(new Actions.ActionException("ZUGFeRD conversion failed."));
                         }
                     };
                 }
@@ -245,7 +245,7 @@ namespace renteBex.UI
                         context.Errors.Add(new Actions.ActionException("PDF/A conversion failed.\r\n" + string.Join("\r\n", errors.ToArray())));
                     else
                     {
-                        Core.Application.Zugferd(filePath, null);
+                        if (!Core.Application.Zugferd(filePath, null)) context.Errors.Add(new Actions.ActionException("ZUGFeRD conversion failed."));
                     }
                 }
 
@@ -358,7 +358,7 @@ namespace renteBex.UI
                         else
                         {
                             // this.batch.Settings may be null here; it is passed on as it is.
-                            Core.Application.Zugferd(y.FilePath, this.batch.Settings);
+                            if (!Core.Application.Zugferd(y.FilePath, this.batch.Settings)) context.Errors.Add(new Actions.ActionException("ZUGFeRD conversion failed."));
                         }
                     };
                 }
@@ -378,7 +378,7 @@ namespace renteBex.UI
                         context.Errors.Add(new Actions.ActionException("PDF/A conversion failed.\r\n" + string.Join("\r\n", errors.ToArray())));
                     else
                     {
-                        Core.Application.Zugferd(filePath, this.batch.Settings);
+                        if (!Core.Application.Zugferd(filePath, this.batch.Settings)) context.Errors.Add(new Actions.ActionException("ZUGFeRD conversion failed."));
                     }
                 }
 
