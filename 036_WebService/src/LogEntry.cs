@@ -9,7 +9,7 @@ using System.Diagnostics;
 
 /// <summary>
 /// Marks a property whose value goes into the %fields% part of a log line. Lower Order comes first.
-/// GetFields reads only properties, so a marked field is ignored.
+/// GetFields reads both properties and fields.
 /// </summary>
 [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
 public class LogEntryFieldAttribute : Attribute
@@ -56,9 +56,10 @@ public class LogEntry
         try
         {
             List<Field> lst = new List<Field>();
-            PropertyInfo[] props = GetType().GetProperties();
+            List<MemberInfo> props = new List<MemberInfo>(GetType().GetProperties());
+            props.AddRange(GetType().GetFields());
 
-            foreach (PropertyInfo pr in props)
+            foreach (MemberInfo pr in props)
             {
                 foreach (object att in pr.GetCustomAttributes(typeof(LogEntryFieldAttribute), true))
                 {
@@ -70,7 +71,7 @@ public class LogEntry
                         {
                             // A throwing getter leaves the value empty instead of dropping the
                             // entry.
-                            val = pr.GetValue(this, null);
+                            val = (pr is PropertyInfo) ? ((PropertyInfo)pr).GetValue(this, null) : ((FieldInfo)pr).GetValue(this);
                         }
                         catch { }
 
