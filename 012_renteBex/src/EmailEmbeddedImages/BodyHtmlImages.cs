@@ -86,7 +86,7 @@ namespace EmailEmbeddedImages
                     if (c >= 0)
                     {
                         img = new BodyHtmlImages(ImageSrcType.dataImage);
-                        string patternExt = @"data:image/(.*?);base64,(.*?)['""""]";
+                        string patternExt = @"data:image/(.*?);base64,(.*?)(?:['""""]|$)";
                         MatchCollection m2 = Regex.Matches(v, patternExt, RegexOptions.IgnoreCase);
                         if (m2.Count > 0 && m2[0].Groups.Count > 2)
                         {

@@ -31,9 +31,9 @@ namespace EmailEmbeddedImages
             string HtmlNew_SrcImage = PadSrcDataImage(htmlEmailBody, out hshAllLinkedResources);
             if (hshAllLinkedResources.Count > 0)
             {
-                AlternateView htmlView = AlternateView.CreateAlternateViewFromString(HtmlNew_SrcImage, Encoding.Default, "text/html");
+                AlternateView htmlView = AlternateView.CreateAlternateViewFromString(HtmlNew_SrcImage, Encoding.UTF8, "text/html");
                 htmlView.ContentId = "htmlView";
-                htmlView.TransferEncoding = System.Net.Mime.TransferEncoding.SevenBit;
+                htmlView.TransferEncoding = System.Net.Mime.TransferEncoding.QuotedPrintable;
                 foreach (DictionaryEntry orLinkedResources in hshAllLinkedResources)
                 {
                     // Keys are "index-type" from PadSrcDataImage, e.g. "2-png" gives content id

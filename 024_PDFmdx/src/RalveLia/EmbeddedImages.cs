@@ -171,6 +171,12 @@ namespace RalveLia
                             imgs.Add(lr);
                             // Replace hits every occurrence of the path in the body, not only
                             // inside src attributes.
+                            Uri fileUri;
+                            if (Uri.TryCreate(image.path, UriKind.Absolute, out fileUri) && fileUri.IsFile)
+                            {
+                                msg.Body = msg.Body.Replace(fileUri.AbsoluteUri, "cid:" + lr.ContentId);
+                            }
+                            msg.Body = msg.Body.Replace(image.path.Replace('\\', '/'), "cid:" + lr.ContentId);
                             msg.Body = msg.Body.Replace(image.path, "cid:" + lr.ContentId);
                         }
                         catch (System.Exception)
