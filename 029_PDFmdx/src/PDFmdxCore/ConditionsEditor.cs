@@ -597,18 +597,17 @@ namespace PDFmdxCore
             {
                 if (crt.Name == "Root")
                 {
-                    TreeNode ch = null;
+                    TreeNode[] chs = new TreeNode[crt.Nodes.Count];
                     if (crt.Nodes.Count > 0)
                     {
-                        // Only the first existing child of the root is moved into the new OR. The
-                        // root's other children are cleared with it.
-                        ch = crt.Nodes[0];
+                        // All existing children of the root move into the new OR.
+                        crt.Nodes.CopyTo(chs, 0);
                         crt.Nodes.Clear();
                     }
 
                     TreeNode or = crt.Nodes.Add("OR");
                     or.Name = "OR";
-                    if (ch != null)
+                    foreach (TreeNode ch in chs)
                     {
                         or.Nodes.Add(ch);
                         ch.Expand();
@@ -616,6 +615,7 @@ namespace PDFmdxCore
 
                     crt.Expand();
                     or.Expand();
+                    SetDirty();
                 }
                 else if (crt.Name == "Condition")
                 {
@@ -632,6 +632,7 @@ namespace PDFmdxCore
 
                         crt.Expand();
                         or.Expand();
+                        SetDirty();
                     }
                 }
                 else
@@ -658,18 +659,17 @@ namespace PDFmdxCore
             {
                 if (crt.Name == "Root")
                 {
-                    TreeNode ch = null;
+                    TreeNode[] chs = new TreeNode[crt.Nodes.Count];
                     if (crt.Nodes.Count > 0)
                     {
-                        // Same handling as for OR: only the root's first child is kept, inside the
-                        // new AND.
-                        ch = crt.Nodes[0];
+                        // All existing children of the root move into the new AND.
+                        crt.Nodes.CopyTo(chs, 0);
                         crt.Nodes.Clear();
                     }
 
                     TreeNode and = crt.Nodes.Add("AND");
                     and.Name = "AND";
-                    if (ch != null)
+                    foreach (TreeNode ch in chs)
                     {
                         and.Nodes.Add(ch);
                         ch.Expand();
@@ -677,6 +677,7 @@ namespace PDFmdxCore
 
                     crt.Expand();
                     and.Expand();
+                    SetDirty();
                 }
                 else if (crt.Name == "Condition")
                 {
@@ -692,6 +693,7 @@ namespace PDFmdxCore
 
                         crt.Expand();
                         or.Expand();
+                        SetDirty();
                     }
                 }
                 else
