@@ -1157,7 +1157,7 @@ namespace WebService.Core
                     WSTApp.UploadProfile(profileName, ms.ToArray());
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         public bool DeleteProfile(string profileName)
