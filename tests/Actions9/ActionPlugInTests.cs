@@ -109,6 +109,30 @@ namespace renteBex.Tests.Actions9
         }
 
         [Fact]
+        public void AutoPrintKeepsItsModeAndEngineWhenWrittenBack()
+        {
+            IAction print = Load("<action><type>autoprint</type><printer><print-mode>3</print-mode><print-engine>1</print-engine></printer></action>");
+            var text = new StringWriter();
+            using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+                print.WriteToXml(writer, true);
+            Assert.Contains("<print-mode>3</print-mode>", text.ToString());
+        }
+
+        [Fact]
+        public void MergeFileNamedThroughAnEnvironmentVariableIsInserted()
+        {
+            string folder = TestPdf.Folder();
+            string pdf = TestPdf.Make(folder, "doc.pdf", 595, 842, "Doc 1");
+            TestPdf.Make(folder, "insert.pdf", 595, 842, "Cover");
+            Environment.SetEnvironmentVariable("RENTEBEX_MERGE_FOLDER", folder);
+            IAction merge = Load("<action><type>merge</type><enableinsert>true</enableinsert><insertfile>%RENTEBEX_MERGE_FOLDER%/insert.pdf</insertfile></action>");
+
+            RunClient(pdf, merge);
+
+            Assert.Equal(new[] { "Cover", "Doc 1" }, TestPdf.Read(pdf).Select(t => t.Split('\n')[0]));
+        }
+
+        [Fact]
         public void MergeInBatchPutsTheInsertFileBeforeAndTheAppendFileAfter()
         {
             string folder = TestPdf.Folder();

@@ -150,6 +150,13 @@ namespace renteBex.Tests.Compress
             Assert.Equal(AsyncData.Status.error, data.ProcessingStatus);
             Assert.NotEmpty(data.Errors);
             Assert.Equal(0, stream.Length);
+
+            // A file that is not there fails the same way instead of ending the process.
+            data = compressor.CompressAsync(Path.Combine(folder, "missing.pdf"), output);
+            for (int i = 0; i < 600 && data.ProcessingStatus < AsyncData.Status.succeeded; i++)
+                Thread.Sleep(100);
+            Assert.Equal(AsyncData.Status.error, data.ProcessingStatus);
+            Assert.NotEmpty(data.Errors);
         }
 
         [Fact]

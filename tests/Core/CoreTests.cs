@@ -95,5 +95,39 @@ namespace renteBex.Tests.Core
             Assert.Equal("Metadata", folder.Actions[0].Name);
             Assert.False(folder.Actions[1].Enabled);
         }
+
+        [Fact]
+        public void ADisabledActionOfABatchDoesNotRun()
+        {
+            string pdf = TestPdf.Make(TestPdf.Folder(), "doc.pdf", 595, 842, "Invoice 9");
+            App.CreateBatchFromXml("<batch><group><action><type>metadata</type><enabled>false</enabled><title>Off</title></action></group></batch>").Run(pdf);
+            string title;
+            PdfNET.PdfDocument.GetMetadata(pdf).TryGetValue("Title", out title);
+            Assert.NotEqual("Off", title);
+        }
+
+        [Fact]
+        public void AnArchiveWithoutAConfigIsRefusedAndTheCurrentConfigStays()
+        {
+            Application app = App;
+            app.SaveConfig();
+            string content = TestPdf.Folder();
+            File.WriteAllText(Path.Combine(content, "readme.txt"), "no config");
+            string zip = Path.Combine(TestPdf.Folder(), "other.ipccx");
+            new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(zip, content, false, "");
+
+            Assert.False(app.ImportServerConfig(zip));
+            Assert.True(File.Exists(app.GetConfigFilePath()));
+        }
+
+        [Fact]
+        public void ARepeatingTaskWithoutAnIntervalDoesNotHangItsStart()
+        {
+            var task = new TaskScheduler.Task { Repeat = TaskScheduler.RepeatTask.Daily, StartDate = DateTime.Now.AddDays(-2) };
+            var thread = new System.Threading.Thread(task.Start) { IsBackground = true };
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(10)));
+            Assert.False(task.IsStarted());
+        }
     }
 }

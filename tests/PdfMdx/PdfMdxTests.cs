@@ -67,6 +67,20 @@ namespace renteBex.Tests.PdfMdx
             Assert.Equal("Invoice 4711", r.MatchingValues.Single(v => v.FieldName == "Number").ProcessedValue);
         }
 
+        [Fact]
+        public void ATemplateMadeForAnotherPageSizeDoesNotMatch()
+        {
+            string folder = TestPdf.Folder();
+            string pdf = TestPdf.Make(folder, "in.pdf", 595, 842, "Invoice 4711\nTotal 99.50");
+            BrimelorTemplate t = NewTemplate("A");
+            AddField(t, "Number", 1);
+            t.Tolerance = 2;
+            t.Layouts[0].GetArea("Number").PageSize = new SizeF(215.9f, 279.4f);
+            t.Save(Path.Combine(folder, "inv.pmdx"));
+
+            Assert.Equal("", Match(folder, pdf, "A").TemplateName);
+        }
+
         static BrimelorCondition Group(string name, params BrimelorCondition[] children)
         {
             BrimelorCondition c = new BrimelorCondition(false, "", name, "", "", "", false, "", false, 2);

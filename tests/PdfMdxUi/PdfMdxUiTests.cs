@@ -42,6 +42,35 @@ namespace renteBex.Tests.PdfMdxUi
             Assert.Contains("Page two", pages[1]);
         }
 
+        [Fact]
+        public void TheLastStationeryPagesRepeatOverALongerDocument()
+        {
+            var app = CoreTests.App;
+            string folder = TestPdf.Folder();
+            string name = "Letterhead" + Guid.NewGuid().ToString("N");
+            string doc = TestPdf.Make(folder, "doc.pdf", 595, 842, "P1", "P2", "P3", "P4", "P5");
+            Stationery stat = new Stationery(TestPdf.Make(app.Config.GetSolvedStationeryFolder(), name + ".pdf", 595, 842, "S1", "S2", "S3"));
+            stat.UseLastPage = true;
+            stat.UseLastNPages = 2;
+            stat.ForcePageMargins = true;
+            app.Stationeries.Add(stat);
+            try
+            {
+                Assert.True(app.AddStationery(doc, stat, null));
+            }
+            finally
+            {
+                app.Stationeries.Remove(stat);
+                File.Delete(stat.FilePath);
+            }
+
+            var pages = TestPdf.Read(doc);
+            string[] expected = { "S1", "S2", "S3", "S2", "S3" };
+            Assert.Equal(5, pages.Count);
+            for (int i = 0; i < 5; i++)
+                Assert.Contains(expected[i], pages[i]);
+        }
+
         /// <summary>
         /// The action's stamp step (behind its licence check) on a template in the stationery
         /// folder whose stamp field prints the value read from the document.
@@ -111,6 +140,34 @@ namespace renteBex.Tests.PdfMdxUi
             BrimelorTemplate template = new BrimelorTemplate();
             template.Load("Invoices", Path.Combine(folder, "Invoices.pmdx"));
             Assert.Equal("Letter", Assert.Single(template.Layouts).Name);
+        }
+
+        [Fact]
+        public void RenamingAndDeletingALayoutReachTheFiltersThatUseIt()
+        {
+            var editor = new PDFmdxCore.FiltersEditor();
+            editor.AddLayout("Letter");
+            var root = new BrimelorFilter(false, "Root", "", "", 1, "", 0, true);
+            root.AddFilter(new BrimelorFilter(false, "Filter", "x", "", 1, "Letter", 0, true));
+            editor.SetFilter(root, null);
+
+            editor.RenameLayout("Letter", "Invoice");
+            var back = new BrimelorFilter(false, "Root", "", "", 1, "", 0, true);
+            editor.GetFilter(back, null);
+            Assert.Equal("Invoice", Assert.Single(back.Filters).Layout);
+
+            editor.DeleteLayout("Invoice");
+            back = new BrimelorFilter(false, "Root", "", "", 1, "", 0, true);
+            editor.GetFilter(back, null);
+            Assert.Empty(back.Filters);
+        }
+
+        [Fact]
+        public void ATemplateWhoseStampEndsInAnOpenAreaTokenOpensInTheDesigner()
+        {
+            BrimelorTemplate template = new BrimelorTemplate();
+            template.AddField(new BrimelorField("Paid") { StampType = true, StampText = "Paid: %AREA-" });
+            Assert.Null(Record.Exception(() => new TemplateControl().FromTemplate(template)));
         }
 
         static void Click(BrimelorControl designer, string handler, EventArgs e)

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using iTextSharp.text.pdf;
 using Microsoft.Win32;
 using Org.BouncyCastle.Cms;
@@ -106,6 +107,19 @@ namespace renteBex.Tests.Sign
             PdfReader reader = new PdfReader(bytes);
             Assert.Equal(1, reader.GetPageN(1).GetAsArray(PdfName.Annots).Size);
             Assert.NotNull(reader.GetPageN(2).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject));
+            // The signer is the certificate's holder.
+            string field = reader.AcroFields.GetSignatureNames()[0];
+            Assert.Equal("Test Signer", reader.AcroFields.GetSignatureDictionary(field).GetAsString(PdfName.Name).ToUnicodeString());
+        }
+
+        [Fact]
+        public void AnOlderProfileWithOnePageNumberSignsThatPage()
+        {
+            XmlDocument profile = new XmlDocument();
+            profile.LoadXml("<PDFSign><appearance pages=\"2\" page=\"3\"/></PDFSign>");
+            PDFSign.AppearanceSettings appearance = new PDFSign.AppearanceSettings();
+            appearance.LoadFromXmlElement(profile.DocumentElement);
+            Assert.Equal("3", appearance.PagesToSign);
         }
 
         [Fact]
@@ -178,6 +192,23 @@ namespace renteBex.Tests.Sign
             using (IAction action = new ActionManager().CreateInstanceOf("sign2"))
                 action.Run(pdf, new ActionContext { IsBatch = true, ActionDefinition = definition });
             Assert.Equal(1, VerifiedSignatures(File.ReadAllBytes(pdf)));
+        }
+
+        [Fact]
+        public void AFileThatNeedsPdfaLeavesTheActionsEncryptionOnForTheNextFile()
+        {
+            PDFSign.PDFSign sign = SaveProfile();
+            sign.Pdfa = false;
+            sign.EncryptDocument = true;
+            sign.SaveProfile("test");
+            string definition = "<action><type>sign2</type><profile-name>test</profile-name><profiles-folder>"
+                + folder + "</profiles-folder></action>";
+            using (IAction action = new ActionManager().CreateInstanceOf("sign2"))
+            {
+                action.Run(pdf, new ActionContext { IsBatch = true, ActionDefinition = definition, PdfANeededLevel = 1 });
+                Assert.Equal(1, VerifiedSignatures(File.ReadAllBytes(pdf)));
+                Assert.True((bool)action.GetProperty("IsSecurityEnabled"));
+            }
         }
 
         [Fact]

@@ -120,13 +120,41 @@ namespace renteBex.Tests.Vinta
         {
             string folder = Folder();
             VintaEngine engine = Open(MakePdf(folder, null, 0, "", Text));
+            Assert.Equal("", Zone(engine, 0, InvoiceZone));
             engine.DeletePage(1);
+            Assert.Equal("Invoice 4711", Zone(engine, 0, InvoiceZone));
             string saved = Path.Combine(folder, "deleted.pdf");
             Assert.True(engine.Save(saved, 10, 1));
             engine.Close();
             VintaEngine reopened = Open(saved);
             Assert.Equal(1, reopened.PageCount);
             Assert.Equal("Invoice 4711", Zone(reopened, 0, InvoiceZone));
+        }
+
+        [Fact]
+        public void ADocumentOpenedFromAStreamIsSaved()
+        {
+            string folder = Folder();
+            var stream = new MemoryStream();
+            byte[] bytes = File.ReadAllBytes(MakePdf(folder, null, 0, Text));
+            stream.Write(bytes, 0, bytes.Length);
+            VintaEngine engine = new VintaEngine();
+            Assert.NotNull(engine.Open(stream, false));
+            string saved = Path.Combine(folder, "fromstream.pdf");
+            Assert.True(engine.Save(saved, 10, 1));
+            engine.Close();
+            Assert.Equal("Invoice 4711", Zone(Open(saved), 0, InvoiceZone));
+        }
+
+        [Fact]
+        public void TextOfAOneBasedPageKeepsToItsPageAndZone()
+        {
+            VintaEngine engine = Open(MakePdf(Folder(), null, 0, "", Text));
+            Assert.Equal("Invoice 4711", Zone(engine, 1, InvoiceZone));
+            Func<int, string> textEx = page => engine.GetTextEx(page, InvoiceZone, true, 0, new string[0], 0, 0, 150, 1, false, new RectangleF[0]);
+            Assert.Equal("", textEx(1));
+            Assert.Contains("4711", textEx(2));
+            Assert.DoesNotContain("Total", textEx(2));
         }
 
         [Fact]

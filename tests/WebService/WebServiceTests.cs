@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -201,18 +202,23 @@ namespace renteBex.Tests.WebService
 		[Fact]
 		public void MultipartUploadCarriesItsParameters()
 		{
-			MemoryStream body = new MemoryStream();
-			byte[] head = Encoding.ASCII.GetBytes("--b0undary\r\nContent-Disposition: form-data; name=\"params\"\r\n\r\n"
-				+ "{\"Ext\":\"pdf\",\"Label\":\"multi.pdf\",\"OutExts\":\"\",\"SettingsName\":\"\",\"WebCallback\":\"\",\"Priority\":3,\"MaxPage\":0}\r\n--b0undary\r\n"
-				+ "Content-Disposition: form-data; name=\"file\"; filename=\"multi.pdf\"\r\nContent-Type: application/pdf\r\n\r\n");
-			body.Write(head, 0, head.Length);
-			byte[] pdf = Pdf();
-			body.Write(pdf, 0, pdf.Length);
-			byte[] tail = Encoding.ASCII.GetBytes("\r\n--b0undary--\r\n");
-			body.Write(tail, 0, tail.Length);
-			string result = Call("UploadJobEx6", "PUT", body.ToArray(), "multipart/form-data; boundary=b0undary");
-			Assert.Contains("\"JobLabel\":\"multi.pdf\"", result);
-			Assert.Contains("\"Status\":2", result);
+			// A form may send the same field twice; the upload is still taken.
+			foreach (int repeats in new[] { 1, 2 })
+			{
+				MemoryStream body = new MemoryStream();
+				string part = "--b0undary\r\nContent-Disposition: form-data; name=\"params\"\r\n\r\n"
+					+ "{\"Ext\":\"pdf\",\"Label\":\"multi.pdf\",\"OutExts\":\"\",\"SettingsName\":\"\",\"WebCallback\":\"\",\"Priority\":3,\"MaxPage\":0}\r\n";
+				byte[] head = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat(part, repeats)) + "--b0undary\r\n"
+					+ "Content-Disposition: form-data; name=\"file\"; filename=\"multi.pdf\"\r\nContent-Type: application/pdf\r\n\r\n");
+				body.Write(head, 0, head.Length);
+				byte[] pdf = Pdf();
+				body.Write(pdf, 0, pdf.Length);
+				byte[] tail = Encoding.ASCII.GetBytes("\r\n--b0undary--\r\n");
+				body.Write(tail, 0, tail.Length);
+				string result = Call("UploadJobEx6", "PUT", body.ToArray(), "multipart/form-data; boundary=b0undary");
+				Assert.Contains("\"JobLabel\":\"multi.pdf\"", result);
+				Assert.Contains("\"Status\":2", result);
+			}
 		}
 
 		[Fact]
