@@ -31,9 +31,9 @@ namespace EmailEmbeddedImages
             string HtmlNew_SrcImage = PadSrcDataImage(htmlEmailBody, out hshAllLinkedResources);
             if (hshAllLinkedResources.Count > 0)
             {
-                AlternateView htmlView = AlternateView.CreateAlternateViewFromString(HtmlNew_SrcImage, Encoding.Default, "text/html");
+                AlternateView htmlView = AlternateView.CreateAlternateViewFromString(HtmlNew_SrcImage, Encoding.UTF8, "text/html");
                 htmlView.ContentId = "htmlView";
-                htmlView.TransferEncoding = System.Net.Mime.TransferEncoding.SevenBit;
+                htmlView.TransferEncoding = System.Net.Mime.TransferEncoding.QuotedPrintable;
                 foreach (DictionaryEntry orLinkedResources in hshAllLinkedResources)
                 {
                     // Keys are "index-type" from PadSrcDataImage, e.g. "2-png" gives content id
@@ -174,6 +174,12 @@ namespace EmailEmbeddedImages
                             // A GUID keeps ids distinct when two files share a name; every
                             // occurrence of the path in the body is pointed at this resource.
                             resource.ContentId = Guid.NewGuid().ToString() + "@" + Path.GetFileName(image.path);
+                            Uri fileUri;
+                            if (Uri.TryCreate(image.path, UriKind.Absolute, out fileUri) && fileUri.IsFile)
+                            {
+                                msg.Body = msg.Body.Replace(fileUri.AbsoluteUri, "cid:" + resource.ContentId);
+                            }
+                            msg.Body = msg.Body.Replace(image.path.Replace('\\', '/'), "cid:" + resource.ContentId);
                             msg.Body = msg.Body.Replace(image.path, "cid:" + resource.ContentId);
                             objectCollection.Add(resource);
                         }

@@ -85,12 +85,14 @@ namespace PDFmdxCore
         /// <param name="newName">New layout name</param>
         private void RenameLayout(TreeNode tn, string oldName, string newName)
         {
-            // Only nodes whose text ends with "LAYOUT=old" are renamed. pos1 + 7 skips the length
-            // of "LAYOUT=".
-            int pos1 = tn.Text.IndexOf("LAYOUT=" + oldName);
-            if (tn.Text.EndsWith("LAYOUT=" + oldName))
+            // Only nodes whose layout parameter is "LAYOUT=old", at the end or followed by another
+            // parameter, are renamed. pos1 + 7 skips the length of "LAYOUT=".
+            int pos1 = tn.Text.IndexOf("LAYOUT=" + oldName + ";");
+            if (pos1 < 0 && tn.Text.EndsWith("LAYOUT=" + oldName))
+                pos1 = tn.Text.Length - oldName.Length - 7;
+            if (pos1 >= 0)
             {
-                tn.Text = tn.Text.Substring(0, pos1 + 7) + newName;
+                tn.Text = tn.Text.Substring(0, pos1 + 7) + newName + tn.Text.Substring(pos1 + 7 + oldName.Length);
                 SetDirty();
             }
 
@@ -595,18 +597,17 @@ namespace PDFmdxCore
             {
                 if (crt.Name == "Root")
                 {
-                    TreeNode ch = null;
+                    TreeNode[] chs = new TreeNode[crt.Nodes.Count];
                     if (crt.Nodes.Count > 0)
                     {
-                        // Only the first existing child of the root is moved into the new OR. The
-                        // root's other children are cleared with it.
-                        ch = crt.Nodes[0];
+                        // All existing children of the root move into the new OR.
+                        crt.Nodes.CopyTo(chs, 0);
                         crt.Nodes.Clear();
                     }
 
                     TreeNode or = crt.Nodes.Add("OR");
                     or.Name = "OR";
-                    if (ch != null)
+                    foreach (TreeNode ch in chs)
                     {
                         or.Nodes.Add(ch);
                         ch.Expand();
@@ -614,6 +615,7 @@ namespace PDFmdxCore
 
                     crt.Expand();
                     or.Expand();
+                    SetDirty();
                 }
                 else if (crt.Name == "Condition")
                 {
@@ -630,6 +632,7 @@ namespace PDFmdxCore
 
                         crt.Expand();
                         or.Expand();
+                        SetDirty();
                     }
                 }
                 else
@@ -656,18 +659,17 @@ namespace PDFmdxCore
             {
                 if (crt.Name == "Root")
                 {
-                    TreeNode ch = null;
+                    TreeNode[] chs = new TreeNode[crt.Nodes.Count];
                     if (crt.Nodes.Count > 0)
                     {
-                        // Same handling as for OR: only the root's first child is kept, inside the
-                        // new AND.
-                        ch = crt.Nodes[0];
+                        // All existing children of the root move into the new AND.
+                        crt.Nodes.CopyTo(chs, 0);
                         crt.Nodes.Clear();
                     }
 
                     TreeNode and = crt.Nodes.Add("AND");
                     and.Name = "AND";
-                    if (ch != null)
+                    foreach (TreeNode ch in chs)
                     {
                         and.Nodes.Add(ch);
                         ch.Expand();
@@ -675,6 +677,7 @@ namespace PDFmdxCore
 
                     crt.Expand();
                     and.Expand();
+                    SetDirty();
                 }
                 else if (crt.Name == "Condition")
                 {
@@ -690,6 +693,7 @@ namespace PDFmdxCore
 
                         crt.Expand();
                         or.Expand();
+                        SetDirty();
                     }
                 }
                 else
@@ -1033,9 +1037,9 @@ namespace PDFmdxCore
                     allowEvent = false;
                     checkBoxSub.Checked = false;
                     allowEvent = true;
-                    ChangeCondition();
                 }
 
+                ChangeCondition();
                 SetDirty();
             }
         }
