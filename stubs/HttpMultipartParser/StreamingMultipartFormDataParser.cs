@@ -1,5 +1,5 @@
 // Stands in for StreamingMultipartFormDataParser of the third-party HttpMultipartParser library,
-// whose other four files stand in 036_WebService/src/HttpMultipartParser. It is compiled into
+// whose other four files stand in WebService/src/HttpMultipartParser. It is compiled into
 // WebService.Core beside them (they call each other). It reads a multipart/form-data body, hands
 // each plain field to ParameterHandler and each file, in pieces of at most binaryBufferSize
 // bytes, to FileHandler.
