@@ -1170,15 +1170,7 @@ namespace PDFmdx
                     int number = (int)layout.SlidingBottom;
                     int.TryParse(fattr.Value, out number);
 
-                    // 297 - 4 = 293 is the fallback width when no area was read, otherwise the
-                    // page width of the first area. The bottom edge is the parsed value, scaled
-                    // like group-top.
-                    float width = 297 - 4;
-                    if (areaList.Count > 0)
-                    {
-                        width = areaList[0].PageSize.Width;
-                    }
-
+                    // The bottom edge is scaled like group-top.
                     layout.SlidingBottom = number / 25.4f;
                 }
 

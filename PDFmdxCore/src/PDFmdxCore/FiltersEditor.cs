@@ -159,7 +159,6 @@ namespace PDFmdxCore
 
         private void DeleteLayout(TreeNode tn, string name, List<TreeNode> forDel)
         {
-            int pos = tn.Text.IndexOf("LAYOUT=" + name);
             // Uses the same test as RenameLayout: the layout is followed by ';' or ends the text.
             if (tn.Text.EndsWith("LAYOUT=" + name) || tn.Text.Contains("LAYOUT=" + name + ";"))
             {

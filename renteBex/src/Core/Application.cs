@@ -689,8 +689,8 @@ namespace renteBex.Core
                 string otherFilesFolder = System.IO.Path.Combine(destFolder, "OtherFiles");
                 string attsFolder = System.IO.Path.Combine(destFolder, "Atts");
 
-                XmlDocument importedConfig = new XmlDocument();
-                importedConfig.Load(System.IO.Path.Combine(fz, "renteBex.xml"));
+                // The archive must hold a readable config before the current one is cleared.
+                new XmlDocument().Load(System.IO.Path.Combine(fz, "renteBex.xml"));
 
                 NETCommon.Shell.FileName.SafeClearFolder(destFolder);
 
