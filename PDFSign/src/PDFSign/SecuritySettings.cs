@@ -186,16 +186,12 @@ namespace PDFSign
     {
       // The profiles folder is created if missing; any other failure, such as an invalid file
       // name, is passed on to the caller.
-      try
-      {
                 Directory.CreateDirectory(PDFSign.ProfilesFolder);
                 XmlDocument xd = new XmlDocument();
                 XmlElement root = xd.CreateElement("security-profile");
                 xd.AppendChild(root);
                 SaveToXmlElement(root);                
                 xd.Save(Path.Combine(PDFSign.ProfilesFolder, profileName + PDFSign.SecurityProfilesExtension));
-      }
-      catch (Exception) { throw; }
     }
 
     /// <summary>
