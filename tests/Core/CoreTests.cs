@@ -129,5 +129,19 @@ namespace renteBex.Tests.Core
             Assert.True(thread.Join(TimeSpan.FromSeconds(10)));
             Assert.False(task.IsStarted());
         }
+
+        [Fact]
+        public void ASavedTaskIsReadBackAndAFileOfAnotherTypeIsRefused()
+        {
+            string folder = TestPdf.Folder();
+            string path = Path.Combine(folder, "a.task");
+            new TaskScheduler.Task { Name = "refresh" }.ToFile(path);
+            Assert.Equal("refresh", TaskScheduler.Task.FromFile(path).Name);
+
+            string other = Path.Combine(folder, "b.task");
+            using (FileStream fs = File.Create(other))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, new System.Collections.ArrayList { "refresh" });
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => TaskScheduler.Task.FromFile(other));
+        }
     }
 }

@@ -435,7 +435,23 @@ namespace TaskScheduler
         public static Task FromStream(Stream stm)
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new TaskBinder();
             return bf.Deserialize(stm) as Task;
+        }
+
+        /// <summary>
+        /// Lets the formatter build tasks only, so a file or registry value cannot make it create
+        /// any other type.
+        /// </summary>
+        private class TaskBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !typeof(Task).IsAssignableFrom(type))
+                    throw new SerializationException("Not a task: " + typeName);
+                return type;
+            }
         }
 
         /// <summary>
