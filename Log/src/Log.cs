@@ -92,33 +92,33 @@ public static class Log
       Path.Combine(allAppData, appName), "logs"), userName);
 
     Directory.CreateDirectory(dirToSave);
-    AllowAccessEveryoneDirectory(dirToSave);
+    AllowAccessCurrentUserDirectory(dirToSave);
 
     return Path.Combine(dirToSave, _logFileName);
   }
 
-  private static void AllowAccessEveryoneFile(string filePath)
+  private static void AllowAccessCurrentUserFile(string filePath)
   {
     try
     {
       FileSecurity fSecurity = File.GetAccessControl(filePath);
-      NTAccount everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null).
+      NTAccount user = WindowsIdentity.GetCurrent().User.
         Translate(typeof(System.Security.Principal.NTAccount)) as NTAccount;
-      fSecurity.AddAccessRule(new FileSystemAccessRule(everyone.ToString(), FileSystemRights.Modify, AccessControlType.Allow));
+      fSecurity.AddAccessRule(new FileSystemAccessRule(user.ToString(), FileSystemRights.Modify, AccessControlType.Allow));
 
       File.SetAccessControl(filePath, fSecurity);
     }
     catch { }
   }
 
-  private static void AllowAccessEveryoneDirectory(string filePath)
+  private static void AllowAccessCurrentUserDirectory(string filePath)
   {
     try
     {
       DirectorySecurity fSecurity = Directory.GetAccessControl(filePath);
-      NTAccount everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null).
+      NTAccount user = WindowsIdentity.GetCurrent().User.
         Translate(typeof(NTAccount)) as NTAccount;
-      fSecurity.AddAccessRule(new FileSystemAccessRule(everyone.ToString(),
+      fSecurity.AddAccessRule(new FileSystemAccessRule(user.ToString(),
         FileSystemRights.Modify, AccessControlType.Allow));
 
       Directory.SetAccessControl(filePath, fSecurity);
@@ -132,17 +132,17 @@ public static class Log
     {
       try
       {
-        LogEntry[] entries = new LogEntry[] { };
-        lock (_entries)
-        {
-          entries = _entries.ToArray();
-          _entries.Clear();
-        }
-
         bool customFields = (_lineFormat.IndexOf("%fields%") >= 0);
 
         using (StreamWriter sw = new StreamWriter(_filePath, true))
         {
+          LogEntry[] entries = new LogEntry[] { };
+          lock (_entries)
+          {
+            entries = _entries.ToArray();
+            _entries.Clear();
+          }
+
           foreach (LogEntry e in entries)
           {
             try
@@ -216,8 +216,8 @@ public static class Log
       }
       catch { }
 
-      // Make sure everyone has read and write access
-      AllowAccessEveryoneFile(_filePath);
+      // Make sure the current user has read and write access
+      AllowAccessCurrentUserFile(_filePath);
 
       // get the current process ID
       using (Process process = Process.GetCurrentProcess())

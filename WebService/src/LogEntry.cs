@@ -179,18 +179,18 @@ public static class Log
         res = Path.Combine(res, "logs");
         res = Path.Combine(res, userName);
         Directory.CreateDirectory(res);
-        AllowAccessEveryoneDirectory(res);
+        AllowAccessCurrentUserDirectory(res);
         return Path.Combine(res, _logFileName);
     }
 
 
-    private static void AllowAccessEveryoneFile(string filePath)
+    private static void AllowAccessCurrentUserFile(string filePath)
     {
         try
         {
             System.Security.AccessControl.FileSecurity fileSecurity = System.IO.File.GetAccessControl(filePath);
-            var everyone = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null);
-            System.Security.Principal.NTAccount ntAccount = everyone.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
+            var user = System.Security.Principal.WindowsIdentity.GetCurrent().User;
+            System.Security.Principal.NTAccount ntAccount = user.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
             fileSecurity.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(ntAccount.ToString(), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
             System.IO.File.SetAccessControl(filePath, fileSecurity);
         }
@@ -198,13 +198,13 @@ public static class Log
     }
 
 
-    private static void AllowAccessEveryoneDirectory(string filePath)
+    private static void AllowAccessCurrentUserDirectory(string filePath)
     {
         try
         {
             System.Security.AccessControl.DirectorySecurity directorySecurity = System.IO.Directory.GetAccessControl(filePath);
-            var everyone = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null);
-            System.Security.Principal.NTAccount ntAccount = everyone.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
+            var user = System.Security.Principal.WindowsIdentity.GetCurrent().User;
+            System.Security.Principal.NTAccount ntAccount = user.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
             directorySecurity.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(ntAccount.ToString(), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
             System.IO.Directory.SetAccessControl(filePath, directorySecurity);
         }
@@ -222,18 +222,20 @@ public static class Log
         {
             try
             {
-                LogEntry[] lst = new LogEntry[] { };
-                lock (_entries)
-                {
-                    lst = _entries.ToArray();
-                    _entries.Clear();
-                }
-
                 // Checked once per batch, so a LineFormat change applies from the next pass.
                 bool wantFields = _lineFormat.IndexOf("%fields%") >= 0;
 
+                // The queue is emptied only once the file is open, so entries wait for the next
+                // pass while the file cannot be opened.
                 using (StreamWriter sw = new StreamWriter(_filePath, true))
                 {
+                    LogEntry[] lst = new LogEntry[] { };
+                    lock (_entries)
+                    {
+                        lst = _entries.ToArray();
+                        _entries.Clear();
+                    }
+
                     foreach (LogEntry le in lst)
                     {
                         try
@@ -316,7 +318,7 @@ public static class Log
             }
             catch { }
 
-            AllowAccessEveryoneFile(_filePath);
+            AllowAccessCurrentUserFile(_filePath);
 
 
             // Read once, and every line carries this id.
