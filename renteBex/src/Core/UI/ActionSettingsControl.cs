@@ -167,7 +167,18 @@ namespace renteBex.Core.UI
             base.OnLoad(e);
 
             if (!this.DesignMode && LoadDefaultActions)
-                ResetActions();
+            {
+                // The default actions are not saved over the current profile that replaces them.
+                suspendSelectionChanged = true;
+                try
+                {
+                    ResetActions();
+                }
+                finally
+                {
+                    suspendSelectionChanged = false;
+                }
+            }
             else if (!DesignMode)
                 ResetActions();
         }
