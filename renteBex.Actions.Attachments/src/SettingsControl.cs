@@ -168,11 +168,6 @@ namespace renteBex.Actions.Attachments
                 a.PdfA3AttachmentsExtFilter = "";
             }
 
-            if (a.PdfA3Zip && String.IsNullOrEmpty(a.PdfA3ZipFileName))
-            {
-                a.PdfA3Zip = false;
-            }
-
             string s = "";
             foreach (ListViewItem item in listFiles.Items)
 			{
@@ -185,6 +180,11 @@ namespace renteBex.Actions.Attachments
             a.PdfA3Zip = chkZipAttachments.Checked;
             a.PdfA3ZipNoUseFolder = chkDoNotUseFolderZip.Checked;
             a.PdfA3ZipFileName = txtZipName.Text.Trim();
+
+            if (a.PdfA3Zip && String.IsNullOrEmpty(a.PdfA3ZipFileName))
+            {
+                a.PdfA3Zip = false;
+            }
 
             // The server rules are applied again to the saved object, not only to the controls. A
             // server install therefore always saves silent mode, and never saves specific-file

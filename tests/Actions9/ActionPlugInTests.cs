@@ -108,14 +108,26 @@ namespace renteBex.Tests.Actions9
             Assert.StartsWith("Failed to print document.", Assert.Single(context.Errors).InnerException.Message);
         }
 
+        static string WrittenBack(IAction action)
+        {
+            var text = new StringWriter();
+            using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+                action.WriteToXml(writer, true);
+            return text.ToString();
+        }
+
         [Fact]
         public void AutoPrintKeepsItsModeAndEngineWhenWrittenBack()
         {
             IAction print = Load("<action><type>autoprint</type><printer><print-mode>3</print-mode><print-engine>1</print-engine></printer></action>");
-            var text = new StringWriter();
-            using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))
-                print.WriteToXml(writer, true);
-            Assert.Contains("<print-mode>3</print-mode>", text.ToString());
+            Assert.Contains("<print-mode>3</print-mode>", WrittenBack(print));
+        }
+
+        [Fact]
+        public void AttachmentsZipWithoutAFileNameIsWrittenBackOff()
+        {
+            IAction attach = Load("<action><type>attachments</type><pdfatt-zip>true</pdfatt-zip><pdfatt-zip-filename /></action>");
+            Assert.Contains("<pdfatt-zip>False</pdfatt-zip>", WrittenBack(attach));
         }
 
         [Fact]
