@@ -438,11 +438,11 @@ namespace PrintServer.Core
                                             {
                                                 // The printable area is in hundredths of an inch,
                                                 // and PDF page sizes are in points times UserUnit.
-                                                // The check compares them after multiplying the page
-                                                // size by 100f, the same factor used to work out the
-                                                // shrink percentage below.
-                                                if (pdfpg.Size.Width * pdfpg.UserUnit * 100f > e.PageSettings.PrintableArea.Width ||
-                                                    pdfpg.Size.Height * pdfpg.UserUnit * 100f > e.PageSettings.PrintableArea.Height)
+                                                // The check turns the page size into hundredths of
+                                                // an inch (100 / 72 per point), as the shrink
+                                                // percentage below does.
+                                                if (pdfpg.Size.Width * pdfpg.UserUnit * 100f / 72f > e.PageSettings.PrintableArea.Width ||
+                                                    pdfpg.Size.Height * pdfpg.UserUnit * 100f / 72f > e.PageSettings.PrintableArea.Height)
                                                 {
                                                     pm = PrintMode.scale;
 
@@ -451,8 +451,8 @@ namespace PrintServer.Core
                                                     // directions. For example, ratios of 0.8 and 0.9
                                                     // give sc = 80. The cast truncates, so 79.9 becomes
                                                     // 79.
-                                                    sc = (int)(100f * Math.Min(e.PageSettings.PrintableArea.Width / (pdfpg.Size.Width * pdfpg.UserUnit * 100f),
-                                                        e.PageSettings.PrintableArea.Height / (pdfpg.Size.Height * pdfpg.UserUnit * 100f)));
+                                                    sc = (int)(100f * Math.Min(e.PageSettings.PrintableArea.Width / (pdfpg.Size.Width * pdfpg.UserUnit * 100f / 72f),
+                                                        e.PageSettings.PrintableArea.Height / (pdfpg.Size.Height * pdfpg.UserUnit * 100f / 72f)));
                                                 }
                                                 else
                                                 {
@@ -461,11 +461,9 @@ namespace PrintServer.Core
                                             }
 
                                             int zm = 100;
-                                            // The zoom is taken from the caller's mode, not from
-                                            // pm. A page that shrink turns into scale still
-                                            // renders at zm = 100, and its sc is not used as the
-                                            // zoom.
-                                            if (mode == PrintMode.scale)
+                                            // The zoom is taken from the page's mode, so a page
+                                            // that shrink turns into scale renders at its sc.
+                                            if (pm == PrintMode.scale)
                                             {
                                                 zm = sc;
                                             }
