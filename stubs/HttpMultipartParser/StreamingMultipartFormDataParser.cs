@@ -2,7 +2,7 @@
 // whose other four files stand in WebService/src/HttpMultipartParser. It is compiled into
 // WebService.Core beside them (they call each other). It reads a multipart/form-data body, hands
 // each plain field to ParameterHandler and each file, in pieces of at most binaryBufferSize
-// bytes, to FileHandler.
+// bytes, to FileHandler, then calls StreamClosedHandler at the file's end.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +13,8 @@ namespace HttpMultipartParser
 	public delegate void ParameterDelegate(ParameterPart part);
 
 	public delegate void FileStreamDelegate(string name, string fileName, string contentType, string contentDisposition, byte[] buffer, int bytes);
+
+	public delegate void StreamClosedDelegate();
 
 	public class StreamingMultipartFormDataParser
 	{
@@ -31,6 +33,7 @@ namespace HttpMultipartParser
 
 		public ParameterDelegate ParameterHandler { get; set; }
 		public FileStreamDelegate FileHandler { get; set; }
+		public StreamClosedDelegate StreamClosedHandler { get; set; }
 
 		public void Run()
 		{
@@ -109,6 +112,7 @@ namespace HttpMultipartParser
 					Buffer.BlockCopy(body, start + off, buffer, 0, n);
 					FileHandler(name ?? "", fileName, contentType, disposition, buffer, n);
 				}
+				if (StreamClosedHandler != null) StreamClosedHandler();
 			}
 			else if (ParameterHandler != null)
 			{

@@ -30,13 +30,16 @@ namespace HttpMultipartParser
             var streamingParser = new StreamingMultipartFormDataParser(stream, boundary, encoding, binaryBufferSize);
             // A repeated parameter name keeps the last value received.
             streamingParser.ParameterHandler += parameterPart => Parameters[parameterPart.Name] = parameterPart;
+            // Chunks arrive in order, and the end of each file is signalled, so consecutive files
+            // sent under one name stay separate parts.
+            bool newPart = true;
+            streamingParser.StreamClosedHandler += () => newPart = true;
             streamingParser.FileHandler += (name, fileName, type, disposition, buffer, bytes) =>
             {
-                // Chunks arrive in order. A new part starts only when the name changes, so
-                // consecutive files sent under one name merge.
-                if (Files.Count == 0 || name != Files[Files.Count - 1].Name)
+                if (newPart)
                 {
                     Files.Add(new FilePart(name, fileName, new MemoryStream(), type, disposition));
+                    newPart = false;
                 }
 
                 Files[Files.Count - 1].Data.Write(buffer, 0, bytes);
