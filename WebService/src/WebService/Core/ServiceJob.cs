@@ -492,17 +492,6 @@ namespace WebService.Core
 
                 SrcFilePath = path2;
                 PageCount = GetPageCount(SrcFilePath);
-                // A maxPages of zero or less means no limit. The file is kept even when the limit
-                // is exceeded, but the job is stored as Error.
-                if (maxPages > 0 && PageCount > maxPages)
-                {
-                    SetStatus(ServiceJobStatus.Error, "There are more pages in the document than specified in the maxPages parameter.");
-                }
-                // A job the caller processes at once (UploadJobEx4/Ex7) stays Processing, so the
-                // background loop does not take it too.
-                else
-                    SetStatus(StatusCode == ServiceJobStatus.Processing ? ServiceJobStatus.Processing : ServiceJobStatus.Uploaded, "");
-
                 //save profiling parameters
                 if (profileParams != null)
                 {
@@ -537,6 +526,18 @@ namespace WebService.Core
                     {
                     }
                 }
+
+                // The status is set once the side files are written, so the background loop never
+                // takes the job without them. A maxPages of zero or less means no limit. The file
+                // is kept even when the limit is exceeded, but the job is stored as Error.
+                if (maxPages > 0 && PageCount > maxPages)
+                {
+                    SetStatus(ServiceJobStatus.Error, "There are more pages in the document than specified in the maxPages parameter.");
+                }
+                // A job the caller processes at once (UploadJobEx4/Ex7) stays Processing, so the
+                // background loop does not take it too.
+                else
+                    SetStatus(StatusCode == ServiceJobStatus.Processing ? ServiceJobStatus.Processing : ServiceJobStatus.Uploaded, "");
                 return true;
             }
             catch (Exception ex)
