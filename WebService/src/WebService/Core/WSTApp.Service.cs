@@ -206,7 +206,14 @@ namespace WebService.Core
 				foreach (var process in processes)
 					try
 					{
-						if (StringComparer.InvariantCultureIgnoreCase.Compare(process.StartInfo.UserName, Environment.UserName) != 0)
+						// StartInfo is empty for a process that this one did not start, so its owner
+						// is asked of WMI.
+						object[] owner = new object[2];
+						using (var wmiProcess = new System.Management.ManagementObject("Win32_Process.Handle='" + process.Id + "'"))
+						{
+							wmiProcess.InvokeMethod("GetOwner", owner);
+						}
+						if (StringComparer.InvariantCultureIgnoreCase.Compare(owner[0] as string, Environment.UserName) != 0)
 						{
 							continue;
 						}
