@@ -75,17 +75,17 @@ namespace WebService.Core
 
         [WebInvoke(RequestFormat = WebMessageFormat.Json,
                   ResponseFormat = WebMessageFormat.Json,
-                  Method = "GET",
+                  Method = "POST",
                   BodyStyle = WebMessageBodyStyle.Wrapped,
-                  UriTemplate = ("/AddUser?userName={userName}&password={password}&right={rights}"))]
+                  UriTemplate = ("/AddUser?userName={userName}&right={rights}"))]
         [OperationContract(IsOneWay = false)]
         bool AddUser(string userName, string password, int rights);
 
         [WebInvoke(RequestFormat = WebMessageFormat.Json,
                   ResponseFormat = WebMessageFormat.Json,
-                  Method = "GET",
+                  Method = "POST",
                   BodyStyle = WebMessageBodyStyle.Wrapped,
-                  UriTemplate = ("/ChangeUserPassword?userName={userName}&newPassword={newPassword}"))]
+                  UriTemplate = ("/ChangeUserPassword?userName={userName}"))]
         [OperationContract(IsOneWay = false)]
         bool ChangeUserPassword(string userName, string newPassword);
 
