@@ -376,15 +376,18 @@ namespace renteBex.UI
                 this.Size = renteBex.Core.Application.Current.Config.QueueRectangle.Size;
             }
 
+            // Bounds are not saved while minimized, because they would record the minimized
+            // placement and reopen the window there.
             this.LocationChanged += delegate(object b, EventArgs d)
             {
-                renteBex.Core.Application.Current.Config.QueueRectangle = this.Bounds;
+                if (this.WindowState != FormWindowState.Minimized)
+                {
+                    renteBex.Core.Application.Current.Config.QueueRectangle = this.Bounds;
+                }
             };
 
             this.SizeChanged += delegate(object b, EventArgs d)
             {
-                // Bounds are not saved while minimized, because they would record the minimized
-                // placement and reopen the window there.
                 if (this.WindowState != FormWindowState.Minimized)
                 {
                     renteBex.Core.Application.Current.Config.QueueRectangle = this.Bounds;
@@ -440,9 +443,11 @@ namespace renteBex.UI
 
         public bool PreFilterMessage(ref Message m)
         {
-            // A message filter sees keystrokes for the whole application, not just this form, so
-            // Delete and Insert here act on the queue even while another window has focus.
-            // Returning true swallows the key, so the grid never receives Delete or Insert itself.
+            // A message filter sees keystrokes for the whole application, so keys are taken only
+            // while this form is active and no cell is being renamed. Returning true swallows the
+            // key, so the grid never receives Delete or Insert itself.
+            if (Form.ActiveForm != this || gridFiles.IsCurrentCellInEditMode)
+                return false;
             if (m.Msg == WM_KEYDOWN && ((int)m.WParam == 46))
             { //DEL
                 btnDelete.PerformClick();
