@@ -2706,7 +2706,7 @@ namespace PDFmdx
 								csvName = csvName.Replace("%CREATION_TIME%", ReplaceNotAllowed(crtimNowEx));
 								csvName = csvName.Replace("%USERNAME%", ReplaceNotAllowed(user));
 								csvName = csvName.Replace("%WSNAME%", ReplaceNotAllowed(wsName));
-								csvName = csvName.Replace("%csvName%", Path.GetFileNameWithoutExtension(origFile));
+								csvName = csvName.Replace("%FILENAME%", Path.GetFileNameWithoutExtension(origFile));
 								csvName = csvName.Replace("%PROCESS_ID%", procId.ToString());
 								csvName = csvName.Replace("%JOB_ID%", brimelorRunner.JobId.ToString());
 								csvName = csvName.Replace("%JOB_NAME%", ReplaceNotAllowed(brimelorRunner.JobName));

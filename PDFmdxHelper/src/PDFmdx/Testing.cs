@@ -399,8 +399,9 @@ namespace PDFmdx
         }
 
         /// <summary>
-        /// A triade whose field name is already on the page replaces the old values in place, so
-        /// each page has at most one triade per field.
+        /// A triade whose field name is already on the page takes the old one's place in the list,
+        /// so each page has at most one triade per field. The old object is left as it was, since
+        /// a page copied from the previous one shares it.
         /// </summary>
         public void AddTriade(TestTriade triade)
         {
@@ -408,10 +409,7 @@ namespace PDFmdx
             {
                 if (strip.TestField == triade.TestField)
                 {
-                    strip.AreaRect = triade.AreaRect;
-                    strip.GroupRect = triade.GroupRect;
-                    strip.TestText = triade.TestText;
-                    strip.TestValue = triade.TestValue;
+                    triades[triades.IndexOf(strip)] = triade;
                     return;
                 }
             }
@@ -674,8 +672,8 @@ namespace PDFmdx
             TestPage tpage = new TestPage(page);
             pages.Add(page, tpage);
             // A new page starts with a copy of the previous page's triade list, so fields carry
-            // over from page to page. The triade objects themselves are shared, so AddTriade
-            // updates them on both pages.
+            // over from page to page. The triade objects themselves are shared; AddTriade replaces
+            // them on its own page only.
             if (pages.ContainsKey(page - 1))
             {
                 tpage.SetTriades(pages[page - 1].GetTriades());
