@@ -323,6 +323,38 @@ namespace renteBex.UI
         }
       }
 
+      ActionSettingsControl ass = actionSettingsControl1;
+      string sortWarning = renteBex.Core.Properties.Resources.strSortActionWarning;
+
+      StringBuilder builder = new StringBuilder();
+
+      // Every enabled action is compared with each enabled action before it in the list. A warning
+      // line is added whenever an earlier action has a higher SortOrder. For example, with
+      // SortOrder values [5, 2, 9], the action with 2 gets one line for the action with 5, and the
+      // action with 9 gets none. Disabled actions are skipped on both sides.
+      for (int i = 0; i < ass.Actions.Count; i++)
+      {
+        var act = ass.Actions[i];
+        if (!act.Enabled) continue;
+        for (int j = i - 1; j >= 0; j--)
+        {
+          var act2 = ass.Actions[j];
+          if (!act2.Enabled) continue;
+          if (act2.SortOrder > act.SortOrder)
+          {
+            string w = string.Format(sortWarning, act.DisplayName, act2.DisplayName);
+            builder.AppendLine(w);
+          }
+        }
+      }
+
+      // Any sort-order conflict rejects the whole save, before any folder property is written.
+      if (builder.Length > 0)
+      {
+        AppMessageBox.DisplayWarning(builder.ToString());
+        return false;
+      }
+
       Folder.PdfAZugferdLevel = cmbZugferdLevel.Text;
 
       Folder.Name = this.txtFolderName.Text;
@@ -387,34 +419,7 @@ namespace renteBex.UI
       }
 
 
-      ActionSettingsControl ass = actionSettingsControl1;
-      string sortWarning = renteBex.Core.Properties.Resources.strSortActionWarning;
-
-      StringBuilder builder = new StringBuilder();
-
-      // Every enabled action is compared with each enabled action before it in the list. A warning
-      // line is added whenever an earlier action has a higher SortOrder. For example, with
-      // SortOrder values [5, 2, 9], the action with 2 gets one line for the action with 5, and the
-      // action with 9 gets none. Disabled actions are skipped on both sides.
-      for (int i = 0; i < ass.Actions.Count; i++)
-      {
-        var act = ass.Actions[i];
-        if (!act.Enabled) continue;
-        for (int j = i - 1; j >= 0; j--)
-        {
-          var act2 = ass.Actions[j];
-          if (!act2.Enabled) continue;
-          if (act2.SortOrder > act.SortOrder)
-          {
-            string w = string.Format(sortWarning, act.DisplayName, act2.DisplayName);
-            builder.AppendLine(w);
-          }
-        }
-      }
-
-
-      // This runs before the sort-order check, so these actions are disabled in the control even
-      // when the save is then rejected.
+      // This runs after the sort-order check, so a rejected save leaves these actions as they were.
       if (Folder.PdfALevel > 0)
       {
         //foreach action diable security, in pdfa we cannot have security
@@ -470,14 +475,6 @@ namespace renteBex.UI
         }
       }
 
-
-      // Any sort-order conflict rejects the whole save. By this point the folder properties above
-      // have already been written.
-      if (builder.Length > 0)
-      {
-        AppMessageBox.DisplayWarning(builder.ToString());
-        return false;
-      }
 
       // Actions are copied into the folder by an XML round trip, so the folder gets its own action
       // objects rather than the control's.
