@@ -114,26 +114,15 @@ namespace renteBex.Tests.Client
         /// The options dialog previews a PDF whose first page is landscape: the page lies across,
         /// its text (72 pt from the left, 100 pt from the top) in the top left quarter.
         /// </summary>
-        [Fact]
-        public void OptionsDialogPreviewsALandscapePage()
+        /// <summary>
+        /// Runs body on a UI thread of its own, as the program shows a form.
+        /// </summary>
+        static void OnUiThread(System.Action body)
         {
-            string pdf = TestPdf.Make(TestPdf.Folder(), "wide.pdf", 842, 595, "Wide page");
-            System.Drawing.Bitmap page = null;
             Exception error = null;
             Thread ui = new Thread(() =>
             {
-                try
-                {
-                    using (var frm = new renteBex.UI.AskOptionsForm(pdf, false) { AutomaticPreview = true })
-                    {
-                        frm.Show();
-                        System.Windows.Forms.Application.DoEvents();
-                        BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
-                        object control = typeof(renteBex.UI.AskOptionsForm).GetField("pdfViewer", field).GetValue(frm);
-                        var viewer = (Vintasoft.Imaging.UI.ImageViewer)control.GetType().GetField("viewer", field).GetValue(control);
-                        page = viewer.Image.GetAsBitmap();
-                    }
-                }
+                try { body(); }
                 catch (Exception ex) { error = ex; }
             });
             ui.SetApartmentState(ApartmentState.STA);
@@ -141,6 +130,25 @@ namespace renteBex.Tests.Client
             ui.Start();
             Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
             Assert.Null(error);
+        }
+
+        [Fact]
+        public void OptionsDialogPreviewsALandscapePage()
+        {
+            string pdf = TestPdf.Make(TestPdf.Folder(), "wide.pdf", 842, 595, "Wide page");
+            System.Drawing.Bitmap page = null;
+            OnUiThread(() =>
+            {
+                using (var frm = new renteBex.UI.AskOptionsForm(pdf, false) { AutomaticPreview = true })
+                {
+                    frm.Show();
+                    System.Windows.Forms.Application.DoEvents();
+                    BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+                    object control = typeof(renteBex.UI.AskOptionsForm).GetField("pdfViewer", field).GetValue(frm);
+                    var viewer = (Vintasoft.Imaging.UI.ImageViewer)control.GetType().GetField("viewer", field).GetValue(control);
+                    page = viewer.Image.GetAsBitmap();
+                }
+            });
             Assert.True(page.Width > page.Height);
             int w = page.Width / 2;
             Assert.Contains(Enumerable.Range(0, w * page.Height / 2), i => page.GetPixel(i % w, i / w).R < 128);
@@ -250,25 +258,101 @@ namespace renteBex.Tests.Client
         [Fact]
         public void ActionListEditorAndHotFolderDialogFitA1280x1024Screen()
         {
-            Exception error = null;
-            Thread ui = new Thread(() =>
+            OnUiThread(() =>
             {
-                try
-                {
-                    foreach (Form form in new Form[] { new renteBex.UI.ActionListEditorFrm(new renteBex.Core.ActionCollection(true), true, true, true), new renteBex.UI.FolderForm(null) })
-                        using (form)
-                        {
-                            form.Show();
-                            Assert.True(form.Width <= 1280 && form.Height <= 1024, form.Name + " " + form.Size);
-                            AssertInside(form);
-                        }
-                }
-                catch (Exception ex) { error = ex; }
+                foreach (Form form in new Form[] { new renteBex.UI.ActionListEditorFrm(new renteBex.Core.ActionCollection(true), true, true, true), new renteBex.UI.FolderForm(null) })
+                    using (form)
+                    {
+                        form.Show();
+                        Assert.True(form.Width <= 1280 && form.Height <= 1024, form.Name + " " + form.Size);
+                        AssertInside(form);
+                    }
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(TimeSpan.FromMinutes(1)));
-            Assert.Null(error);
+        }
+
+        /// <summary>
+        /// A hot folder whose actions stand against their order: OK is refused with a warning, and
+        /// the folder keeps its settings when the dialog is then closed.
+        /// </summary>
+        [Fact]
+        public void HotFolderDialogRefusingActionsOutOfOrderLeavesTheFolderAsItWas()
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<folder><name>kept</name><actions><action><type>run</type><enabled>true</enabled></action><action><type>security</type><enabled>true</enabled></action></actions></folder>");
+            renteBex.Core.renteBexFolder folder = CoreTests.App.Folders.CreateElement();
+            folder.ReadFromXml(doc.DocumentElement);
+            folder.FolderPath = folder.ErrorFolder = TestPdf.Folder();
+            CoreTests.App.Folders.Add(folder);
+            bool warned = false;
+            try
+            {
+                OnUiThread(() =>
+                {
+                    using (var form = new renteBex.UI.FolderForm(folder))
+                    using (var answer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        answer.Tick += (s, e) =>
+                        {
+                            foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                            {
+                                warned = true;
+                                f.Controls.OfType<Button>().First().PerformClick();
+                            }
+                        };
+                        form.Show();
+                        BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+                        ((TextBox)typeof(renteBex.UI.FolderForm).GetField("txtFolderName", field).GetValue(form)).Text = "changed";
+                        answer.Start();
+                        ((Button)typeof(renteBex.UI.FolderForm).GetField("btnOk", field).GetValue(form)).PerformClick();
+                        Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                    }
+                });
+                Assert.True(warned);
+                Assert.Equal("kept", folder.Name);
+            }
+            finally
+            {
+                CoreTests.App.Folders.Remove(folder);
+            }
+        }
+
+        /// <summary>
+        /// The action list, when shown, loads the user's current profile and leaves its file as it
+        /// was.
+        /// </summary>
+        [Fact]
+        public void ActionListShownLoadsTheCurrentProfileAndKeepsItsFile()
+        {
+            renteBex.Core.renteBexConfig config = CoreTests.App.Config;
+            string current = config.CurrentActionProfile;
+            string path = Path.Combine(config.ActionProfileFolder, "mine.xml");
+            var mine = new renteBex.Core.ActionCollection(true);
+            string chosen = mine[mine.Count - 1].Name;
+            foreach (IAction a in mine) a.Enabled = a.Name == chosen;
+            mine.SaveToFile(path);
+            string saved = File.ReadAllText(path);
+            string[] enabled = null;
+            config.CurrentActionProfile = "mine";
+            try
+            {
+                OnUiThread(() =>
+                {
+                    using (Form form = new Form())
+                    {
+                        var control = new renteBex.Core.UI.ActionSettingsControl();
+                        form.Controls.Add(control);
+                        form.Show();
+                        enabled = control.Actions.Where(a => a.Enabled).Select(a => a.Name).ToArray();
+                    }
+                });
+                Assert.Equal(saved, File.ReadAllText(path));
+                Assert.Equal(new[] { chosen }, enabled);
+            }
+            finally
+            {
+                config.CurrentActionProfile = current;
+                File.Delete(path);
+            }
         }
 
         static void AssertInside(Control parent)

@@ -141,6 +141,22 @@ namespace renteBex.Tests.PdfMdx
 
             Assert.Equal("", Run(folder, t, pdf));
             Assert.Contains("\"Invoice 4711\";\"Total 99.50\";", File.ReadAllText(Path.Combine(folder, "out", "in.csv")));
+
+            // One index for all files, named through the file-name placeholder.
+            t.SingleCsv = true;
+            t.CsvName = "list-%FILENAME%";
+            Assert.Equal("", Run(folder, t, TestPdf.Make(folder, "next.pdf", 595, 842, "Invoice 4712")));
+            Assert.Contains("\"Invoice 4712\";", File.ReadAllText(Path.Combine(folder, "out", "list-next.csv")));
+        }
+
+        [Fact]
+        public void PageDataOfAFieldOnANewPageLeavesThePreviousPagesValue()
+        {
+            TestResult test = new TestResult(false);
+            test.AddPageData(1, "Number", "Invoice 1", "1", RectangleF.Empty);
+            test.AddPageData(2, "Number", "Invoice 2", "2", RectangleF.Empty);
+            Assert.Equal("1", test.GetPage(1).GetTriades().Single().TestValue);
+            Assert.Equal("2", test.GetPage(2).GetTriades().Single().TestValue);
         }
     }
 }

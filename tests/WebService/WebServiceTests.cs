@@ -219,14 +219,21 @@ namespace renteBex.Tests.WebService
 				Assert.Contains("\"JobLabel\":\"multi.pdf\"", result);
 				Assert.Contains("\"Status\":2", result);
 			}
+
+			// Two files in a row under one field name stay two parts.
+			string files = "--b0undary\r\nContent-Disposition: form-data; name=\"file\"; filename=\"a.txt\"\r\n\r\nA\r\n"
+				+ "--b0undary\r\nContent-Disposition: form-data; name=\"file\"; filename=\"b.txt\"\r\n\r\nB\r\n--b0undary--\r\n";
+			var parser = new HttpMultipartParser.MultipartFormDataParser(new MemoryStream(Encoding.ASCII.GetBytes(files)));
+			Assert.Equal(new[] { "a.txt:A", "b.txt:B" }, parser.Files.Select(f => f.FileName + ":" + new StreamReader(f.Data).ReadToEnd()));
 		}
 
 		[Fact]
 		public void AdminUserIsAddedAndListed()
 		{
 			Call("admin/DeleteUser?userName=tester");
-			Assert.Contains("true", Call("admin/AddUser?userName=tester&password=pw&right=3"));
+			Assert.Contains("true", Call("admin/AddUser?userName=tester&right=3", "POST", Encoding.UTF8.GetBytes("{\"password\":\"pw\"}"), "application/json"));
 			Assert.Contains("\"Rights\":3,\"UserName\":\"tester\"", Call("admin/GetUsers"));
+			Assert.Contains("true", Call("admin/ChangeUserPassword?userName=tester", "POST", Encoding.UTF8.GetBytes("{\"newPassword\":\"pw2\"}"), "application/json"));
 			Call("admin/DeleteUser?userName=tester");
 		}
 	}
