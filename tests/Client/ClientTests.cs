@@ -271,8 +271,9 @@ namespace renteBex.Tests.Client
         }
 
         /// <summary>
-        /// A hot folder whose actions stand against their order: OK is refused with a warning, and
-        /// the folder keeps its settings when the dialog is then closed.
+        /// A hot folder whose actions stand against their order: the dialog shows them and leaves
+        /// the client's profile alone, OK is refused with a warning, and the folder keeps its
+        /// settings when the dialog is then closed.
         /// </summary>
         [Fact]
         public void HotFolderDialogRefusingActionsOutOfOrderLeavesTheFolderAsItWas()
@@ -283,6 +284,8 @@ namespace renteBex.Tests.Client
             folder.ReadFromXml(doc.DocumentElement);
             folder.FolderPath = folder.ErrorFolder = TestPdf.Folder();
             CoreTests.App.Folders.Add(folder);
+            string profile = Path.Combine(CoreTests.App.Config.ActionProfileFolder, CoreTests.App.Config.CurrentActionProfile + ".xml");
+            string saved = File.ReadAllText(profile);
             bool warned = false;
             try
             {
@@ -302,6 +305,8 @@ namespace renteBex.Tests.Client
                         form.Show();
                         BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
                         ((TextBox)typeof(renteBex.UI.FolderForm).GetField("txtFolderName", field).GetValue(form)).Text = "changed";
+                        var actions = (Control)typeof(renteBex.UI.FolderForm).GetField("actionSettingsControl1", field).GetValue(form);
+                        ((TabControl)actions.Parent.Parent).SelectedTab = (TabPage)actions.Parent;
                         answer.Start();
                         ((Button)typeof(renteBex.UI.FolderForm).GetField("btnOk", field).GetValue(form)).PerformClick();
                         Assert.NotEqual(DialogResult.OK, form.DialogResult);
@@ -309,6 +314,7 @@ namespace renteBex.Tests.Client
                 });
                 Assert.True(warned);
                 Assert.Equal("kept", folder.Name);
+                Assert.Equal(saved, File.ReadAllText(profile));
             }
             finally
             {

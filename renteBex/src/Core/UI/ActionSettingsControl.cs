@@ -166,21 +166,24 @@ namespace renteBex.Core.UI
         {
             base.OnLoad(e);
 
-            if (!this.DesignMode && LoadDefaultActions)
+            // Selecting the current profile here saves nothing over it. The default actions are
+            // replaced by the profile's; actions that the host gave are kept.
+            ActionCollection given = Actions;
+            suspendSelectionChanged = true;
+            try
             {
-                // The default actions are not saved over the current profile that replaces them.
-                suspendSelectionChanged = true;
-                try
+                if (!this.DesignMode && LoadDefaultActions)
+                    ResetActions();
+                else if (!DesignMode)
                 {
                     ResetActions();
-                }
-                finally
-                {
-                    suspendSelectionChanged = false;
+                    Actions = given;
                 }
             }
-            else if (!DesignMode)
-                ResetActions();
+            finally
+            {
+                suspendSelectionChanged = false;
+            }
         }
 
         void ResetActions()
