@@ -444,9 +444,9 @@ namespace renteBex.UI
         public bool PreFilterMessage(ref Message m)
         {
             // A message filter sees keystrokes for the whole application, so keys are taken only
-            // while this form is active and no cell is being renamed. Returning true swallows the
-            // key, so the grid never receives Delete or Insert itself.
-            if (Form.ActiveForm != this || gridFiles.IsCurrentCellInEditMode)
+            // while this form has the focus and no cell is being renamed. Returning true swallows
+            // the key, so the grid never receives Delete or Insert itself.
+            if (!this.ContainsFocus || gridFiles.IsCurrentCellInEditMode)
                 return false;
             if (m.Msg == WM_KEYDOWN && ((int)m.WParam == 46))
             { //DEL
