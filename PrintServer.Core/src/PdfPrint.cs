@@ -461,9 +461,11 @@ namespace PrintServer.Core
                                             }
 
                                             int zm = 100;
-                                            // The zoom is taken from the page's mode, so a page
-                                            // that shrink turns into scale renders at its sc.
-                                            if (pm == PrintMode.scale)
+                                            // The zoom is taken from the caller's mode, not from
+                                            // pm. A page that shrink turns into scale still
+                                            // renders at zm = 100, and its sc is not used as the
+                                            // zoom.
+                                            if (mode == PrintMode.scale)
                                             {
                                                 zm = sc;
                                             }
