@@ -111,10 +111,6 @@ namespace renteBex.Tests.Client
         }
 
         /// <summary>
-        /// The options dialog previews a PDF whose first page is landscape: the page lies across,
-        /// its text (72 pt from the left, 100 pt from the top) in the top left quarter.
-        /// </summary>
-        /// <summary>
         /// Runs body on a UI thread of its own, as the program shows a form.
         /// </summary>
         static void OnUiThread(System.Action body)
@@ -132,6 +128,10 @@ namespace renteBex.Tests.Client
             Assert.Null(error);
         }
 
+        /// <summary>
+        /// The options dialog previews a PDF whose first page is landscape: the page lies across,
+        /// its text (72 pt from the left, 100 pt from the top) in the top left quarter.
+        /// </summary>
         [Fact]
         public void OptionsDialogPreviewsALandscapePage()
         {
