@@ -148,7 +148,9 @@ namespace renteBex.Core
 
                 if (result.IsSuccessful)
                 {
-                    return FileName.SafeCopyFile(temp, filePath, true);
+                    bool copied = FileName.SafeCopyFile(temp, filePath, true);
+                    FileName.SafeDeleteFile(temp);
+                    return copied;
                 }
                 else
                 {
@@ -170,6 +172,7 @@ namespace renteBex.Core
                         }
                     }
 
+                    FileName.SafeDeleteFile(temp);
                     return false;
                 }
             }
@@ -305,8 +308,11 @@ namespace renteBex.Core
                         }
                         catch
                         {
-                            FileName.SafeDeleteFile(temp4);
                             return false;
+                        }
+                        finally
+                        {
+                            FileName.SafeDeleteFile(temp4);
                         }
                     }
 
