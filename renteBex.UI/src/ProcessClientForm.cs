@@ -290,6 +290,9 @@ namespace renteBex.UI
             catch (Exception exc)
             {
                 Log.Error(new Actions.renteBexLogEntry { Exception = exc, Format = "StartClientActions() general error" });
+                txtErrors.Text = NETCommon.Utils.GetExceptionMessage(exc);
+                button1.Enabled = true;
+                if (!DisplayStatus) Close();
             }
         }
 
@@ -416,9 +419,10 @@ namespace renteBex.UI
             }
             catch (Exception exc)
             {
-                // Batch failures are logged at information level, so they are not recorded when
-                // only error logging is on.
-                Log.Information(new Actions.renteBexLogEntry { Exception = exc, Format = "StartBatchProcessing general error" });
+                Log.Error(new Actions.renteBexLogEntry { Exception = exc, Format = "StartBatchProcessing general error" });
+                txtErrors.Text = NETCommon.Utils.GetExceptionMessage(exc);
+                button1.Enabled = true;
+                if (!DisplayStatus) Close();
             }
         }
 
@@ -503,6 +507,9 @@ namespace renteBex.UI
             catch (Exception exc)
             {
                 Log.Error(new Actions.renteBexLogEntry { Exception = exc, Format = "StartProcessing() general error" });
+                txtErrors.Text = NETCommon.Utils.GetExceptionMessage(exc);
+                button1.Enabled = true;
+                if (!DisplayStatus) Close();
             }
         }
 
