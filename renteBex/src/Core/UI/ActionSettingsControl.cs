@@ -935,6 +935,7 @@ namespace renteBex.Core.UI
                 }
 
                 act.SaveToFile(path);
+                Actions.SaveToFile(MakeProfilePath(Application.Current.Config.CurrentActionProfile));
                 int index = cmbProfile.Items.Add(name);
                 cmbProfile.SelectedIndex = index;
 
