@@ -808,6 +808,7 @@ namespace renteBex.Actions.Email
 				rw.WriteInt32("engine", (int)EngineType);
 				rw.WriteBool("silent", Silent);
 				rw.WriteBool("wait-for-outlook", WaitForOutlook);
+				rw.WriteBool("no-attach", DoNotSendAttachment);
 				rw.WriteBool("req-read-recip", full.RequestReadReciptient);
 				rw.WriteString("read-recip", full.ReadRecipient);
 				rw.WriteBool("embed-images", full.EmbedImages);
