@@ -539,12 +539,14 @@ namespace PDFmdx
                             }
                             else if(result2.Length > 0)
                             {
+								pd.Dispose();
 								return result2;
                             }
 						}
 
 						if (abort)
 						{
+							pd.Dispose();
 							return "";
 						}
 
@@ -1084,9 +1086,10 @@ namespace PDFmdx
 											}
 
 											// Memory input is written back over the start of the
-											// same stream.
+											// same stream, which then ends where the new PDF ends.
 											file.fileData.Seek(0, SeekOrigin.Begin);
 											vinta3.Save(file.fileData);
+											file.fileData.SetLength(file.fileData.Position);
 											vinta3.Close();
 										}
 										else
@@ -4163,7 +4166,7 @@ namespace PDFmdx
 																			}
 																		}
 
-																		for (int i1 = 0; i1 < rt.EMailSettings.Cc.Length; i1++)
+																		for (int i1 = 0; rt.EMailSettings.Cc != null && i1 < rt.EMailSettings.Cc.Length; i1++)
 																		{
 																			if (rt.EMailSettings.Cc[i1].ToLower() == toks[0].ToLower())
 																			{
@@ -4171,7 +4174,7 @@ namespace PDFmdx
 																			}
 																		}
 
-																		for (int i1 = 0; i1 < rt.EMailSettings.Bcc.Length; i1++)
+																		for (int i1 = 0; rt.EMailSettings.Bcc != null && i1 < rt.EMailSettings.Bcc.Length; i1++)
 																		{
 																			if (rt.EMailSettings.Bcc[i1].ToLower() == toks[0].ToLower())
 																			{
@@ -4219,7 +4222,7 @@ namespace PDFmdx
 																		}
 																	}
 
-																	if (!nOn)
+																	if (!nOn && rt.EMailSettings.Cc != null)
 																	{
 																		for (int i = 0; i < rt.EMailSettings.Cc.Length; i++)
 																		{
@@ -4231,7 +4234,7 @@ namespace PDFmdx
 																		}
 																	}
 
-																	if (!nOn)
+																	if (!nOn && rt.EMailSettings.Bcc != null)
 																	{
 																		for (int i = 0; i < rt.EMailSettings.Bcc.Length; i++)
 																		{
@@ -5691,6 +5694,12 @@ namespace PDFmdx
 
 						return exc;
 					}
+				}
+				else
+				{
+					HandleError(4, brimelorRunner.Start, new ErrorData(procId, wsName, user, "", "", brimelorRunner.JobId, brimelorRunner.JobName, brimelorRunner.JobDesc, brimelorRunner.customEmail),
+						file.fileName, null, false, errFolder, errLog, Resources.extraction, dataOnly, replacePath, primary, false, origFile, false);
+					return Resources.extraction;
 				}
 			}
 
