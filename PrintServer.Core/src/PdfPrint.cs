@@ -539,7 +539,7 @@ namespace PrintServer.Core
 
                                                     if (pm == PrintMode.scale)
                                                     {
-                                                        dstRect.Offset((e.MarginBounds.Width * e.Graphics.DpiX / 100f - srcRect.Width) / 2.0f , (e.MarginBounds.Height * e.Graphics.DpiY / 100f - srcRect.Height) / 2.0f);
+                                                        dstRect.Offset((e.MarginBounds.Width * e.Graphics.DpiX / 100f - dstRect.Width) / 2.0f , (e.MarginBounds.Height * e.Graphics.DpiY / 100f - dstRect.Height) / 2.0f);
                                                     }
 
                                                     img.Draw(e.Graphics, dstRect);
@@ -768,8 +768,9 @@ namespace PrintServer.Core
                     }
                 }
 
-                // prSet was created from this same ps instance, so the printer name and tray set
-                // below apply to the settings passed to Print.
+                // prSet was created from this same ps instance, so the printer name set below
+                // applies to the settings passed to Print. DefaultPageSettings can hand out a new
+                // copy on each read, so the tray is set again on each page's settings.
                 ps.PrinterName = printerName;
 
                 prSet.EnableLegacyPrinting = false;
@@ -795,6 +796,10 @@ namespace PrintServer.Core
                 // A handler is added on every call. Reusing one form for several jobs would stack
                 // these handlers.
                 pdfViewer.QueryPageSettings += (x, y) => {
+                    if (paperSource != null)
+                    {
+                        y.PageSettings.PaperSource = paperSource;
+                    }
                     if (orientation == DevExpress.Pdf.PdfPrintPageOrientation.Auto)
                     {
                         SizeF sizeF = y.PageSize;
