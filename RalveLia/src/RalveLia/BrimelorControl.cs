@@ -134,6 +134,8 @@ namespace RalveLia
             }
             // When no saved name matches, the first template is selected.
             if (toolStripComboBoxTemplates.Items.Count > 0 && toolStripComboBoxTemplates.SelectedIndex < 0) { toolStripComboBoxTemplates.SelectedIndex = 0; }
+            // Without a template the editor stays disabled, as it does when the last one is deleted.
+            pdFmdxEditor1.Enabled = toolStripComboBoxTemplates.SelectedIndex >= 0;
 
             UpdateButtons();
             UpdateExport();
