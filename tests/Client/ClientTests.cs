@@ -361,6 +361,79 @@ namespace renteBex.Tests.Client
             }
         }
 
+        /// <summary>
+        /// A new profile keeps the unsaved edits of the profile that is left, as choosing another
+        /// profile does.
+        /// </summary>
+        [Fact]
+        public void ANewProfileKeepsTheEditsOfTheProfileLeft()
+        {
+            renteBex.Core.renteBexConfig config = CoreTests.App.Config;
+            string current = config.CurrentActionProfile;
+            new renteBex.Core.ActionCollection(true).SaveToFile(Path.Combine(config.ActionProfileFolder, "left.xml"));
+            config.CurrentActionProfile = "left";
+            string edited = null;
+            try
+            {
+                OnUiThread(() =>
+                {
+                    using (Form form = new Form())
+                    using (var answer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        var control = new renteBex.Core.UI.ActionSettingsControl();
+                        form.Controls.Add(control);
+                        form.Show();
+                        IAction first = control.Actions[0];
+                        first.Enabled = !first.Enabled;
+                        edited = first.Name;
+                        answer.Tick += (s, e) =>
+                        {
+                            foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                            {
+                                f.Controls.OfType<TextBox>().Single().Text = "fresh";
+                                f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                            }
+                        };
+                        answer.Start();
+                        typeof(renteBex.Core.UI.ActionSettingsControl).GetMethod("btnNewProfile_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { control, EventArgs.Empty });
+                    }
+                });
+                Assert.Equal("fresh", config.CurrentActionProfile);
+                var left = new renteBex.Core.ActionCollection(false);
+                left.LoadFromFile(Path.Combine(config.ActionProfileFolder, "left.xml"), true);
+                Assert.NotEqual(new renteBex.Core.ActionCollection(true)[edited].Enabled, left[edited].Enabled);
+            }
+            finally
+            {
+                config.CurrentActionProfile = current;
+                File.Delete(Path.Combine(config.ActionProfileFolder, "left.xml"));
+                File.Delete(Path.Combine(config.ActionProfileFolder, "fresh.xml"));
+            }
+        }
+
+        /// <summary>
+        /// A processing dialog that is not shown closes by itself when its run fails, here on a
+        /// file that is no PDF, as it does after a run with errors.
+        /// </summary>
+        [Fact]
+        public void HiddenProcessingDialogClosesWhenItsRunFails()
+        {
+            string broken = Path.Combine(TestPdf.Folder(), "broken.pdf");
+            File.WriteAllText(broken, "no pdf");
+            bool stuck = false;
+            OnUiThread(() =>
+            {
+                using (var form = new renteBex.UI.ProcessClientForm(broken, (renteBex.Actions.Stationery.Stationery)null, "", null))
+                using (var watchdog = new System.Windows.Forms.Timer { Interval = 20000 })
+                {
+                    watchdog.Tick += (s, e) => { stuck = true; form.Close(); };
+                    watchdog.Start();
+                    form.ShowDialog();
+                }
+            });
+            Assert.False(stuck);
+        }
+
         static void AssertInside(Control parent)
         {
             foreach (Control c in parent.Controls)

@@ -143,5 +143,26 @@ namespace renteBex.Tests.Core
                 new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, new System.Collections.ArrayList { "refresh" });
             Assert.Throws<System.Runtime.Serialization.SerializationException>(() => TaskScheduler.Task.FromFile(other));
         }
+
+        /// <summary>
+        /// Every attempt of a PDF/A conversion, up to the pages turned into images, works on temp
+        /// files; none is left behind, whether the conversion succeeds or not.
+        /// </summary>
+        [Fact]
+        public void PdfAConversionLeavesNoTempFile()
+        {
+            string folder = TestPdf.Folder(), temp = Directory.CreateDirectory(Path.Combine(folder, "temp")).FullName, kept = NETCommon.Shell.FileName.TmpFolderPath;
+            string pdf = TestPdf.Make(folder, "in.pdf", 595, 842, "Invoice 9");
+            NETCommon.Shell.FileName.TmpFolderPath = temp;
+            try
+            {
+                renteBexPDFA.DoPDFA(pdf, false, new System.Collections.Generic.List<string>(), true, 100);
+                Assert.Empty(Directory.GetFiles(temp));
+            }
+            finally
+            {
+                NETCommon.Shell.FileName.TmpFolderPath = kept;
+            }
+        }
     }
 }

@@ -183,6 +183,25 @@ namespace renteBex.Tests.Email
         }
 
         [Fact]
+        public void TheNoAttachmentOptionIsWrittenBack()
+        {
+            string dir = TempDir();
+            try
+            {
+                string pdf;
+                IAction act = CreateAction("<action><type>email</type><no-attach>True</no-attach></action>", dir, out pdf);
+                var text = new StringWriter();
+                using (var writer = System.Xml.XmlWriter.Create(text, new System.Xml.XmlWriterSettings { ConformanceLevel = System.Xml.ConformanceLevel.Fragment }))
+                    act.WriteToXml(writer, true);
+                Assert.Contains("<no-attach>True</no-attach>", text.ToString());
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void ABadAddressOrAMissingMailProgramFailsTheRun()
         {
             string dir = TempDir();

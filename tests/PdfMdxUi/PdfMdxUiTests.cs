@@ -112,6 +112,9 @@ namespace renteBex.Tests.PdfMdxUi
                 form.Controls.Add(designer);
                 designer.SetNames(folder, new[] { "Letter" });
                 form.Show();
+                // Without a template, the editor and its Browse button are not usable yet.
+                Control editor = (Control)typeof(BrimelorControl).GetField("pdFmdxEditor1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(designer);
+                Assert.False(editor.Enabled);
 
                 // The New template button asks for the name in the Name dialog.
                 Timer answer = new Timer { Interval = 200 };
@@ -126,6 +129,7 @@ namespace renteBex.Tests.PdfMdxUi
                 answer.Start();
                 Click(designer, "toolStripButtonNewTemplate_Click", EventArgs.Empty);
                 Click(designer, "toolStripDropDownButtonAddLayout_DropDownItemClicked", new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Letter")));
+                Assert.True(editor.Enabled);
                 designer.Save();
             }
             }
